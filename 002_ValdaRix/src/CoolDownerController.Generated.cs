@@ -1,0 +1,34 @@
+using UnityEngine.Assertions;
+using UFrame.MVVM;
+
+/// <summary>
+/// Time-limited CoolDowner power-up controller; subclasses only supply InitializeCoolDowner.
+/// </summary>
+public abstract class CoolDownerControllerBase : TimeLimitedPowerUpController {
+    /// <summary>
+    /// Not a signal, called when the controller is initialized with a specific CoolDowner
+    /// </summary>
+    public abstract void InitializeCoolDowner(CoolDownerViewModel coolDowner);
+
+    /// <summary>
+    /// Creates an empty CoolDownerViewModel, not added to the Repository but still has an Id
+    /// </summary>
+    public override ViewModel CreateEmpty() {
+        return new CoolDownerViewModel(this);
+    }
+
+    /// <summary>
+    /// Creates an empty, initialized then adds it to the Repository
+    /// </summary>
+    public virtual CoolDownerViewModel CreateCoolDowner() {
+        return (CoolDownerViewModel)Create();
+    }
+
+    public override void Initialize(ViewModel viewModel)
+    {
+      base.Initialize(viewModel);
+      // The base initializes first, then the typed hook; the cast fails on any other view model
+      // type.
+      this.InitializeCoolDowner((CoolDownerViewModel)viewModel);
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine.Assertions;
+using UFrame.MVVM;
+
+/// <summary>
+/// Time-limited DoubleBarrel power-up controller; subclasses only supply InitializeDoubleBarrel.
+/// </summary>
+public abstract class DoubleBarrelControllerBase : TimeLimitedPowerUpController {
+    /// <summary>
+    /// Not a signal, called when the controller is initialized with a specific DoubleBarrel
+    /// </summary>
+    public abstract void InitializeDoubleBarrel(DoubleBarrelViewModel doubleBarrel);
+
+    /// <summary>
+    /// Creates an empty DoubleBarrelViewModel, not added to the Repository but still has an Id
+    /// </summary>
+    public override ViewModel CreateEmpty() {
+        return new DoubleBarrelViewModel(this);
+    }
+
+    /// <summary>
+    /// Creates an empty, initialized then adds it to the Repository
+    /// </summary>
+    public virtual DoubleBarrelViewModel CreateDoubleBarrel() {
+        return (DoubleBarrelViewModel)Create();
+    }
+
+    public override void Initialize(ViewModel viewModel)
+    {
+      base.Initialize(viewModel);
+      // The base initializes first, then the typed hook; the cast fails on any other view model
+      // type.
+      this.InitializeDoubleBarrel((DoubleBarrelViewModel)viewModel);
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Login reply; the token is its only field.
+/// </summary>
+public class LoginResponseModel
+{
+    public string token;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Server reply telling whether push registration succeeded.
+/// </summary>
+public class RegisterPushResponseModel
+{
+    public bool success;
+}

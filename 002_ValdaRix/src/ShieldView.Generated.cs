@@ -1,0 +1,36 @@
+using System;
+using UFrame.MVVM;
+using UnityEngine;
+using UnityEngine.UI;
+
+[DiagramInfo("uFrameObvador")]
+public abstract class ShieldViewBase : AmountLimitedPowerUpViewBase {
+
+    /// <summary>
+    /// Override the View Model Type so it can be created in the Diagram
+    /// </summary>
+    public override System.Type ViewModelType {
+        get { return typeof(ShieldViewModel); }
+    }
+
+    /// <summary>
+    /// Typed access to the bound model; the cast fails if another model type is bound.
+    /// </summary>
+    public ShieldViewModel Shield {
+        get {
+            return (ShieldViewModel)ViewModelObject;
+        }
+        set {
+            ViewModelObject = value;
+
+        }
+    }
+
+    public override ViewModel CreateModel() {
+        // The model comes from the ShieldController resolved from the global container.
+        return RequestViewModel(GameManager.Container.Resolve<ShieldController>(null, false));
+    }
+    protected override void InitializeViewModel(UFrame.MVVM.ViewModel viewModel) {
+        base.InitializeViewModel(viewModel);
+    }
+}

@@ -1,0 +1,9 @@
+using UFrame.MVVM;
+
+
+
+/// <summary>
+/// Empty shop view; behaviour comes from the generated base.
+/// </summary>
+public class ShopGameView : ShopGameViewViewBase {
+}

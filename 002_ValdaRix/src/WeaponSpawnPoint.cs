@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with empty Start and Update.
+/// </summary>
+public class WeaponSpawnPoint : MonoBehaviour {
+
+	private void Start() {
+	}
+
+	private void Update() {
+	
+	}
+}
