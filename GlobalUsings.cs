@@ -1,0 +1,3 @@
+// Joins the namespaces that Unity's one-assembly build lets the game's files see without a using line.
+global using uFrame.MVVM;
+global using UFrame.MVVM;
