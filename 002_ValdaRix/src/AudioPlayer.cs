@@ -119,7 +119,7 @@ public class AudioPlayer : ValdaRix.Singletons.CodeGeneratedSingleton {
     /// Plays nothing when source is null or destroyed; isRandomPitch picks the pitch-varied
     /// one-shot.
     /// </summary>
-    public void PlaySound(AudioSource source, bool isRandomPitch) {
+    public void PlaySound(AudioSource source, bool isRandomPitch = false) {
         if (source) {
             if (isRandomPitch) {
                 source.PlayOneShotWithRandomPitch();

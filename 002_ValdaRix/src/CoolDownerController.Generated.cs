@@ -4,24 +4,24 @@ using UFrame.MVVM;
 /// <summary>
 /// Time-limited CoolDowner power-up controller; subclasses only supply InitializeCoolDowner.
 /// </summary>
-public abstract class CoolDownerControllerBase : TimeLimitedPowerUpController {
+public abstract class CoolDownerPowerUpControllerBase : TimeLimitedPowerUpController {
     /// <summary>
     /// Not a signal, called when the controller is initialized with a specific CoolDowner
     /// </summary>
-    public abstract void InitializeCoolDowner(CoolDownerViewModel coolDowner);
+    public abstract void InitializeCoolDownerPowerUp(CoolDownerPowerUpViewModel coolDowner);
 
     /// <summary>
-    /// Creates an empty CoolDownerViewModel, not added to the Repository but still has an Id
+    /// Creates an empty CoolDownerPowerUpViewModel, not added to the Repository but still has an Id
     /// </summary>
     public override ViewModel CreateEmpty() {
-        return new CoolDownerViewModel(this);
+        return new CoolDownerPowerUpViewModel(this);
     }
 
     /// <summary>
     /// Creates an empty, initialized then adds it to the Repository
     /// </summary>
-    public virtual CoolDownerViewModel CreateCoolDowner() {
-        return (CoolDownerViewModel)Create();
+    public virtual CoolDownerPowerUpViewModel CreateCoolDownerPowerUp() {
+        return (CoolDownerPowerUpViewModel)Create();
     }
 
     public override void Initialize(ViewModel viewModel)
@@ -29,6 +29,6 @@ public abstract class CoolDownerControllerBase : TimeLimitedPowerUpController {
       base.Initialize(viewModel);
       // The base initializes first, then the typed hook; the cast fails on any other view model
       // type.
-      this.InitializeCoolDowner((CoolDownerViewModel)viewModel);
+      this.InitializeCoolDownerPowerUp((CoolDownerPowerUpViewModel)viewModel);
     }
 }

@@ -3,14 +3,14 @@ using System.Linq;
 /// <summary>
 /// Power-up that shortens the cooldown of every equipped weapon while it is active.
 /// </summary>
-public class CoolDownerController : CoolDownerControllerBase
+public class CoolDownerPowerUpController : CoolDownerPowerUpControllerBase
 {
-    public CoolDownerController()
+    public CoolDownerPowerUpController()
         : base()
     {
     }
 
-    public override void InitializeCoolDowner(CoolDownerViewModel coolDowner)
+    public override void InitializeCoolDownerPowerUp(CoolDownerPowerUpViewModel coolDowner)
     {
         // empty
     }
@@ -18,13 +18,13 @@ public class CoolDownerController : CoolDownerControllerBase
     {
         base.Activate(powerUp, targeter);
 
-        var weaponSlots = targeter.Ship.WeaponSlots.Where(weaponSlot => weaponSlot.Weapon != null);
-        foreach (var weaponSlot in weaponSlots)
+        var weapon = targeter.Ship.Weapon;
+        if (weapon != null)
         {
             // The value is scaled from the model looked up by name, not the current cooldown, so a
             // second activation does not compound: 2.0 becomes 1.5.
-            var weaponModel = ThisObvador.Instance.GetWeaponByName(weaponSlot.Weapon.WeaponModel.WeaponName, true);
-            weaponSlot.Weapon.CooldownTime = weaponModel.CoolDownTime*0.75f;
+            var weaponModel = ThisObvador.Instance.GetWeaponByName(weapon.WeaponModel.WeaponName, true);
+            weapon.CooldownTime = weaponModel.CoolDownTime*0.75f;
         }
     }
 
@@ -32,13 +32,13 @@ public class CoolDownerController : CoolDownerControllerBase
     {
         base.ResetAffectedTargeter(powerUp);
 
-        // Empty slots are skipped here as on activation; a weapon fitted meanwhile is also reset
+        // A ship with no weapon is skipped as on activation; a weapon fitted meanwhile is also reset
         // to its model value.
-        var weaponSlots = powerUp.AffectedTargeter.Ship.WeaponSlots.Where(weaponSlot => weaponSlot.Weapon != null);
-        foreach (var weaponSlot in weaponSlots)
+        var weapon = powerUp.AffectedTargeter.Ship.Weapon;
+        if (weapon != null)
         {
-            var weaponModel = ThisObvador.Instance.GetWeaponByName(weaponSlot.Weapon.WeaponModel.WeaponName, true);
-            weaponSlot.Weapon.CooldownTime = weaponModel.CoolDownTime;
+            var weaponModel = ThisObvador.Instance.GetWeaponByName(weapon.WeaponModel.WeaponName, true);
+            weapon.CooldownTime = weaponModel.CoolDownTime;
         }
     }
 }

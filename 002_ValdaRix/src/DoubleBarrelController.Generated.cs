@@ -4,24 +4,24 @@ using UFrame.MVVM;
 /// <summary>
 /// Time-limited DoubleBarrel power-up controller; subclasses only supply InitializeDoubleBarrel.
 /// </summary>
-public abstract class DoubleBarrelControllerBase : TimeLimitedPowerUpController {
+public abstract class DoubleBarrelPowerUpControllerBase : TimeLimitedPowerUpController {
     /// <summary>
     /// Not a signal, called when the controller is initialized with a specific DoubleBarrel
     /// </summary>
-    public abstract void InitializeDoubleBarrel(DoubleBarrelViewModel doubleBarrel);
+    public abstract void InitializeDoubleBarrelPowerUp(DoubleBarrelPowerUpViewModel doubleBarrel);
 
     /// <summary>
-    /// Creates an empty DoubleBarrelViewModel, not added to the Repository but still has an Id
+    /// Creates an empty DoubleBarrelPowerUpViewModel, not added to the Repository but still has an Id
     /// </summary>
     public override ViewModel CreateEmpty() {
-        return new DoubleBarrelViewModel(this);
+        return new DoubleBarrelPowerUpViewModel(this);
     }
 
     /// <summary>
     /// Creates an empty, initialized then adds it to the Repository
     /// </summary>
-    public virtual DoubleBarrelViewModel CreateDoubleBarrel() {
-        return (DoubleBarrelViewModel)Create();
+    public virtual DoubleBarrelPowerUpViewModel CreateDoubleBarrelPowerUp() {
+        return (DoubleBarrelPowerUpViewModel)Create();
     }
 
     public override void Initialize(ViewModel viewModel)
@@ -29,6 +29,6 @@ public abstract class DoubleBarrelControllerBase : TimeLimitedPowerUpController 
       base.Initialize(viewModel);
       // The base initializes first, then the typed hook; the cast fails on any other view model
       // type.
-      this.InitializeDoubleBarrel((DoubleBarrelViewModel)viewModel);
+      this.InitializeDoubleBarrelPowerUp((DoubleBarrelPowerUpViewModel)viewModel);
     }
 }

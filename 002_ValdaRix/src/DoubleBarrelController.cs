@@ -3,14 +3,14 @@ using System.Linq;
 /// <summary>
 /// Power-up that adds one shot per fire to every equipped weapon while it is active.
 /// </summary>
-public class DoubleBarrelController : DoubleBarrelControllerBase
+public class DoubleBarrelPowerUpController : DoubleBarrelPowerUpControllerBase
 {
-    public DoubleBarrelController()
+    public DoubleBarrelPowerUpController()
         : base()
     {
     }
 
-    public override void InitializeDoubleBarrel(DoubleBarrelViewModel doubleBarrel)
+    public override void InitializeDoubleBarrelPowerUp(DoubleBarrelPowerUpViewModel doubleBarrel)
     {
         // empty
     }
@@ -18,13 +18,13 @@ public class DoubleBarrelController : DoubleBarrelControllerBase
     {
         base.Activate(powerUp, targeter);
 
-        var weaponSlots = targeter.Ship.WeaponSlots.Where(weaponSlot => weaponSlot.Weapon != null);
-        foreach (var weaponSlot in weaponSlots)
+        var weapon = targeter.Ship.Weapon;
+        if (weapon != null)
         {
             // Built from the model's count, so stacking activations still gives model plus one,
             // e.g. 2 becomes 3, never 4.
-            var weaponModel = ThisObvador.Instance.GetWeaponByName(weaponSlot.Weapon.WeaponModel.WeaponName, true);
-            weaponSlot.Weapon.ShotsPerFire = weaponModel.ShotsPerFire + 1;
+            var weaponModel = ThisObvador.Instance.GetWeaponByName(weapon.WeaponModel.WeaponName, true);
+            weapon.ShotsPerFire = weaponModel.ShotsPerFire + 1;
         }
     }
 
@@ -32,13 +32,13 @@ public class DoubleBarrelController : DoubleBarrelControllerBase
     {
         base.ResetAffectedTargeter(powerUp);
 
-        var weaponSlots = powerUp.AffectedTargeter.Ship.WeaponSlots.Where(weaponSlot => weaponSlot.Weapon != null);
-        foreach (var weaponSlot in weaponSlots)
+        var weapon = powerUp.AffectedTargeter.Ship.Weapon;
+        if (weapon != null)
         {
             // Restores the model count rather than subtracting one, so the result holds even if
             // the weapon changed during the boost.
-            var weaponModel = ThisObvador.Instance.GetWeaponByName(weaponSlot.Weapon.WeaponModel.WeaponName, true);
-            weaponSlot.Weapon.ShotsPerFire = weaponModel.ShotsPerFire;
+            var weaponModel = ThisObvador.Instance.GetWeaponByName(weapon.WeaponModel.WeaponName, true);
+            weapon.ShotsPerFire = weaponModel.ShotsPerFire;
         }
     }
 }

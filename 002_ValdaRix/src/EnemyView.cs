@@ -127,7 +127,7 @@ public class EnemyView : EnemyViewViewBase
         if (Enemy.IsBoss)
         {
             // Only a boss death shakes the main camera and spawns the pooled boss explosion.
-            this.Shake(Camera.main.gameObject, GameManager.Instance, 3, 0.4f, 55f, 0.5f);
+            Camera.main.gameObject.Shake(GameManager.Instance, 3, 0.4f, 55f, 0.5f);
             ObjectPooler.Instance.InstantiateOrGetPooledObjectAsync("BossExplosion", null, ThisTransform.position, default(Quaternion));
             AudioPlayer.Instance.PlaySound(AudioPlayer.Instance.BossExplosion, true);
         }

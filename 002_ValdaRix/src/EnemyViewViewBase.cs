@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class EnemyViewViewBase : TargeterView
+public abstract class EnemyViewViewBase : TargeterView
 {
 		[SerializeField, HideInInspector]
 		private PlayerTargeting _PlayerTargeting;

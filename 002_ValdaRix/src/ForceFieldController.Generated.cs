@@ -4,24 +4,24 @@ using UFrame.MVVM;
 /// <summary>
 /// Time-limited ForceField power-up controller; subclasses only supply InitializeForceField.
 /// </summary>
-public abstract class ForceFieldControllerBase : TimeLimitedPowerUpController {
+public abstract class ForceFieldPowerUpControllerBase : TimeLimitedPowerUpController {
     /// <summary>
     /// Not a signal, called when the controller is initialized with a specific ForceField
     /// </summary>
-    public abstract void InitializeForceField(ForceFieldViewModel forceField);
+    public abstract void InitializeForceFieldPowerUp(ForceFieldPowerUpViewModel forceField);
 
     /// <summary>
-    /// Creates an empty ForceFieldViewModel, not added to the Repository but still has an Id
+    /// Creates an empty ForceFieldPowerUpViewModel, not added to the Repository but still has an Id
     /// </summary>
     public override ViewModel CreateEmpty() {
-        return new ForceFieldViewModel(this);
+        return new ForceFieldPowerUpViewModel(this);
     }
 
     /// <summary>
     /// Creates an empty, initialized then adds it to the Repository
     /// </summary>
-    public virtual ForceFieldViewModel CreateForceField() {
-        return (ForceFieldViewModel)Create();
+    public virtual ForceFieldPowerUpViewModel CreateForceFieldPowerUp() {
+        return (ForceFieldPowerUpViewModel)Create();
     }
 
     public override void Initialize(ViewModel viewModel)
@@ -29,6 +29,6 @@ public abstract class ForceFieldControllerBase : TimeLimitedPowerUpController {
       base.Initialize(viewModel);
       // The base initializes first, then the typed hook; the cast fails on any other view model
       // type.
-      this.InitializeForceField((ForceFieldViewModel)viewModel);
+      this.InitializeForceFieldPowerUp((ForceFieldPowerUpViewModel)viewModel);
     }
 }

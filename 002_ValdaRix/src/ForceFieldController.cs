@@ -1,14 +1,14 @@
 /// <summary>
 /// Force field power-up; it adds nothing to the base behaviour.
 /// </summary>
-public class ForceFieldController : ForceFieldControllerBase
+public class ForceFieldPowerUpController : ForceFieldPowerUpControllerBase
 {
-    public ForceFieldController()
+    public ForceFieldPowerUpController()
         : base()
     {
     }
 
-    public override void InitializeForceField(ForceFieldViewModel forceField)
+    public override void InitializeForceFieldPowerUp(ForceFieldPowerUpViewModel forceField)
     {
         // empty
     }

@@ -16,7 +16,7 @@ public class GameOverView : GameOverViewViewBase
 	public Color RetryLoadingTextColor = Color.black;
 
     private Color? originalColor;
-    private AdsRootViewModel ads;
+    private AdsViewModel ads;
     private IDisposable adChanged;
 
     public Button RetryButton;
@@ -158,7 +158,7 @@ public class GameOverView : GameOverViewViewBase
             RetryButtonText.color = RetryLoadingTextColor;
             RetryVideoImage.color = RetryLoadingTextColor;
             RetryButton.interactable = false;
-            ads = new AdsRootController().CreateAdsRoot();
+            ads = new AdsController().CreateAds();
             // The subscription ends when the ads model is disposed or when the game state changes.
             adChanged = ads.AdStateProperty
                 .Subscribe(adState =>

@@ -11,7 +11,7 @@ public class InsufficientFundsPopUp : FireLinerPopUp {
 
 	private bool isClickListenerSet = false;
 	private static IDisposable adChanged;
-	private static AdsRootViewModel ads;
+	private static AdsViewModel ads;
 
 	public Button VideoButton;
 	public RectTransform VideoTooltip;
@@ -50,7 +50,7 @@ public class InsufficientFundsPopUp : FireLinerPopUp {
 					var previousText = popUp.Message.text;
 					popUp.Message.text = "Loading video...";
 
-					ads = new AdsRootController().CreateAdsRoot();
+					ads = new AdsController().CreateAds();
 					// Every ad state change re-enables the button and restores the message; only a
 					// fully watched ad grants the bonus and dismisses.
 					adChanged = ads.AdStateProperty.Subscribe(adState => {

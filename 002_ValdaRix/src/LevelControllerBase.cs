@@ -44,9 +44,9 @@ public abstract class LevelControllerBase : Controller
 
     public override ViewModel CreateEmpty()
     {
-        // deferInit keeps the view model from initializing itself, so Initialize below runs only
-        // after it is fully built.
-        return new LevelViewModel(this, deferInit: true);
+        // With true the constructor runs Initialize below, and only after the view model is
+        // fully built.
+        return new LevelViewModel(this, true);
     }
 
     public virtual LevelViewModel CreateLevel()

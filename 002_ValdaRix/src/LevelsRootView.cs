@@ -68,7 +68,7 @@ public class LevelsRootView : LevelsRootViewViewBase {
 			}
 		}
 
-		LevelView level = _LevelsContainer.InstantiateViewOrGetFromPool<LevelView>(item, Vector3.zero, Quaternion.identity);
+		LevelView level = _LevelsContainer.InstantiateViewOrGetFromPool(item, Vector3.zero, Quaternion.identity) as LevelView;
 		return level;
 	}
 

@@ -13,7 +13,7 @@ public abstract class LikeItemControllerBase : PurchasableItemController
 
     public override ViewModel CreateEmpty()
     {
-        return new LikeItemViewModel(this, deferInit: true);
+        return new LikeItemViewModel(this, true);
     }
 
     public virtual LikeItemViewModel CreateLikeItem()

@@ -56,7 +56,7 @@ public class MenuItemView : MenuItemViewViewBase, IActiveBackButtonHandler {
 			} else {
 				MenuStages menuStage = BackStage;
 				// A shop reached from the Play stage goes back to Main instead of BackStage.
-				if (Stage == MenuStages.Shop && MainMenuRoot.StageProperty.LastValue != null && MainMenuRoot.StageProperty.LastValue == MenuStages.Play) {
+				if (Stage == MenuStages.Shop && MainMenuRoot.StageProperty.LastValue != null && (MenuStages)MainMenuRoot.StageProperty.LastValue == MenuStages.Play) {
 					menuStage = MenuStages.Main;
 				}
 

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Player view that adds a player number and a closest-first targeting component to the targeter
 /// view.
 /// </summary>
-public class PlayerViewViewBase : TargeterView
+public abstract class PlayerViewViewBase : TargeterView
 {
 	[HideInInspector]
 	[SerializeField]

@@ -20,7 +20,7 @@ public abstract class PurchasableConsumableControllerBase : PurchasableItemContr
 
     public override ViewModel CreateEmpty()
     {
-        return new PurchasableConsumableViewModel(this, deferInit: true);
+        return new PurchasableConsumableViewModel(this, true);
     }
 
     public virtual PurchasableConsumableViewModel CreatePurchasableConsumable()

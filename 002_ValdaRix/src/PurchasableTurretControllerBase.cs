@@ -14,7 +14,7 @@ public abstract class PurchasableTurretControllerBase : PurchasableConsumableCon
 
     public override ViewModel CreateEmpty()
     {
-        return new PurchasableTurretViewModel(this, deferInit: true);
+        return new PurchasableTurretViewModel(this, true);
     }
 
     public virtual PurchasableTurretViewModel CreatePurchasableTurret()

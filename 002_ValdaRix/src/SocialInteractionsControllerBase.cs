@@ -37,7 +37,7 @@ public abstract class SocialInteractionsControllerBase : Controller
     {
         // Built with deferred init so the controller decides when InitializeSocialInteractions
         // runs.
-        return new SocialInteractionsViewModel(this, deferInit: true);
+        return new SocialInteractionsViewModel(this, true);
     }
 
     public virtual SocialInteractionsViewModel CreateSocialInteractions()

@@ -6,7 +6,7 @@ using Invert.Data;
 /// <summary>
 /// A turret view targets like a TargeterView but is bound to a TurretViewModel.
 /// </summary>
-public class TurretViewViewBase : TargeterView
+public abstract class TurretViewViewBase : TargeterView
 {
     public TurretViewViewBase()
     {

@@ -13,7 +13,7 @@ public abstract class WatchVideoItemControllerBase : PurchasableItemController
 
     public override ViewModel CreateEmpty()
     {
-        return new WatchVideoItemViewModel(this, deferInit: true);
+        return new WatchVideoItemViewModel(this, true);
     }
 
     public virtual WatchVideoItemViewModel CreateWatchVideoItem()

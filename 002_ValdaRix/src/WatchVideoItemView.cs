@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class WatchVideoItemView : WatchVideoItemViewViewBase
 {
-	private AdsRootViewModel ads;
+	private AdsViewModel ads;
 	private SingleAssignmentDisposable adChange = null;
 
 	public override void UpdateVisibilityByGameData(ThisGameDataModel gameData)
@@ -53,7 +53,7 @@ public class WatchVideoItemView : WatchVideoItemViewViewBase
 		ItemPriceLabel.text = "Loading video...";
 		// Every tap creates a new ads root; the previous subscription is disposed first so only
 		// one ad reward can be paid.
-		ads = new AdsRootController().CreateAdsRoot();
+		ads = new AdsController().CreateAds();
 		if ((adChange != null) && (!adChange.IsDisposed))
 		{
 			adChange.Dispose();

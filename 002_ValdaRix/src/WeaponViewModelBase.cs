@@ -82,7 +82,7 @@ public class WeaponViewModelBase : ViewModel
 /// Charging or FullyCharged. The only path out of Shooting is Cooldown, then GetReady back to
 /// Ready.
 /// </summary>
-public class WeaponStateBase: StateMachine
+public class WeaponState: StateMachine
 {
     
         private StateMachineTrigger _Charge;
@@ -107,7 +107,7 @@ public class WeaponStateBase: StateMachine
 
         private CoolingDown _CoolingDown;
 
-        public WeaponStateBase(ViewModel vm, string propertyName) : base(vm, propertyName)
+        public WeaponState(ViewModel vm, string propertyName) : base(vm, propertyName)
         {
         }
 

@@ -478,7 +478,7 @@ namespace ValdaRix
             {
                 try
                 {
-                    var loginResponse = Request.ParseRequestResponse<LoginResponseModel>(requestResponse, JsonSerializerSettings, LogPrefix, false);
+                    var loginResponse = Request.ParseRequestResponse<ValdaRix.Models.LoginResponseModel>(requestResponse, JsonSerializerSettings, LogPrefix, false);
                     
                     Token = loginResponse.token;
 
@@ -1078,30 +1078,8 @@ namespace ValdaRix
                                 {
                                     if (!(isMaximize && popUp.ItemsRect.childCount > 0))
                                     {
-                                        // create object for the game
-                                        var crossPromotionGo =
-                                            Instantiate(popUp.CrossPromotionPrefab.gameObject,
-                                                Vector3.zero, Quaternion.identity) as GameObject;
-
-                                        // set parent and reset transform
-                                        crossPromotionGo.transform.SetParent(popUp.ItemsRect, false);
-
-                                        // set sprite
-                                        crossPromotionGo.GetComponent<Image>().sprite = sprite;
-
-                                        if (isMaximize)
-                                        {
-                                            popUp.Maximize(crossPromotionGo.transform as RectTransform);
-                                        }
-                                        else
-                                        {
-                                            popUp.RestoreOriginalImageSize(
-                                                crossPromotionGo.transform as RectTransform);
-                                        }
-
-                                        // open website when clicking crosspromotion
-                                        crossPromotionGo.AddListener(EventTriggerType.PointerClick,
-                                            (b) => { popUp.OpenStore(cross.Value.StoreLinks); });
+                                        // the item opens the store of this platform when clicked
+                                        popUp.AddGameImage(cross.Key, CurrentPlatformProvider == ObvadorProvider.Apple ? cross.Value.AppStoreUrl : cross.Value.PlayStoreUrl, imageHeight, sprite, isMaximize);
                                     }
                                 });
                             }

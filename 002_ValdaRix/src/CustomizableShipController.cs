@@ -1,0 +1,5 @@
+/// <summary>
+/// Adds no behaviour beyond its base.
+/// </summary>
+public class CustomizableShipController : CustomizableShipControllerBase {
+}

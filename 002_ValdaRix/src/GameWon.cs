@@ -1,0 +1,25 @@
+using Invert.StateMachine;
+
+/// <summary>
+/// Entered by Win. StartNextLevel counts down into the next level; Quit leaves the game.
+/// </summary>
+public class GameWon : State {
+
+		private StateTransition _StartCountdown;
+
+		private StateTransition _Quit;
+
+		public virtual StateTransition StartCountdown {
+			get { return _StartCountdown; }
+			set { _StartCountdown = value; }
+		}
+
+		public virtual StateTransition Quit {
+			get { return _Quit; }
+			set { _Quit = value; }
+		}
+
+		public override string Name {
+			get { return "GameWon"; }
+		}
+}

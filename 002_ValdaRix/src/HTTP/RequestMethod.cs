@@ -1,0 +1,9 @@
+namespace HTTP
+{
+    public enum RequestMethod
+    {
+        GET,
+        POST,
+        PUT
+    }
+}

@@ -1,0 +1,5 @@
+public enum JoystickAxis
+{
+    X,
+    Y
+}

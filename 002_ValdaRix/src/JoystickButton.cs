@@ -1,0 +1,9 @@
+public enum JoystickButton
+{
+    Bottom,
+    Top,
+    Left,
+    Right,
+    RightStick,
+    TopRightShoulder
+}

@@ -1,0 +1,10 @@
+public enum MenuStages
+{
+    Main,
+    Play,
+    Shop,
+    Players,
+    CustomizeShip,
+    ObvadorLogin,
+    SocialSignIn
+}

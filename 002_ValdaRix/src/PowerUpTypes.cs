@@ -1,0 +1,11 @@
+public enum PowerUpTypes
+{
+    CoolDowner,
+    SpeedUp,
+    SlowDown,
+    DoubleBarrel,
+    ForceField,
+    Shield,
+    Health,
+    Mystery
+}

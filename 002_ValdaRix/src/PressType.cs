@@ -1,0 +1,6 @@
+public enum PressType
+{
+    Click,
+    PressAndHold,
+    Release
+}

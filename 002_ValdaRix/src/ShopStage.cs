@@ -1,0 +1,7 @@
+public enum ShopStage
+{
+    Currency,
+    Ships,
+    Weapons,
+    Consumables
+}

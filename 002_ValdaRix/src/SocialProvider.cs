@@ -1,0 +1,6 @@
+public enum SocialProvider
+{
+    Facebook,
+    Google,
+    Twitter
+}

@@ -1,0 +1,63 @@
+// Stand-in for the Everyplay gameplay-recording SDK: the recording state really toggles and its events fire; nothing is captured.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Everyplay
+{
+    /// <summary>Every call, one line each ("StartRecording", "SetMetadata level_number=3").</summary>
+    public static readonly List<string> Calls = new List<string>();
+
+    private static bool recording;
+    private static bool paused;
+
+    public static event Action RecordingStarted;
+    public static event Action RecordingStopped;
+    public static event Action<bool> ReadyForRecording;
+
+    public static bool IsRecordingSupported() => true;
+    public static bool IsRecording() => recording;
+    public static bool IsPaused() => paused;
+
+    public static void StartRecording()
+    {
+        Calls.Add("StartRecording");
+        if (recording) return;
+        recording = true;
+        paused = false;
+        RecordingStarted?.Invoke();
+    }
+
+    public static void StopRecording()
+    {
+        Calls.Add("StopRecording");
+        if (!recording) return;
+        recording = false;
+        paused = false;
+        RecordingStopped?.Invoke();
+    }
+
+    public static void PauseRecording()
+    {
+        Calls.Add("PauseRecording");
+        paused = recording;
+    }
+
+    public static void ResumeRecording()
+    {
+        Calls.Add("ResumeRecording");
+        paused = false;
+    }
+
+    /// <summary>Everyplay's own player; nothing was captured, so it only prints a line.</summary>
+    public static void PlayLastRecording()
+    {
+        Calls.Add("PlayLastRecording");
+        Debug.Log("Everyplay: playing the last recording");
+    }
+
+    public static void SetMetadata(string key, object value) => Calls.Add("SetMetadata " + key + "=" + value);
+    public static void SetDisableSingleCoreDevices(bool disable) => Calls.Add("SetDisableSingleCoreDevices " + disable);
+    public static void SetLowMemoryDevice(bool lowMemory) => Calls.Add("SetLowMemoryDevice " + lowMemory);
+    public static void SetMaxRecordingMinutesLength(int minutes) => Calls.Add("SetMaxRecordingMinutesLength " + minutes);
+}

@@ -1,0 +1,15 @@
+// Stand-in for the GameCenter achievement-reporter plugin: progress is recorded and answered done.
+using System;
+using System.Collections.Generic;
+
+public static class GKAchievementReporter
+{
+    /// <summary>Every report, one line each ("achievement_id 100").</summary>
+    public static readonly List<string> Reports = new List<string>();
+
+    public static void ReportProgress(string achievementId, double percent, Action<bool> callback)
+    {
+        Reports.Add(achievementId + " " + percent);
+        callback?.Invoke(true);
+    }
+}

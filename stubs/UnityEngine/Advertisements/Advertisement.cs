@@ -1,0 +1,38 @@
+// Stand-in for Unity Ads: supported, ready after Initialize; Show plays nothing and answers Finished on the next frame.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public static class Advertisement
+    {
+        public enum DebugLevel { ERROR }
+
+        public static DebugLevel debugLevel { get; set; }
+        public static bool isSupported => true;
+        public static bool isInitialized { get; private set; }
+
+        public static void Initialize(string appId, bool testMode) => isInitialized = true;
+
+        public static bool IsReady() => isInitialized;
+
+        public static void Show(string placementId, ShowOptions showOptions)
+        {
+            var shownAt = Time.frameCount;
+            Action answer = null;
+            answer = () =>
+            {
+                if (Time.frameCount == shownAt) return;
+                EngineHost.FrameUpdated -= answer;
+                showOptions?.resultCallback?.Invoke(ShowResult.Finished);
+            };
+            EngineHost.FrameUpdated += answer;
+        }
+    }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback { get; set; }
+    }
+
+    public enum ShowResult { Failed, Skipped, Finished }
+}

@@ -1,0 +1,19 @@
+// Stands in for the uFrame namespaces the game only names in using lines: one empty placeholder type each.
+namespace Invert.Common { internal static class UFramePlaceholder { } }
+namespace Invert.Common.UI { internal static class UFramePlaceholder { } }
+namespace Invert.Core { internal static class UFramePlaceholder { } }
+namespace Invert.Core.DiagramDebugger { internal static class UFramePlaceholder { } }
+namespace Invert.Core.GraphDesigner { internal static class UFramePlaceholder { } }
+namespace Invert.Core.GraphDesigner.Unity { internal static class UFramePlaceholder { } }
+namespace Invert.Data { internal static class UFramePlaceholder { } }
+namespace Invert.IOC { internal static class UFramePlaceholder { } }
+namespace Invert.Json { internal static class UFramePlaceholder { } }
+namespace Invert.MVC { internal static class UFramePlaceholder { } }
+namespace Invert.MVP { internal static class UFramePlaceholder { } }
+namespace Invert.MVVM { internal static class UFramePlaceholder { } }
+namespace Invert.uFrame { internal static class UFramePlaceholder { } }
+namespace Invert.uFrame.MVVM { internal static class UFramePlaceholder { } }
+namespace UFrame.Extensions { internal static class UFramePlaceholder { } }
+namespace UFrame.MVVM.Commands { internal static class UFramePlaceholder { } }
+namespace UFrame.MVVM.Serialization { internal static class UFramePlaceholder { } }
+namespace uFrame.Kernel { internal static class UFramePlaceholder { } }
