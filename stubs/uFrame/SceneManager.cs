@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace UFrame.MVVM
 {
-    /// <summary>One a scene: registers the scene's view models and controllers (Setup) and wires its flow (Initialize).</summary>
+    /// <summary>One per scene: registers the scene's view models and controllers (Setup) and wires its flow (Initialize).</summary>
     public abstract class SceneManager : MonoBehaviour
     {
         internal bool StartedUp;

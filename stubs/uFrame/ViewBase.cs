@@ -46,7 +46,7 @@ namespace UFrame.MVVM
             return controller?.Create();
         }
 
-        /// <summary>Copies inspector values into a model this view created itself.</summary>
+        /// <summary>Copies inspector values into the model, once for each model.</summary>
         protected virtual void InitializeViewModel(ViewModel viewModel) { }
 
         public virtual void Bind() { }
@@ -89,7 +89,8 @@ namespace UFrame.MVVM
                 var created = CreateModel();
                 if (created != null)
                 {
-                    InitializeViewModel(created);
+                    // A shared model takes the inspector values of the first view that binds to it only.
+                    if (!created.InitializedByView) { created.InitializedByView = true; InitializeViewModel(created); }
                     model = created;
                 }
             }

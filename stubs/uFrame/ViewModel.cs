@@ -13,6 +13,7 @@ namespace UFrame.MVVM
     public abstract class ViewModel : IBindable, IDisposable
     {
         private readonly List<IDisposable> bindings = new List<IDisposable>();
+        internal bool InitializedByView;
 
         /// <summary>Creates the properties only; the commands stay unset.</summary>
         protected ViewModel()
