@@ -16,8 +16,8 @@ namespace GameServer
     /// Serves every endpoint Obvador and AppManAPI call, on one base URL. Users live in memory by
     /// token; getMyUserData hands out the game data file with the caller's stored user as
     /// LoggedInUser; syncData stores the userData it is sent. Clients send their token as
-    /// "Authorization: Bearer &lt;token&gt;"; an unknown token answers 401. Requests are served one at a
-    /// time; Stop forgets every user.
+    /// "Authorization: Bearer &lt;token&gt;"; an unknown token answers 401. Requests are handled one at a
+    /// time (under one lock); Stop forgets every user.
     /// </summary>
     public static class Server
     {
@@ -130,7 +130,8 @@ namespace GameServer
                 try { context = await current.GetContextAsync(); }
                 catch (Exception) { return; } // closed by Stop
 
-                Serve(context);
+                // Own task each: a broken request (one HttpListener has already refused) must not block the rest.
+                _ = Task.Run(() => Serve(context));
             }
         }
 
@@ -160,12 +161,19 @@ namespace GameServer
                 reply = new JObject { ["error"] = e.Message }.ToString(Formatting.None);
             }
 
-            var bytes = Encoding.UTF8.GetBytes(reply);
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "application/json";
-            context.Response.ContentLength64 = bytes.Length;
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
+            try
+            {
+                var bytes = Encoding.UTF8.GetBytes(reply);
+                context.Response.StatusCode = status;
+                context.Response.ContentType = "application/json";
+                context.Response.ContentLength64 = bytes.Length;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+            catch (Exception)
+            {
+                // the client is gone
+            }
         }
 
         static (int, JToken) Route(string method, string[] path, string token, JToken body)

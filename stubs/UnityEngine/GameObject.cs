@@ -56,7 +56,6 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             components.Add(c);
-            if (placeholderDepth >= 0) Placeholders.Fill(c, placeholderDepth);
             if (activeInHierarchy) Lifecycle.Awaken(c);
             return c;
         }

@@ -51,6 +51,8 @@ namespace UnityEngine
         {
             if (c.awoken || c.destroyed) return;
             c.awoken = true;
+            // Filled just before Awake, so values the scene table set on an inactive object stay.
+            if (c.gameObject.placeholderDepth >= 0) Placeholders.Fill(c, c.gameObject.placeholderDepth);
             Send(c, "Awake");
             if (c is Behaviour b && b.isActiveAndEnabled) { Send(c, "OnEnable"); QueueStart(c); }
         }

@@ -6,19 +6,23 @@ using System.Net.Http.Headers;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using UniRx;
 using UnityEngine;
 
 namespace HTTP
 {
     /// <summary>
-    /// One HTTP call. Send runs it off the main thread and queues the finished request on
-    /// ResponseCallbackDispatcher, whose Update then calls completedCallback on the main thread.
+    /// One HTTP call. Send waits for the answer, then queues the finished request on
+    /// ResponseCallbackDispatcher after Latency of unscaled game time (frames run on game time, not
+    /// the wall clock, so a round trip takes this long whatever the machine); the dispatcher's Update
+    /// then calls completedCallback on the main thread.
     /// The data goes as a JSON body, or for GET as query parameters; the token as a bearer
     /// Authorization header.
     /// </summary>
     public class Request
     {
         static readonly HttpClient Client = new HttpClient();
+        static readonly TimeSpan Latency = TimeSpan.FromSeconds(0.1);
 
         public RequestMethod method;
         public string uri;
@@ -85,9 +89,9 @@ namespace HTTP
                 {
                     exception = e;
                 }
+            }).Wait();
 
-                dispatcher.Requests.Enqueue(this);
-            });
+            Observable.Timer(Latency, Scheduler.MainThreadIgnoreTimeScale).Subscribe(_ => dispatcher.Requests.Enqueue(this));
         }
 
         HttpRequestMessage CreateMessage()

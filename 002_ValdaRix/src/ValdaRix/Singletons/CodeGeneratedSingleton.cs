@@ -36,7 +36,7 @@ namespace ValdaRix.Singletons
 
         protected void Awake()
         {
-            if (registeredInstances.Any(i => i != this && i.GetType() == GetType()))
+            if (registeredInstances.Any(i => i && i != this && i.GetType() == GetType()))
             {
                 Destroy(this);
                 return;
