@@ -16,6 +16,8 @@ public static partial class Scenes
     private static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
     {
         { MainMenu, BuildMainMenu },
+        { Targeting, () => BuildTargeting(false) },
+        { PartyMode, () => BuildTargeting(true) },
     };
 
     /// <summary>Animation events by animator and trigger, as the scenes' animation clips fire them.</summary>

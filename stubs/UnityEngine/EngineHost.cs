@@ -186,6 +186,8 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool down) => Input.Set(key.ToString(), down, Input.keys);
         public static void SetButton(string name, bool down) => Input.Set(name, down, Input.buttons);
         public static void SetAxis(string name, float value) => Input.axes[name] = value;
+        /// <summary>The gamepads the host says are connected, by name.</summary>
+        public static void SetJoysticks(params string[] names) => Input.joysticks = names;
 
         public static void SetSeed(int seed) => Random.InitState(seed);
 
@@ -208,7 +210,7 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
             time = unscaledTime = fixedTime = levelLoadTime = 0;
             Time.frameCount = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f; SetTime(0); Time.unscaledDeltaTime = 0; Time.fixedTime = 0;
-            Input.keys.Clear(); Input.buttons.Clear(); Input.axes.Clear();
+            Input.keys.Clear(); Input.buttons.Clear(); Input.axes.Clear(); Input.joysticks = new string[0];
             Random.InitState(DefaultSeed);
             QuitRequested = false;
             Application.loadedLevelName = "";

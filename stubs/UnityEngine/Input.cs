@@ -31,8 +31,9 @@ namespace UnityEngine
         {
             get { foreach (var s in keys.Values) if (s.down && s.frame == Time.frameCount) return true; return false; }
         }
-        /// <summary>No joystick is connected.</summary>
-        public static string[] GetJoystickNames() => new string[0];
+        /// <summary>The joysticks the host says are connected (none unless EngineHost.SetJoysticks).</summary>
+        public static string[] GetJoystickNames() => (string[])joysticks.Clone();
+        internal static string[] joysticks = new string[0];
         public static Vector3 mousePosition => Vector3.zero;
         public static int touchCount => 0;
     }
