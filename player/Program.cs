@@ -1,11 +1,12 @@
-// The start: `dotnet run --project player [-- SCENE]` plays the game from its first scene, one typed line at a time.
+// The start: `dotnet run --project player [-- SCENE] [--refuse-login]` plays the game from its first scene (Loading), one typed line at a time; --refuse-login makes the server stand-in refuse the first log-in.
 using System;
 
 public static class Program
 {
     public static int Main(string[] args)
     {
-        Game.Start(args.Length > 0 ? args[0] : Scenes.MainMenu);
+        var scene = Array.Find(args, a => !a.StartsWith("--")) ?? Scenes.Loading;
+        Game.Start(scene, Array.IndexOf(args, "--refuse-login") >= 0);
         try
         {
             string line;

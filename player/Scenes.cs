@@ -15,9 +15,12 @@ public static partial class Scenes
 
     private static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
     {
+        { Loading, BuildLoading },
+        { Login, BuildLogin },
         { MainMenu, BuildMainMenu },
         { Targeting, () => BuildTargeting(false) },
         { PartyMode, () => BuildTargeting(true) },
+        { LootsieTest, BuildLootsieTest },
     };
 
     /// <summary>Animation events by animator and trigger, as the scenes' animation clips fire them.</summary>
@@ -27,15 +30,36 @@ public static partial class Scenes
     public static void Load(string name, bool additive)
     {
         if (!table.TryGetValue(name, out var build)) { Debug.LogError("Scene '" + name + "' is not in the scene table"); return; }
-        if (!additive) animationEvents.Clear();
+        if (!additive) { animationEvents.Clear(); triggered.Clear(); }
         roots.Clear();
         build();
         foreach (var root in roots.ToArray()) root.SetActive(true);
     }
 
+    private static readonly List<(Animator, string, int)> triggered = new List<(Animator, string, int)>();
+
+    /// <summary>EngineHost.AnimatorTriggered: the clip the trigger starts fires its events in the next frame's animator update.</summary>
     public static void FireAnimationEvents(Animator animator, string trigger)
     {
-        if (animationEvents.TryGetValue((animator, trigger), out var events)) events();
+        // The popup prefabs' show and hide clips fire OnAnimationEdge (which waits a frame itself) as they start.
+        if (trigger == "IsShown" && animator.GetComponent<BasePopup>()) animator.SendMessage("OnAnimationEdge");
+        else triggered.Add((animator, trigger, Time.frameCount));
+    }
+
+    /// <summary>EngineHost.FrameUpdated: the animators update after Update, firing the events of the clips triggered in earlier frames.</summary>
+    public static void UpdateAnimators()
+    {
+        var now = triggered.FindAll(t => t.Item3 < Time.frameCount);
+        triggered.RemoveAll(t => t.Item3 < Time.frameCount);
+        foreach (var (animator, trigger, _) in now)
+        {
+            if (!animator) continue;
+            try
+            {
+                if (animationEvents.TryGetValue((animator, trigger), out var events)) events();
+            }
+            catch (Exception e) { Debug.LogException(e); }
+        }
     }
 
     private static void OnAnimation(Animator animator, string trigger, Action events) =>
@@ -82,6 +106,13 @@ public static partial class Scenes
         Add<Camera>("Main Camera", null, c => { c.gameObject.tag = "MainCamera"; c.orthographic = true; c.orthographicSize = 10; });
         Add<EventSystem>("EventSystem");
         Add<JoystickManager>("JoystickManager");
+        // The sounds' sources, each holding a clip named after it.
+        Add<AudioPlayer>("AudioPlayer", null, p =>
+        {
+            foreach (var field in typeof(AudioPlayer).GetFields())
+                if (field.FieldType == typeof(AudioSource))
+                    field.SetValue(p, Add<AudioSource>(field.Name, p.transform, s => s.clip = new AudioClip { name = field.Name }));
+        });
     }
 
     private static void BuildMainMenu()
@@ -93,7 +124,7 @@ public static partial class Scenes
             m._GetThePartyStartedTransition._Scenes = new[] { PartyMode };
         });
 
-        var canvas = Object("Canvas").transform;
+        var canvas = Add<Canvas>("Canvas").transform;
         var root = Add<MainMenuRootView>("MainMenuRoot", canvas);
         root.StageLoadView = Add<StageLoadView>("StageLoad", canvas);
 
@@ -102,7 +133,11 @@ public static partial class Scenes
 
         var main = root.MainMenu = Menu<MenuItemView>(MenuStages.Main, MenuStages.Main);
         foreach (var stage in new[] { MenuStages.Play, MenuStages.Shop, MenuStages.CustomizeShip })
-            Add<MenuButton>(stage + "Button", main.transform, b => b.MenuStage = stage);
+        {
+            var menuButton = Add<MenuButton>(stage + "Button", main.transform, b => b.MenuStage = stage);
+            Add<Text>("Text", menuButton.transform, t => t.text = stage.ToString());
+        }
+        main.MainButton = main.transform.Find("PlayButton").GetComponent<Button>();
         Button("OtherGamesButton", main.transform, main.ShowOtherGames);
         Button("QuitButton", main.transform, () => main.ExecuteQuit());
         var mute = Add<Toggle>("Mute", main.transform);
@@ -114,22 +149,36 @@ public static partial class Scenes
         var playButtons = Add<PlayButtonView>("PlayButtons", play.transform);
         playButtons.SinglePlayerButton = Button("SinglePlayerButton", playButtons.transform);
         playButtons.PartyModeButton = Button("PartyModeButton", playButtons.transform, () => playButtons.ExecuteGetThePartyStarted());
-        Add<LevelsRootView>("Levels", play.transform);
+        LevelSelect(play.transform);
         OnAnimation(play.Animator, "Start", () => { playButtons.PlayShowSound(); playButtons.ShowOrSkip(); });
 
         var shop = Menu<MenuItemView>(MenuStages.Shop, MenuStages.Main);
-        Add<ShopRootView>("ShopRoot", shop.transform);
+        Shop(Add<ShopRootView>("ShopRoot", shop.transform));
         var customize = Menu<MenuItemView>(MenuStages.CustomizeShip, MenuStages.Main);
-        Add<LoggedInUserShipCustomizationView>("ShipCustomization", customize.transform);
+        Customization(Add<LoggedInUserShipCustomizationView>("ShipCustomization", customize.transform), customize);
         var players = Menu<PlayersView>(MenuStages.Players, MenuStages.Main);
         var login = Menu<MenuItemView>(MenuStages.ObvadorLogin, MenuStages.ObvadorLogin);
         var signIn = Menu<MenuItemView>(MenuStages.SocialSignIn, MenuStages.SocialSignIn);
         login.AllowBackButton = signIn.AllowBackButton = false;
 
         var social = Add<SocialPlatformRootView>("SocialPlatformRoot", canvas);
+        social.LootsieButton = Button("LootsieButton", social.transform);
+        social.LootsieButton.gameObject.SetActive(false);
         Add<SocialPlatformLoadingView>("Loading", signIn.transform);
         Button("SignInButton", signIn.transform, social.TryToSignIn);
-        Add<FacebookRootView>("FacebookRoot", canvas);
+        Button("AchievementsButton", social.transform, () => social.ExecuteShowAchievements());
+        Button("LeaderboardButton", social.transform, () => social.ExecuteShowLeaderboard());
+        Button("QuestsButton", social.transform, () => social.ExecuteShowQuests());
+        Button("SignOutButton", social.transform, () => social.ExecuteSignOut());
+        var facebook = Add<FacebookRootView>("FacebookRoot", canvas);
+        facebook.LoginButton = Button("LoginButton", facebook.transform, () => facebook.ExecuteCommand(facebook.FacebookRoot.Login));
+        Button("LogoutButton", facebook.transform, () => facebook.ExecuteCommand(facebook.FacebookRoot.Logout));
+        Button("InviteButton", facebook.transform, () => facebook.ExecuteCommand(facebook.FacebookRoot.SendInvites));
+        Button("ShareButton", facebook.transform, () => facebook.ExecuteCommand(facebook.FacebookRoot.Share));
+        Button("FacebookButton", main.transform, () => { facebook.SetVisibility(true); facebook.ExecuteCommand(facebook.FacebookRoot.Init); });
+        Add<HighwayInitializer>("HighwayInitializer");
         root.OtherMenuItems = new[] { play, shop, customize, players, login, signIn };
+        // The menus bind to MainMenuRoot at their Awake, before the root's Awake hides them.
+        root.transform.SetAsLastSibling();
     }
 }

@@ -20,7 +20,7 @@ public abstract class GameTest : IDisposable
         foreach (var line in lines) Game.Execute(line);
     }
 
-    protected static GameObject Find(string path) => GameObject.Find(path);
+    protected static GameObject Find(string path) => Game.Find(path);
 
     protected static T Root<T>(string name) where T : class => UFrame.MVVM.GameManager.Container.Resolve<T>(name);
 }

@@ -1,5 +1,14 @@
 /// <summary>
-/// Adds no behaviour beyond its base.
+/// An entry of the ship customization lists is picked, not bought: ShipCustomizationController
+/// routes its Select and Upgrade (equip, put in the selected slot).
 /// </summary>
 public class EquippableWeaponController : EquippableWeaponControllerBase {
+
+	public override void Select(PurchasableItemViewModel purchasableItem)
+	{
+	}
+
+	public override void Upgrade(PurchasableItemViewModel purchasableItem)
+	{
+	}
 }

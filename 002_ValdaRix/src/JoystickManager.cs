@@ -16,14 +16,23 @@ public class JoystickManager : MonoBehaviour
     /// </summary>
     public static readonly JoystickButton[] WeaponButtons = { JoystickButton.Right, JoystickButton.Left, JoystickButton.Top };
 
+    /// <summary>
+    /// The number of players: one per connected joystick, and the one touch-screen player when
+    /// none is connected.
+    /// </summary>
     public static int NumberOfJoysticks
     {
-        get { return Input.GetJoystickNames().Count(joystickName => !string.IsNullOrEmpty(joystickName)); }
+        get { return Mathf.Max(1, ConnectedJoysticks); }
     }
 
     public static bool AreJoysticksExistAndConfigured
     {
-        get { return NumberOfJoysticks > 0; }
+        get { return ConnectedJoysticks > 0; }
+    }
+
+    private static int ConnectedJoysticks
+    {
+        get { return Input.GetJoystickNames().Count(joystickName => !string.IsNullOrEmpty(joystickName)); }
     }
 
     public event Action<GameObject> OnSelected;

@@ -36,6 +36,11 @@ public class PauseMenuView : PauseMenuViewViewBase {
 		get { return true; }
 	}
 
+	public override void Awake() {
+		base.Awake();
+		isReplaysEnabled = JoystickManager.AreJoysticksExistAndConfigured;
+	}
+
 	public override void Update() {
 		base.Update();
 

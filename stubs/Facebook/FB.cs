@@ -28,7 +28,12 @@ public static class FB
     /// <summary>Every request, post and event, one line each ("POST me/photos").</summary>
     public static readonly List<string> Calls = new List<string>();
 
+    /// <summary>The local player's friends' ids (a test may add some); the request dialog sends to all of them.</summary>
+    public static readonly List<string> Friends = new List<string>();
+
     private static int lastId;
+
+    static FB() => EngineHost.ResetDone += () => { Calls.Clear(); Friends.Clear(); };
 
     public static bool IsInitialized { get; private set; }
     public static bool IsLoggedIn { get; private set; }
@@ -67,6 +72,13 @@ public static class FB
         Debug.Log("Facebook: share dialog, posted to the feed");
         Calls.Add("Feed " + link);
         callback?.Invoke(new FBResult("{\"post_id\":\"" + ++lastId + "\"}"));
+    }
+
+    public static void AppRequest(string message, string[] to = null, List<object> filters = null, string[] excludeIds = null,
+        int? maxRecipients = null, string data = "", string title = "", FacebookDelegate callback = null)
+    {
+        Calls.Add("AppRequest " + message);
+        callback?.Invoke(new FBResult("{\"request\":\"" + ++lastId + "\",\"to\":[" + string.Join(",", Friends.ConvertAll(f => "\"" + f + "\"")) + "]}"));
     }
 
     public static void ActivateApp() => Calls.Add("ActivateApp");

@@ -30,6 +30,9 @@ namespace GameServer
         /// <summary>Test switch: order ids the store would confirm as paid. The buy endpoint verifies no other order.</summary>
         public static readonly HashSet<string> PaidOrderIds = new HashSet<string>();
 
+        /// <summary>Test data: Facebook app requests not accepted yet (the invitee's Facebook access token, the inviter's name and login token).</summary>
+        public static readonly List<(string To, string InviterName, string InviterToken)> FacebookRequests = new List<(string, string, string)>();
+
         static readonly object Sync = new object();
         static readonly Dictionary<string, JObject> usersByToken = new Dictionary<string, JObject>();
         // "provider:id" (e.g. "device:<deviceId>", "google:<userId>") -> the login token of its user
@@ -86,6 +89,7 @@ namespace GameServer
                 appManTokens.Clear();
                 appManCalls.Clear();
                 PaidOrderIds.Clear();
+                FacebookRequests.Clear();
                 RefuseNextLogin = false;
             }
         }
@@ -150,7 +154,7 @@ namespace GameServer
                 var path = request.Url.AbsolutePath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Select(Uri.UnescapeDataString).ToArray();
                 lock (Sync)
                 {
-                    var (code, answer) = Route(request.HttpMethod, path, token, body);
+                    var (code, answer) = Route(request.HttpMethod, path, token, body, request.QueryString["access_token"]);
                     status = code;
                     reply = answer.ToString(Formatting.None);
                 }
@@ -176,7 +180,7 @@ namespace GameServer
             }
         }
 
-        static (int, JToken) Route(string method, string[] path, string token, JToken body)
+        static (int, JToken) Route(string method, string[] path, string token, JToken body, string facebookToken)
         {
             // pattern "METHOD a/b/*": * stands for any one path segment
             bool Is(string pattern)
@@ -199,14 +203,18 @@ namespace GameServer
                 user["UserData"] = body?["userData"]?.DeepClone();
                 return (200, user);
             }
-            if (Is("GET users/pushRegister/*/*/*")) return isUser ? (200, new JObject { ["success"] = true }) : Unauthorized();
+            if (Is("GET users/pushRegister/*/*/*"))
+            {
+                if (!isUser) return Unauthorized();
+                user["push"] = new JObject { ["platform"] = path[2], ["registrationId"] = path[3], ["userId"] = path[4] };
+                return (200, new JObject { ["success"] = true });
+            }
             if (Is("POST */buy/*")) return isUser ? Buy(user, body) : Unauthorized();
-            // No Facebook here: there are no app requests to accept, so no inviter.
-            if (Is("GET */facebook/acceptRequests")) return isUser ? (200, new JObject()) : Unauthorized();
+            if (Is("GET */facebook/acceptRequests")) return isUser ? AcceptFacebookRequests(facebookToken) : Unauthorized();
 
             // AppMan (EditorUrlOverride = the same base URL)
             if (Is("POST users/public/install")) return Record(method, path, body);
-            if (Is("POST users/public/token")) return AppManSession(body);
+            if (Is("POST users/public/token")) { Record(method, path, body); return AppManSession(body); }
             if (Is("POST users/report/*") || Is("POST users/set/*") || Is("POST users/overwrite/*") || Is("GET users/referrer/*") ||
                 Is("POST users/batch/*") || Is("POST users/purchase"))
             {
@@ -257,6 +265,21 @@ namespace GameServer
             tokensByProviderId[provider + ":" + id] = token;
             user["providerIds"][provider] = id;
             return (200, new JObject { ["token"] = token, ["version"] = SchemaVersion });
+        }
+
+        /// <summary>Accepts the requests sent to this Facebook player: each counts for its inviter; answers the last inviter's name.</summary>
+        static (int, JToken) AcceptFacebookRequests(string facebookToken)
+        {
+            var answer = new JObject();
+            foreach (var request in FacebookRequests.Where(r => r.To == facebookToken).ToArray())
+            {
+                FacebookRequests.Remove(request);
+                answer["inviterName"] = request.InviterName;
+                if (request.InviterToken != null && usersByToken.TryGetValue(request.InviterToken, out var inviter))
+                    inviter["facebookInvitesAccepted"] = (int)inviter["facebookInvitesAccepted"] + 1;
+            }
+
+            return (200, answer);
         }
 
         static JObject GameDataFor(JObject user)

@@ -1,4 +1,4 @@
-// Stand-in for Google Play Games (PlayGamesPlatform, the Social platform it activates): a local player signs in with no network; scores, events and quests are recorded and answered done.
+// Stand-in for Google Play Games (PlayGamesPlatform, the Social platform it activates): a local player signs in with no network; scores and events are recorded and answered done, events count for quests; a reset forgets them.
 using System;
 using System.Collections.Generic;
 using GooglePlayGames.BasicApi;
@@ -17,7 +17,14 @@ namespace GooglePlayGames
         private readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
 
         public QuestsClient Quests { get; } = new QuestsClient();
-        public EventsClient Events { get; } = new EventsClient();
+        public EventsClient Events { get; }
+
+        public PlayGamesPlatform()
+        {
+            Events = new EventsClient(Quests);
+            // The local player stays signed in, as the device keeps its Play Games account.
+            EngineHost.ResetDone += () => { Scores.Clear(); Quests.Offered.Clear(); Events.Increments.Clear(); };
+        }
 
         public static void InitializeInstance(PlayGamesClientConfiguration configuration) => Instance = new PlayGamesPlatform();
 
@@ -77,6 +84,14 @@ namespace GooglePlayGames.BasicApi
         /// <summary>Every increment, one line each ("eventId steps").</summary>
         public readonly List<string> Increments = new List<string>();
 
-        public void IncrementEvent(string eventId, uint stepsToIncrement) => Increments.Add(eventId + " " + stepsToIncrement);
+        private readonly QuestsClient quests;
+
+        internal EventsClient(QuestsClient quests) => this.quests = quests;
+
+        public void IncrementEvent(string eventId, uint stepsToIncrement)
+        {
+            Increments.Add(eventId + " " + stepsToIncrement);
+            quests.Count(eventId, stepsToIncrement);
+        }
     }
 }

@@ -1,6 +1,8 @@
-// Stand-in for the Google Play Games quests API: the quest list is Play Games' own UI and this game has no quests on it; accepts and claims are recorded and answered done.
+// Stand-in for the Google Play Games quests API: the quests offered are those a test adds; their milestones complete as their events are incremented; accepts and claims answer as Play Games would.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Text;
 using UnityEngine;
 
 namespace GooglePlayGames.BasicApi.Quests
@@ -23,9 +25,32 @@ namespace GooglePlayGames.BasicApi.Quests
 
     public enum QuestUiResult { UserRequestsQuestAcceptance, UserRequestsMilestoneClaiming, UserCanceled }
 
-    public enum QuestAcceptStatus { Success }
+    public enum QuestAcceptStatus { Success, BadInput }
 
-    public enum QuestClaimMilestoneStatus { Success }
+    public enum QuestClaimMilestoneStatus { Success, MilestoneClaimFailed }
+
+    /// <summary>A quest of one milestone: accepted, it completes once its event has counted Target steps.</summary>
+    public class Quest : IQuest, IQuestMilestone
+    {
+        public Quest(string id, string name, string eventId, ulong target, string rewardJson)
+        {
+            Id = id;
+            Name = name;
+            EventId = eventId;
+            Target = target;
+            CompletionRewardData = Encoding.UTF8.GetBytes(rewardJson);
+        }
+
+        public string Id { get; }
+        public string Name { get; }
+        public string EventId { get; }
+        public ulong Target { get; }
+        public ulong Progress { get; internal set; }
+        public MilestoneState State { get; internal set; }
+        public byte[] CompletionRewardData { get; }
+        string IQuestMilestone.Id => Id + "/milestone";
+        string IQuestMilestone.QuestId => Id;
+    }
 }
 
 namespace GooglePlayGames.BasicApi
@@ -34,29 +59,43 @@ namespace GooglePlayGames.BasicApi
 
     public class QuestsClient
     {
-        /// <summary>Accepted quests by id; a milestone claim answers with its quest.</summary>
-        public readonly Dictionary<string, IQuest> Accepted = new Dictionary<string, IQuest>();
-        /// <summary>Claimed milestone ids.</summary>
-        public readonly List<string> Claimed = new List<string>();
+        /// <summary>The quests Play Games offers this game (tests add them).</summary>
+        public readonly List<Quest> Offered = new List<Quest>();
 
-        /// <summary>Prints a line for the quest list; with no quests the player can only close it.</summary>
+        /// <summary>Play Games' quest list: the player picks the first quest with something to do (a milestone to claim, else a quest to accept), or closes it.</summary>
         public void ShowAllQuestsUI(Action<QuestUiResult, IQuest, IQuestMilestone> callback)
         {
-            Debug.Log("Google Play Games: quests (none)");
-            callback?.Invoke(QuestUiResult.UserCanceled, null, null);
+            Debug.Log("Google Play Games: quests (" + string.Join(", ", Offered.Select(q => q.Name + " " + q.State)) + ")");
+            var claim = Offered.FirstOrDefault(q => q.State == MilestoneState.CompletedNotClaimed);
+            var accept = Offered.FirstOrDefault(q => q.State == MilestoneState.NotStarted);
+            if (claim != null) callback?.Invoke(QuestUiResult.UserRequestsMilestoneClaiming, null, claim);
+            else if (accept != null) callback?.Invoke(QuestUiResult.UserRequestsQuestAcceptance, accept, null);
+            else callback?.Invoke(QuestUiResult.UserCanceled, null, null);
         }
 
         public void Accept(IQuest quest, Action<QuestAcceptStatus, IQuest> callback)
         {
-            Accepted[quest.Id] = quest;
-            callback?.Invoke(QuestAcceptStatus.Success, quest);
+            var offered = Offered.FirstOrDefault(q => q.Id == quest.Id && q.State == MilestoneState.NotStarted);
+            if (offered != null) offered.State = MilestoneState.NotCompleted;
+            callback?.Invoke(offered != null ? QuestAcceptStatus.Success : QuestAcceptStatus.BadInput, quest);
         }
 
         public void ClaimMilestone(IQuestMilestone milestone, Action<QuestClaimMilestoneStatus, IQuest, IQuestMilestone> callback)
         {
-            Claimed.Add(milestone.Id);
-            Accepted.TryGetValue(milestone.QuestId, out var quest);
-            callback?.Invoke(QuestClaimMilestoneStatus.Success, quest, milestone);
+            var quest = Offered.FirstOrDefault(q => q.Id == milestone.QuestId && q.State == MilestoneState.CompletedNotClaimed);
+            if (quest == null) { callback?.Invoke(QuestClaimMilestoneStatus.MilestoneClaimFailed, null, null); return; }
+            quest.State = MilestoneState.Claimed;
+            callback?.Invoke(QuestClaimMilestoneStatus.Success, quest, quest);
+        }
+
+        /// <summary>An event's steps count for the accepted quests that follow it.</summary>
+        internal void Count(string eventId, uint steps)
+        {
+            foreach (var quest in Offered.Where(q => q.EventId == eventId && q.State == MilestoneState.NotCompleted))
+            {
+                quest.Progress += steps;
+                if (quest.Progress >= quest.Target) quest.State = MilestoneState.CompletedNotClaimed;
+            }
         }
     }
 }

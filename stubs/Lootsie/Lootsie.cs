@@ -13,6 +13,9 @@ public class Lootsie
 
     public bool getSdkEnabled() => sdkEnabled;
 
+    /// <summary>A reset engine (tests) starts the SDK afresh: not initialised, nothing logged.</summary>
+    static Lootsie() => EngineHost.ResetDone += () => { messageLog = string.Empty; callbackObject = null; instance.sdkEnabled = false; };
+
     /// <summary>Runs the init sequence: the settings answer (onGetSettingsSuccess), then onLootsieInitSuccess, both sent to the given object.</summary>
     public static void init(string appKey, GameObject callbackGameObject)
     {

@@ -11,6 +11,15 @@ public static class Everyplay
     private static bool recording;
     private static bool paused;
 
+    // A reset (a new run of the app) also drops the listeners of the run before.
+    static Everyplay() => EngineHost.ResetDone += () =>
+    {
+        Calls.Clear();
+        recording = paused = false;
+        RecordingStarted = RecordingStopped = null;
+        ReadyForRecording = null;
+    };
+
     public static event Action RecordingStarted;
     public static event Action RecordingStopped;
     public static event Action<bool> ReadyForRecording;

@@ -7,6 +7,8 @@ public static class GKAchievementReporter
     /// <summary>Every report, one line each ("achievement_id 100").</summary>
     public static readonly List<string> Reports = new List<string>();
 
+    static GKAchievementReporter() => UnityEngine.EngineHost.ResetDone += Reports.Clear;
+
     public static void ReportProgress(string achievementId, double percent, Action<bool> callback)
     {
         Reports.Add(achievementId + " " + percent);

@@ -50,6 +50,8 @@ namespace Soomla.Profile
 
         private static readonly HashSet<Provider> loggedIn = new HashSet<Provider>();
 
+        static SoomlaProfile() => EngineHost.ResetDone += () => { Posts.Clear(); loggedIn.Clear(); };
+
         public static void Initialize() { }
 
         public static bool IsLoggedIn(Provider provider) => loggedIn.Contains(provider);

@@ -26,6 +26,9 @@ namespace Soomla.Store
 
     public static class StoreEvents
     {
+        /// <summary>A reset (a new run of the app) drops the handlers of the run before.</summary>
+        static StoreEvents() => EngineHost.ResetDone += () => { foreach (var f in typeof(StoreEvents).GetFields()) f.SetValue(null, null); };
+
         public static Action OnSoomlaStoreInitialized;
         public static Action<VirtualCurrency, int, int> OnCurrencyBalanceChanged;
         public static Action<VirtualGood, int, int> OnGoodBalanceChanged;

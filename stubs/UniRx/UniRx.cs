@@ -195,14 +195,18 @@ namespace UniRx
             Wrap(Rx.Create<long>(observer =>
             {
                 long frame = 0;
-                Action tick = () => observer.OnNext(frame++);
+                Action tick = () => observer.OnNext(frame++), stop = null;
                 if (fixedUpdate) UnityEngine.EngineHost.FixedUpdated += tick;
                 else UnityEngine.EngineHost.FrameUpdated += tick;
-                return () =>
+                // EngineHost.Reset ends every frame subscription, as a new player process would.
+                stop = () =>
                 {
                     if (fixedUpdate) UnityEngine.EngineHost.FixedUpdated -= tick;
                     else UnityEngine.EngineHost.FrameUpdated -= tick;
+                    UnityEngine.EngineHost.ResetDone -= stop;
                 };
+                UnityEngine.EngineHost.ResetDone += stop;
+                return stop;
             }));
 
         public static global::IObservable<long> EveryUpdate() => Every(false);

@@ -64,6 +64,7 @@ namespace UnityEngine
                 RunCoroutines(false, false);
                 Raise(FrameUpdated);
                 ForEachStarted("LateUpdate");
+                Renderer.SendVisibility();
                 RunCoroutines(true, false);
                 for (int i = 0; i < pendingDestroy.Count; i++)
                     if (pendingDestroy[i].at <= time) { var o = pendingDestroy[i].obj; pendingDestroy.RemoveAt(i--); DestroyNow(o); }

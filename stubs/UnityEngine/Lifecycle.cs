@@ -123,12 +123,13 @@ namespace UnityEngine
             for (var t = c.GetType(); t != null && !IsBuiltIn(t); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!Serialized(f) || f.IsDefined(typeof(HideInInspector), false) || f.GetValue(c) is not null) continue;
+                    if (!Serialized(f) || f.GetValue(c) is not null) continue;
                     var ft = f.FieldType;
                     object v = null;
+                    // Serialized arrays and lists are never null, hidden or not; hidden references stay unset.
                     if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(ft);
-                    else if (depth < MaxDepth) v = Make(ft, f.Name, c.gameObject, depth + 1);
+                    else if (depth < MaxDepth && !f.IsDefined(typeof(HideInInspector), false)) v = Make(ft, f.Name, c.gameObject, depth + 1);
                     if (v != null) f.SetValue(c, v);
                 }
         }

@@ -1,4 +1,4 @@
-// Stands in for Unity's 3D physics: Rigidbody motion and collider overlap tests sending OnTriggerEnter/OnCollisionEnter once per new contact.
+// Stands in for Unity's 3D physics: Rigidbody motion (velocity, forces, drag) and collider overlap tests sending OnTriggerEnter/OnCollisionEnter once per new contact.
 using System;
 using System.Collections.Generic;
 
@@ -90,7 +90,11 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 foreach (var c in go.components.ToArray())
                 {
-                    if (c is Rigidbody rb && !rb.isKinematic && !rb.destroyed) rb.transform.position += rb.velocity * dt;
+                    if (c is Rigidbody rb && !rb.isKinematic && !rb.destroyed)
+                    {
+                        rb.velocity *= Mathf.Clamp01(1 - rb.drag * dt);
+                        rb.transform.position += rb.velocity * dt;
+                    }
                     if (c is Collider col && col.enabled && !col.destroyed) colliders.Add(col);
                 }
             }

@@ -62,6 +62,23 @@ namespace UnityEngine
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
         public int sortingOrder { get; set; }
         public bool isVisible => isActiveAndEnabled;
+        private bool inView;
+
+        /// <summary>After LateUpdate: OnBecameVisible/OnBecameInvisible to each active renderer's object as its bounds enter or leave the main camera's view.</summary>
+        internal static void SendVisibility()
+        {
+            var camera = Camera.main;
+            if (!camera) return;
+            foreach (var r in FindObjectsOfType<Renderer>())
+            {
+                if (!r.isActiveAndEnabled) continue;
+                Vector3 min = camera.WorldToScreenPoint(r.bounds.min), max = camera.WorldToScreenPoint(r.bounds.max);
+                var inView = max.x >= 0 && min.x <= camera.pixelWidth && max.y >= 0 && min.y <= camera.pixelHeight;
+                if (inView == r.inView) continue;
+                r.inView = inView;
+                r.gameObject.SendMessage(inView ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
+            }
+        }
     }
     public class MeshRenderer : Renderer { }
     public class TrailRenderer : Renderer { public float time { get; set; } = 5f; public void Clear() { } }

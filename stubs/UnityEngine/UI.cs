@@ -76,7 +76,9 @@ namespace UnityEngine.UI
         public Navigation navigation { get; set; } = Navigation.defaultNavigation;
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
         public AnimationTriggers animationTriggers { get; set; } = new AnimationTriggers();
-        public Graphic targetGraphic { get; set; }
+        private Graphic _targetGraphic;
+        /// <summary>A scene's button has the Image beside it as its target graphic.</summary>
+        public Graphic targetGraphic { get => _targetGraphic ?? (_targetGraphic = GetComponent<Image>()); set => _targetGraphic = value; }
         public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
         public Animator animator => GetComponent<Animator>();
         public virtual bool IsInteractable() => interactable;

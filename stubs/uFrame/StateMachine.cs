@@ -58,7 +58,22 @@ namespace Invert.StateMachine
 
         public virtual void Compose(List<State> states) { }
 
-        public void Transition(StateTransition transition) => Value = transition.To;
+        private readonly List<State> next = new List<State>();
+
+        /// <summary>The state once the transitions still waiting (see Transition) are made: the one triggers fire from.</summary>
+        internal State Latest => next.Count > 0 ? next[next.Count - 1] : Value;
+
+        /// <summary>
+        /// Moves to the transition's state. One asked for while subscribers are still being told of
+        /// a state (a subscriber's command) waits until all have been, so each sees the states in order.
+        /// </summary>
+        public void Transition(StateTransition transition)
+        {
+            next.Add(transition.To);
+            if (next.Count > 1) return;
+            try { while (next.Count > 0) { Value = next[0]; next.RemoveAt(0); } }
+            finally { next.Clear(); }
+        }
 
         public void SetState(string stateName)
         {
@@ -79,7 +94,7 @@ namespace Invert.StateMachine
         public StateMachine StateMachine { get; }
         public string Name { get; }
 
-        public void OnNext(Unit value) => StateMachine.Value?.Trigger(this);
+        public void OnNext(Unit value) => StateMachine.Latest?.Trigger(this);
         public void OnError(Exception error) { }
         public void OnCompleted() { }
 

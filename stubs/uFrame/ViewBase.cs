@@ -14,8 +14,10 @@ namespace UFrame.MVVM
         private static ViewModel pendingModel;
 
         private readonly List<IDisposable> bindings = new List<IDisposable>();
+        /// <summary>What was tied to the view outside its Bind (e.g. by its components as they are enabled): disposed with the view, not with its model.</summary>
+        private readonly List<IDisposable> lifetime = new List<IDisposable>();
         private ViewModel model;
-        private bool started, bound, firstRealEnableDone;
+        private bool started, bound, binding, firstRealEnableDone;
 
         /// <summary>Setting another model on a started view unbinds the old one and binds the new one.</summary>
         public ViewModel ViewModelObject
@@ -68,7 +70,13 @@ namespace UFrame.MVVM
 
         public virtual void OnDisable() { }
         public virtual void Update() { }
-        public virtual void OnDestroy() => UnbindView();
+        public virtual void OnDestroy()
+        {
+            UnbindView();
+            var old = lifetime.ToArray();
+            lifetime.Clear();
+            foreach (var disposable in old) disposable.Dispose();
+        }
 
         /// <summary>
         /// Once, at Awake: a view with no model gets one (after the scene manager has set the scene
@@ -99,9 +107,9 @@ namespace UFrame.MVVM
 
         private void BindView()
         {
-            bound = true;
-            Bind();
-            AfterBind();
+            bound = binding = true;
+            try { Bind(); AfterBind(); }
+            finally { binding = false; }
             FirstRealEnable();
         }
 
@@ -114,7 +122,7 @@ namespace UFrame.MVVM
             foreach (var binding in old) binding.Dispose();
         }
 
-        public void AddBinding(IDisposable binding) => bindings.Add(binding);
+        public void AddBinding(IDisposable binding) => (this.binding ? bindings : lifetime).Add(binding);
 
         /// <summary>
         /// Makes a child view for the model from the Resources prefab named after it ("ShipViewModel"

@@ -1,0 +1,161 @@
+using System;
+using System.Linq;
+using Soomla.Store;
+using UnityEngine;
+using ValdaRix.Enums;
+using Xunit;
+
+public class BackendTests : GameTest
+{
+    // The player's own start: the splash, the log-in scene, then the menu.
+    public BackendTests() : base(Scenes.Loading, 300) { }
+
+    private static string Token => PlayerPrefs.GetString("obvador_token");
+
+    private static Newtonsoft.Json.Linq.JObject ServerUser => GameServer.Server.GetUser(Token);
+
+    [Fact]
+    public void LogsInByDeviceAddsGoogleAndLogsInByGoogle()
+    {
+        // J53: started with no Play Games sign-in, the game logs in by device.
+        Type("click Canvas/SocialPlatformRoot/SignOutButton");
+        Game.Start(Scenes.Loading);
+        EngineHost.Run(300);
+        var id = (string)ServerUser["_id"];
+        Assert.NotNull((string)ServerUser["providerIds"]["device"]);
+        Assert.Null(ServerUser["providerIds"]["google"]);
+
+        // Signed in to Play Games (the achievements screen asks for it), Google is added to that user.
+        Type("click Canvas/SocialPlatformRoot/AchievementsButton");
+        ThisObvador.Instance.Login(ObvadorProvider.Google);
+        Type("frames 30");
+        Assert.Equal("local-player", (string)ServerUser["providerIds"]["google"]);
+
+        // Logged out, the Google log-in finds the same user.
+        ThisObvador.Instance.Logout();
+        ThisObvador.Instance.Login(ObvadorProvider.Google);
+        Type("frames 30");
+        Assert.Equal(id, ThisObvador.Instance.LoggedInUser._id);
+        Assert.Equal(id, (string)ServerUser["_id"]);
+        Assert.Single(GameServer.Server.Users);
+    }
+
+    [Fact]
+    public void GameDataIsSanitisedCachedAndUsedWhenOffline()
+    {
+        // J54: the server's user had no user data; the defaults gave it the starting ship and currency.
+        var data = ThisObvador.Instance.GameData;
+        ThisObvador.Instance.SyncData();
+        Type("frames 10");
+        Assert.Equal(data.StartingCurrency, (int)ServerUser["UserData"]["Currency"]);
+        Assert.NotEmpty(data.LoggedInUser.UserData.OwnedShips);
+        Assert.Contains("\"StartingCurrency\"", PlayerPrefs.GetString("game_data"));
+
+        // Restarted with no server: the cached data is loaded.
+        UnityEngine.Object.Destroy(ThisObvador.Instance.gameObject);
+        GameServer.Server.Stop();
+        EngineHost.LoadScene(Scenes.MainMenu, false);
+        EngineHost.Run(60);
+        Assert.NotSame(data, ThisObvador.Instance.GameData);
+        Assert.Equal(data.LoggedInUser._id, ThisObvador.Instance.GameData.LoggedInUser._id);
+        Assert.Equal(data.StartingCurrency, ThisObvador.Instance.CurrencyBalance);
+    }
+
+    [Fact]
+    public void UserDataSyncsOnPauseEveryIntervalAfterReLoginAndOnQuit()
+    {
+        // J55: on pause, every 7 s once AutoSync is on, after a re-login, and on quit.
+        var obvador = ThisObvador.Instance;
+        obvador.AddCurrency(5);
+        obvador.OnApplicationPause(true);
+        Type("frames 10");
+        Assert.Equal(obvador.CurrencyBalance, (int)ServerUser["UserData"]["Currency"]);
+
+        obvador.AutoSync = true;
+        obvador.SyncData();
+        Type("frames 10");
+        obvador.AddCurrency(7);
+        Type("seconds 7.5");
+        Assert.Equal(obvador.CurrencyBalance, (int)ServerUser["UserData"]["Currency"]);
+
+        // A token the server no longer knows: log in again and sync once more.
+        PlayerPrefs.SetString("obvador_token", "stale");
+        obvador.AddCurrency(11);
+        obvador.SyncData();
+        Type("frames 30");
+        Assert.NotEqual("stale", Token);
+        Assert.Equal(obvador.CurrencyBalance, (int)ServerUser["UserData"]["Currency"]);
+
+        obvador.AddCurrency(13);
+        Type("quit");
+        EngineHost.Run(10);
+        Assert.Equal(obvador.CurrencyBalance, (int)ServerUser["UserData"]["Currency"]);
+    }
+
+    [Fact]
+    public void StartAndEventsReachAppManFacebookPushAndHighway()
+    {
+        // J56, J57, J58, J60: what the start and one event report (ThisObvador sets no Flurry key, so Flurry hears nothing).
+        Type("click Canvas/SocialPlatformRoot/AchievementsButton", "frames 10");
+        var calls = GameServer.Server.AppManCalls;
+        Assert.Contains(calls, c => c.StartsWith("POST users/public/install"));
+        // The session for the logged-in user, with the organic install's referrer AppsFlyer answered.
+        Assert.Contains(calls, c => c.StartsWith("POST users/public/token") && c.Contains(ThisObvador.Instance.LoggedInUser._id) && c.Contains("\"referrer\":{"));
+        Assert.Contains(calls, c => c.StartsWith("POST users/report/ShowAchievements"));
+        Assert.Contains(calls, c => c.StartsWith("POST users/batch/set"));
+        Assert.Contains("LogEvent ShowAchievements", FB.Calls);
+        Assert.Equal("local-push-token", (string)ServerUser["push"]["registrationId"]);
+        Assert.True(Soomla.Highway.SoomlaHighway.Initialized);
+    }
+
+    [Fact]
+    public void ReplayIsRecordedWithTheGameStateAndPlayedBackFromGameOver()
+    {
+        // J52: a gamepad connected while level 1 loads turns replays on.
+        GameSessionStats.LevelStreak = 0;
+        Type("click Canvas/Main/PlayButton", "frames 1", "joysticks 1", "seconds 5");
+        var root = Root<GameRootViewModel>("GameRoot");
+        Assert.IsType<Playing>(root.GameState);
+        Assert.True(Everyplay.IsRecording());
+
+        // Lost: the recording stops, tagged with the level.
+        foreach (var player in root.Players.ToArray()) player.GetHit.Execute(player.Ship.MaxHealth);
+        Type("seconds 1.1");
+        Assert.IsType<GameOver>(root.GameState);
+        Assert.False(Everyplay.IsRecording());
+        Assert.Equal("SetMetadata level_number=1", Everyplay.Calls.Last());
+
+        // Retried: a new recording, paused and resumed with the game.
+        Type("click Canvas/GameOver/RetryButton", "seconds 5");
+        Assert.True(Everyplay.IsRecording());
+        Type("click Canvas/PauseButton", "frames 2");
+        Assert.True(Everyplay.IsPaused());
+        Type("click Canvas/PauseMenu/ResumeButton", "seconds 3");
+        Assert.True(Everyplay.IsRecording());
+        Assert.False(Everyplay.IsPaused());
+
+        // Lost again (the popup's own start-up hid the replay button on its first showing): played back.
+        foreach (var player in root.Players.ToArray()) player.GetHit.Execute(player.Ship.MaxHealth);
+        Type("seconds 1.1", "click Canvas/GameOver/ReplayButton");
+        Assert.Equal("PlayLastRecording", Everyplay.Calls.Last());
+    }
+
+    [Fact]
+    public void MarketPurchaseIsReported()
+    {
+        // J59: only a purchase the market answered paid is reported.
+        const string buy = "click Canvas/Shop/ShopRoot/CurrencyPage/Items/CrystalPack[1]/BuyButton";
+        Type("click Canvas/Main/ShopButton", "frames 30", buy, "frames 10");
+        Assert.DoesNotContain(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/purchase"));
+
+        SoomlaStore.TestMarketAnswersPaid = true;
+        try
+        {
+            Type(buy, "frames 10");
+        }
+        finally { SoomlaStore.TestMarketAnswersPaid = false; }
+        Assert.Contains(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/purchase") && c.Contains("crystals_10000"));
+        Assert.Contains(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/report/Purchased_crystals_10000"));
+        Assert.Contains(OneSignal.Calls, c => c.StartsWith("SendPurchase 0.99"));
+    }
+}

@@ -1,0 +1,172 @@
+using System.Linq;
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>A level's end (jobs J46–J51) and party mode (J07), played from the menu through typed input.</summary>
+public class LevelEndTests : GameTest
+{
+    // The level streak is a static of the game's: it outlives the engine's reset between tests.
+    public LevelEndTests() => GameSessionStats.LevelStreak = 0;
+
+    private static GameRootViewModel GameRoot => Root<GameRootViewModel>("GameRoot");
+
+    private static string TextOf(string path) => Find(path).GetComponent<Text>().text;
+
+    private static string[] Unlocked => GameRoot.UnlockedItems.Select(i => i.ItemId).ToArray();
+
+    /// <summary>The menu's Play starts a new user's level 1; the countdown ends in play.</summary>
+    private static void PlayFirstLevel()
+    {
+        Type("click Canvas/Main/PlayButton", "seconds 5");
+        Assert.IsType<Playing>(GameRoot.GameState);
+    }
+
+    /// <summary>
+    /// Stands in for shooting the level's enemies down: once they have all come in, each one the
+    /// ship has not shot yet takes a deadly hit through its own GetHit command; then the
+    /// half-second completion check runs.
+    /// </summary>
+    private static void ShootDownTheEnemies()
+    {
+        Type("seconds 1.3");
+        foreach (var enemy in GameRoot.Enemies.ToArray()) enemy.GetHit.Execute(enemy.Ship.MaxHealth);
+        Type("seconds 0.6");
+    }
+
+    private static void ShootDownThePlayers()
+    {
+        foreach (var player in GameRoot.Players.ToArray()) player.GetHit.Execute(player.Ship.MaxHealth);
+    }
+
+    /// <summary>Levels 1 to 3, continuing past the unlocked items of levels 1 and 3.</summary>
+    private static void CompleteTheFirstSeries()
+    {
+        PlayFirstLevel();
+        ShootDownTheEnemies();
+        Assert.Equal(new[] { "Cruiser", "SpartanLaser" }, Unlocked);
+        Type("click Canvas/UnlockedItems/ContinueButton", "seconds 5");
+        ShootDownTheEnemies();
+        // Nothing unlocks at level 2: level 3 starts at once, from inside level 2's completion.
+        Assert.Equal(3, GameRoot.CurrentLevelNumber);
+        Type("seconds 5");
+        Assert.IsType<Playing>(GameRoot.GameState);
+        ShootDownTheEnemies();
+        // Every third level waits 3 s for its big message.
+        Assert.Empty(Unlocked);
+        Type("seconds 3");
+    }
+
+    [Fact]
+    public void CompletedLevelsUnlockTheirItemsAndTheThirdSavesTheCheckpoint()
+    {
+        CompleteTheFirstSeries();
+        Assert.Equal(new[] { "Destroyer" }, Unlocked);
+        Assert.Equal(3, GameSessionStats.LevelStreak);
+        // Checkpoint 3 stores level 4.
+        Assert.Equal(4, ThisObvador.Instance.LoggedInUser.UserData.CurrentLevel);
+    }
+
+    [Fact]
+    public void UnlockedItemsScreenShowsTheItemsAndItsContinueStartsTheNextLevel()
+    {
+        PlayFirstLevel();
+        ShootDownTheEnemies();
+        var shown = Game.Show("Canvas/UnlockedItems");
+        Assert.Contains("\"Cruiser\"", shown);
+        Assert.Contains("\"Spartan Laser\"", shown);
+        Type("click Canvas/UnlockedItems/ContinueButton", "frames 1");
+        Assert.Null(Find("Canvas/UnlockedItems"));
+        Assert.Empty(Unlocked);
+        Assert.Equal(2, GameRoot.CurrentLevelNumber);
+        Assert.IsType<Countdown>(GameRoot.GameState);
+    }
+
+    [Fact]
+    public void ThirdLevelWinsTheSeriesReportsAchievementsAndScoresAndSyncsTheUser()
+    {
+        CompleteTheFirstSeries();
+        Type("click Canvas/UnlockedItems/ContinueButton", "frames 10");
+        Assert.IsType<GameWon>(GameRoot.GameState);
+        Assert.Equal("STAGE COMPLETED!", TextOf("Canvas/StageCompleted/Title"));
+        Assert.Contains(AchievementID.FirstWin.Name, ThisObvador.Instance.LoggedInUser.UserData.UnlockedAchievementIDs);
+        Assert.Contains("YOUR_LEVEL_LEADERBOARD_ID 3", PlayGamesPlatform.Instance.Scores);
+        Assert.Equal(4, (int)GameServer.Server.Users.Single()["UserData"]["CurrentLevel"]);
+        Type("click Canvas/StageCompleted/ContinueButton", "frames 1");
+        Assert.Equal(4, GameRoot.CurrentLevelNumber);
+        Assert.IsType<Countdown>(GameRoot.GameState);
+    }
+
+    [Fact]
+    public void LosingShowsTheGameOverStatsAndItsQuitReturnsToTheMenu()
+    {
+        PlayFirstLevel();
+        Type("seconds 1.5");
+        var enemy = GameRoot.Enemies[0];
+        enemy.GetHit.Execute(enemy.Ship.MaxHealth);
+        ShootDownThePlayers();
+        Type("seconds 1.1");
+        Assert.IsType<GameOver>(GameRoot.GameState);
+        Assert.Equal("LEVEL 1 FAILED!", TextOf("Canvas/GameOver/Title"));
+        Assert.Equal("1", TextOf("Canvas/GameOver/EnemiesKilled"));
+        Type("click Canvas/GameOver/QuitButton", "frames 10");
+        Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
+        Assert.NotNull(Find("Canvas/Main/PlayButton"));
+    }
+
+    [Fact]
+    public void PauseStopsTimeItsCancelResumesAndItsQuitReturnsToTheMenu()
+    {
+        PlayFirstLevel();
+        Type("click Canvas/PauseButton", "seconds 1");
+        Assert.IsType<Paused>(GameRoot.GameState);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Contains("<b>1</b>", TextOf("Canvas/PauseMenu/Level"));
+        Type("button Cancel down", "frames 1", "button Cancel up", "frames 1");
+        Assert.IsType<Playing>(GameRoot.GameState);
+        Assert.Null(Find("Canvas/PauseMenu"));
+        Type("seconds 3");
+        Assert.Equal(1f, Time.timeScale);
+        Type("click Canvas/PauseButton", "seconds 1", "click Canvas/PauseMenu/QuitButton", "frames 10");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
+        Assert.NotNull(Find("Canvas/Main/PlayButton"));
+    }
+
+    [Fact]
+    public void RetryRestartsTheLevelWithNewPlayersAndEnemies()
+    {
+        PlayFirstLevel();
+        var firstEnemies = GameRoot.CurrentLevel.Enemies.ToArray();
+        ShootDownThePlayers();
+        Type("seconds 1.1", "click Canvas/GameOver/RetryButton", "frames 1");
+        Assert.IsType<Countdown>(GameRoot.GameState);
+        Assert.Null(Find("Canvas/GameOver"));
+        Assert.Empty(GameRoot.Players);
+        Assert.Equal(1, GameRoot.CurrentLevelNumber);
+        Assert.DoesNotContain(GameRoot.CurrentLevel.Enemies, firstEnemies.Contains);
+        Type("seconds 5");
+        Assert.IsType<Playing>(GameRoot.GameState);
+        Assert.Single(GameRoot.Players);
+    }
+
+    [Fact]
+    public void PartyModePutsEachGamepadPlayerInItsOwnGroupAndRevivesTheDead()
+    {
+        Type("joysticks 2", "click Canvas/Main/PlayButton", "frames 60", "click Canvas/Play/PlayButtons/PartyModeButton", "seconds 1");
+        Assert.Equal(Scenes.PartyMode, Application.loadedLevelName);
+        Assert.Equal("PARTY MODE!!!", TextOf("Canvas/Countdown/Level/LevelLabel"));
+        Type("seconds 4");
+        Assert.True(GameRoot.IsPartyMode);
+        Assert.Equal(new[] { 1, 2 }, GameRoot.Players.Select(p => p.Group).ToArray());
+        Assert.Empty(GameRoot.Enemies);
+        var first = GameRoot.Players[0];
+        first.GetHit.Execute(first.Ship.MaxHealth);
+        Assert.True(first.IsTargeterDead);
+        Type("seconds 1.1");
+        Assert.False(first.IsTargeterDead);
+        Assert.Equal(first.Ship.MaxHealth, first.Ship.Health);
+        Assert.IsType<Playing>(GameRoot.GameState);
+    }
+}
