@@ -1,5 +1,6 @@
-// Stands in for uFrame 1.x commands: run the controller's handler, then tell subscribers (state-machine triggers, bindings).
+// Stands in for uFrame 1.x commands: fire the state-machine triggers, run the controller's handler, then tell the other subscribers (bindings).
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using UniRx;
 
@@ -29,9 +30,14 @@ namespace UFrame.MVVM
 
         protected void Run(Delegate handler, Action call)
         {
+            // The state moves first: handlers test the state their command has led to (e.g.
+            // PowerUpController.DeActivate, TargeterController.GetHit on a targeter at Idle); the
+            // …Executed bindings hear of the command after its handler.
+            var subscribers = observers.ToArray();
+            foreach (var trigger in subscribers.OfType<Invert.StateMachine.StateMachineTrigger>()) trigger.OnNext(Unit.Default);
             (handler?.Target as Controller)?.EnsureInjected();
             call();
-            foreach (var observer in observers.ToArray()) observer.OnNext(Unit.Default);
+            foreach (var observer in subscribers.Where(o => !(o is Invert.StateMachine.StateMachineTrigger))) observer.OnNext(Unit.Default);
         }
     }
 
