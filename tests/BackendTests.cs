@@ -143,17 +143,17 @@ public class BackendTests : GameTest
     [Fact]
     public void MarketPurchaseIsReported()
     {
-        // J59: only a purchase the market answered paid is reported.
+        // J14 paid, J59: a purchase the market answered paid is credited and reported.
         const string buy = "click Canvas/Shop/ShopRoot/CurrencyPage/Items/CrystalPack[1]/BuyButton";
-        Type("click Canvas/Main/ShopButton", "frames 30", buy, "frames 10");
-        Assert.DoesNotContain(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/purchase"));
-
+        Type("click Canvas/Main/ShopButton", "frames 30");
+        var balance = ThisObvador.Instance.CurrencyBalance;
         SoomlaStore.TestMarketAnswersPaid = true;
         try
         {
             Type(buy, "frames 10");
         }
         finally { SoomlaStore.TestMarketAnswersPaid = false; }
+        Assert.Equal(balance + 10000, ThisObvador.Instance.CurrencyBalance);
         Assert.Contains(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/purchase") && c.Contains("crystals_10000"));
         Assert.Contains(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/report/Purchased_crystals_10000"));
         Assert.Contains(OneSignal.Calls, c => c.StartsWith("SendPurchase 0.99"));

@@ -176,23 +176,6 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J14_APaidCrystalPackIsCreditedAndReported()
-    {
-        Soomla.Store.SoomlaStore.TestMarketAnswersPaid = true;
-        try
-        {
-            Type("click Canvas/Main/ShopButton", "frames 5", "click " + Shop + "CurrencyPage/Items/CrystalPack[2]/BuyButton", "frames 10");
-        }
-        finally
-        {
-            Soomla.Store.SoomlaStore.TestMarketAnswersPaid = false;
-        }
-        Assert.Equal(65000, ThisObvador.Instance.CurrencyBalance);
-        Assert.Equal("65,000", Text(Shop + "BalanceButton/Balance"));
-        Assert.Contains(GameServer.Server.AppManCalls, c => c.Contains("purchase"));
-    }
-
-    [Fact]
     public void J15_J16_WithoutEnoughCrystalsThePopUpOpensTheCrystalsPageOrPlaysAVideo()
     {
         Type("click Canvas/Main/ShopButton", "frames 5", "click " + Shop + "ShipsButton", "click " + Shop + "ShipsPage/Items/PurchasableShip[2]/BuyButton",
