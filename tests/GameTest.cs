@@ -20,6 +20,17 @@ public abstract class GameTest : IDisposable
         foreach (var line in lines) Game.Execute(line);
     }
 
+    /// <summary>Types the lines; answers what the game printed meanwhile (its log).</summary>
+    protected static string Logged(params string[] lines)
+    {
+        var output = new System.IO.StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try { Type(lines); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
     protected static GameObject Find(string path) => Game.Find(path);
 
     protected static T Root<T>(string name) where T : class => UFrame.MVVM.GameManager.Container.Resolve<T>(name);

@@ -90,11 +90,14 @@ public class ShopTests : GameTest
     public void J09_J10_BuyingTheNextWeaponAndEquippingItIsSavedOnLeaving()
     {
         // One gamepad: the customise button opens player 1's ship.
-        Type("joysticks 1", "click Canvas/Main/CustomizeShipButton", "frames 5");
+        var log = Logged("joysticks 1", "click Canvas/Main/CustomizeShipButton", "frames 5");
         Assert.Equal("Fighter", Customization.EquippedShip.ItemId);
         Assert.Equal("Rockets Lv.1", Text(Custom + "NextWeapon/NameLabel"));
 
-        Type("click " + Custom + "NextWeapon/BuyButton", "frames 2");
+        // The pooled cards bind to their items only: no error on opening or after a purchase.
+        log += Logged("click " + Custom + "NextWeapon/BuyButton", "frames 2");
+        Assert.DoesNotContain("Error", log);
+        Assert.DoesNotContain("Exception", log);
         Assert.Equal(new[] { "Blaster", "Rockets" }, Data.OwnedWeaponNames);
         Assert.Equal(6000, ThisObvador.Instance.CurrencyBalance);
         Assert.Equal("SpartanLaser", Customization.NextWeapon.ItemId);

@@ -7,7 +7,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelfFlag = true, keepOnLoad, isAsset, building;
+        internal bool activeSelfFlag = true, keepOnLoad, isAsset, building, cloned;   // cloned: made by Instantiate
         internal int placeholderDepth = -1;   // >= 0: scene or placeholder object, fills its components' reference fields
         private readonly RectTransform _transform;
 

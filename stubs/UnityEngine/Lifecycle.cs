@@ -196,7 +196,7 @@ namespace UnityEngine
 
         private static GameObject CopyTree(GameObject src, GameObject parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name) { building = parent == null, activeSelfFlag = src.activeSelfFlag, layer = src.layer, tag = src.tag, placeholderDepth = src.placeholderDepth };
+            var go = new GameObject(src.name) { building = parent == null, cloned = true, activeSelfFlag = src.activeSelfFlag, layer = src.layer, tag = src.tag, placeholderDepth = src.placeholderDepth };
             map[src] = go;
             var st = (RectTransform)src.transform; var dt = (RectTransform)go.transform;
             map[st] = dt;

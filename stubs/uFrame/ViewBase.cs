@@ -17,7 +17,7 @@ namespace UFrame.MVVM
         /// <summary>What was tied to the view outside its Bind (e.g. by its components as they are enabled): disposed with the view, not with its model.</summary>
         private readonly List<IDisposable> lifetime = new List<IDisposable>();
         private ViewModel model;
-        private bool started, bound, binding, firstRealEnableDone;
+        private bool awoken, started, bound, binding, firstRealEnableDone;
 
         /// <summary>Setting another model on a started view unbinds the old one and binds the new one.</summary>
         public ViewModel ViewModelObject
@@ -28,7 +28,7 @@ namespace UFrame.MVVM
                 if (ReferenceEquals(model, value)) return;
                 UnbindView();
                 model = value;
-                if (started && model != null) BindView();
+                if ((started || awoken) && model != null) { started = true; BindView(); }
             }
         }
 
@@ -55,7 +55,13 @@ namespace UFrame.MVVM
         public virtual void AfterBind() { }
         protected virtual void OnFirstRealEnable() { }
 
-        public virtual void Awake() => StartUp();
+        /// <summary>A view on an instantiated object gets its model at Awake but binds when its maker hands it one, or at Start.</summary>
+        public virtual void Awake()
+        {
+            awoken = true;
+            if (gameObject.cloned && pendingModel == null) MakeModel();
+            else StartUp();
+        }
         public virtual void Start() => StartUp();
 
         public virtual void OnEnable() => FirstRealEnable();
@@ -78,14 +84,18 @@ namespace UFrame.MVVM
             foreach (var disposable in old) disposable.Dispose();
         }
 
-        /// <summary>
-        /// Once, at Awake: a view with no model gets one (after the scene manager has set the scene
-        /// up) from CreateModel and InitializeViewModel; then Bind and AfterBind.
-        /// </summary>
+        /// <summary>Once, at Awake (or Start): the view's model, then Bind and AfterBind.</summary>
         private void StartUp()
         {
             if (started) return;
             started = true;
+            MakeModel();
+            if (model != null) BindView();
+        }
+
+        /// <summary>A view with no model gets one (after the scene manager has set the scene up) from CreateModel and InitializeViewModel.</summary>
+        private void MakeModel()
+        {
             if (model == null && pendingModel != null && ViewModelType.IsInstanceOfType(pendingModel))
             {
                 model = pendingModel;
@@ -102,7 +112,6 @@ namespace UFrame.MVVM
                     model = created;
                 }
             }
-            if (model != null) BindView();
         }
 
         private void BindView()
