@@ -123,7 +123,8 @@ public class LevelEndTests : GameTest
         Assert.IsType<Paused>(GameRoot.GameState);
         Assert.Equal(0f, Time.timeScale);
         Assert.Contains("<b>1</b>", TextOf("Canvas/PauseMenu/Level"));
-        Type("button Cancel down", "frames 1", "button Cancel up", "frames 1");
+        // Escape is the "Cancel" button, as Unity's default input settings bind it.
+        Type("key Escape");
         Assert.IsType<Playing>(GameRoot.GameState);
         Assert.Null(Find("Canvas/PauseMenu"));
         Type("seconds 3");

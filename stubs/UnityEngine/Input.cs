@@ -22,9 +22,11 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => Is(keys, key.ToString());
         public static bool GetKeyDown(KeyCode key) => Went(keys, key.ToString(), true);
         public static bool GetKeyUp(KeyCode key) => Went(keys, key.ToString(), false);
-        public static bool GetButton(string buttonName) => Is(buttons, buttonName);
-        public static bool GetButtonDown(string buttonName) => Went(buttons, buttonName, true);
-        public static bool GetButtonUp(string buttonName) => Went(buttons, buttonName, false);
+        public static bool GetButton(string buttonName) => Is(buttons, buttonName) || Is(keys, Key(buttonName));
+        public static bool GetButtonDown(string buttonName) => Went(buttons, buttonName, true) || Went(keys, Key(buttonName), true);
+        public static bool GetButtonUp(string buttonName) => Went(buttons, buttonName, false) || Went(keys, Key(buttonName), false);
+        /// <summary>The key the default input settings bind to the button: Escape is "Cancel".</summary>
+        private static string Key(string buttonName) => buttonName == "Cancel" ? nameof(KeyCode.Escape) : "";
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
         public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static bool anyKeyDown
