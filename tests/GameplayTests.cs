@@ -113,12 +113,12 @@ public class GameplayTests : GameTest
     public void J32_J33_ShotsHitTheOtherSideAndTheKillsCountIntoTheUsersTotal()
     {
         PlayFirstLevel(4f);
-        Type("seconds 1");
+        Type("seconds 0.25");
         // The player's blaster fires at its target: the shot flies from the ship and the weapon cools down.
         var shot = Object.FindObjectsOfType<ShotView>().First(s => s.Shooter == ViewOf(Player));
         Assert.True(shot.ShotSpeed.magnitude > 0);
 
-        Type("seconds 5");
+        Type("seconds 5.75");
         var user = ThisObvador.Instance.LoggedInUser.UserData;
         Assert.True(Player.Kills > 0);
         Assert.Equal(Player.Kills, user.TotalKills);
@@ -126,5 +126,7 @@ public class GameplayTests : GameTest
         Assert.True(GameRoot.CurrentLevel.Enemies.Where(e => e.IsTargeterDead).All(e => e.LastHitter == Player));
         // The enemies' shots took some of the player's health.
         Assert.True(Player.Ship.Health < Player.Ship.MaxHealth);
+        // A shot that missed went back to its pool at the screen's border.
+        Assert.All(Object.FindObjectsOfType<ShotView>(), s => Assert.True(Mathf.Abs(s.transform.position.x) < 20 && Mathf.Abs(s.transform.position.y) < 12));
     }
 }
