@@ -176,6 +176,9 @@ public static partial class Scenes
         Button("InviteButton", facebook.transform, () => facebook.ExecuteCommand(facebook.FacebookRoot.SendInvites));
         Button("ShareButton", facebook.transform, () => facebook.ExecuteCommand(facebook.FacebookRoot.Share));
         Button("FacebookButton", main.transform, () => { facebook.SetVisibility(true); facebook.ExecuteCommand(facebook.FacebookRoot.Init); });
+        // Hidden until its button shows it; its animator's show/hide clip ends in OnAnimationEdge.
+        OnAnimation(facebook.Animator = facebook.gameObject.AddComponent<Animator>(), "IsShown", facebook.OnAnimationEdge);
+        facebook.gameObject.SetActive(false);
         Add<HighwayInitializer>("HighwayInitializer");
         root.OtherMenuItems = new[] { play, shop, customize, players, login, signIn };
         // The menus bind to MainMenuRoot at their Awake, before the root's Awake hides them.

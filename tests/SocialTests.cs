@@ -30,6 +30,10 @@ public class SocialTests : GameTest
         var before = ThisObvador.Instance.CurrencyBalance;
         var facebook = Root<FacebookRootViewModel>("FacebookRoot");
 
+        // The panel shows on its button only, and Back hides it.
+        Assert.Null(Find("Canvas/FacebookRoot"));
+        Type("click Canvas/Main/FacebookButton", "key Escape", "frames 2");
+        Assert.Null(Find("Canvas/FacebookRoot"));
         Type("click Canvas/Main/FacebookButton", "click Canvas/FacebookRoot/LoginButton", "frames 30");
 
         Assert.True(FB.IsLoggedIn);
