@@ -83,7 +83,8 @@ public static partial class Scenes
     /// <summary>
     /// What the game scene's prefabs hold: the tags the collisions test; each targeter's view with
     /// its own transform and body, and its targeting strategy (needed as the view is enabled);
-    /// the shots' views and trigger colliders; the health bar's sprite, the explosion's particles.
+    /// the shots' views and trigger colliders; the health bar's sprite, the explosion's particles;
+    /// the unlocked item's parts.
     /// </summary>
     private static void ShipPrefabs()
     {
@@ -121,6 +122,13 @@ public static partial class Scenes
         Shot<ShotView>("Shot");
         Shot<MissileView>("Missile");
         Shot<ShotView>("LaserBeam");
+
+        // An unlocked item shows its name and its turning visual; it has no buy button (its model, made with no controller, has no commands).
+        var unlocked = Resources.Load<GameObject>("UnlockedItem");
+        var item = unlocked.AddComponent<UnlockedItemView>();
+        item.ItemNameLabel = Part<Text>("ItemNameLabel", unlocked.transform);
+        item.VisualContainer = Part<RectTransform>("VisualContainer", unlocked.transform);
+        EngineHost.HoldOnlyWhatIsSet(unlocked);
     }
 
     /// <summary>

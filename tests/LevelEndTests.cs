@@ -76,6 +76,8 @@ public class LevelEndTests : GameTest
         var shown = Game.Show("Canvas/UnlockedItems");
         Assert.Contains("\"Cruiser\"", shown);
         Assert.Contains("\"Spartan Laser\"", shown);
+        // The items are shown only: no buy button, as their models have no commands.
+        Assert.DoesNotContain("BuyButton", shown);
         Type("click Canvas/UnlockedItems/ContinueButton", "frames 1");
         Assert.Null(Find("Canvas/UnlockedItems"));
         Assert.Empty(Unlocked);

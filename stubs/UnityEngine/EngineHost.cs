@@ -184,6 +184,9 @@ namespace UnityEngine
         /// <summary>Makes an object of the scene table: its components get blank placeholders for their unset references.</summary>
         public static GameObject CreateSceneObject(string name) => new GameObject(name) { placeholderDepth = 0 };
 
+        /// <summary>The prefab the host built holds only what it set: its unset references stay unset (arrays empty), with no blank placeholders.</summary>
+        public static void HoldOnlyWhatIsSet(GameObject prefab) => prefab.placeholderDepth = Placeholders.MaxDepth;
+
         public static void SetKey(KeyCode key, bool down) => Input.Set(key.ToString(), down, Input.keys);
         public static void SetButton(string name, bool down) => Input.Set(name, down, Input.buttons);
         public static void SetAxis(string name, float value) => Input.axes[name] = value;
