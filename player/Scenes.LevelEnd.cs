@@ -58,6 +58,8 @@ public static partial class Scenes
         view.Share = Add<RectTransform>("Share", t);
         ShareButtons(view.Share);
         Button("QuitButton", t, view.Quit);
+        // Active in the scene: its Start (which hides the replay button) runs at load, and the game's first state hides it.
+        view.gameObject.SetActive(true);
         return view;
     }
 }

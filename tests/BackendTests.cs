@@ -111,9 +111,9 @@ public class BackendTests : GameTest
     [Fact]
     public void ReplayIsRecordedWithTheGameStateAndPlayedBackFromGameOver()
     {
-        // J52: a gamepad connected while level 1 loads turns replays on.
+        // J52: with a gamepad, replays are on.
         GameSessionStats.LevelStreak = 0;
-        Type("click Canvas/Main/PlayButton", "frames 1", "joysticks 1", "seconds 5");
+        Type("joysticks 1", "click Canvas/Main/PlayButton", "frames 5", "click Canvas/Play/Levels/Scroll/Grid/Level[1]", "seconds 5");
         var root = Root<GameRootViewModel>("GameRoot");
         Assert.IsType<Playing>(root.GameState);
         Assert.True(Everyplay.IsRecording());
@@ -124,6 +124,7 @@ public class BackendTests : GameTest
         Assert.IsType<GameOver>(root.GameState);
         Assert.False(Everyplay.IsRecording());
         Assert.Equal("SetMetadata level_number=1", Everyplay.Calls.Last());
+        Assert.NotNull(Find("Canvas/GameOver/ReplayButton"));
 
         // Retried: a new recording, paused and resumed with the game.
         Type("click Canvas/GameOver/RetryButton", "seconds 5");
@@ -134,7 +135,7 @@ public class BackendTests : GameTest
         Assert.True(Everyplay.IsRecording());
         Assert.False(Everyplay.IsPaused());
 
-        // Lost again (the popup's own start-up hid the replay button on its first showing): played back.
+        // Lost again: played back.
         foreach (var player in root.Players.ToArray()) player.GetHit.Execute(player.Ship.MaxHealth);
         Type("seconds 1.1", "click Canvas/GameOver/ReplayButton");
         Assert.Equal("PlayLastRecording", Everyplay.Calls.Last());
