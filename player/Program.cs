@@ -6,6 +6,8 @@ public static class Program
     public static int Main(string[] args)
     {
         var scene = Array.Find(args, a => !a.StartsWith("--")) ?? Scenes.Loading;
+        // A game scene needs a logged-in player: the log-in scene (as the menu would have logged in) loads it.
+        if (scene == Scenes.Targeting || scene == Scenes.PartyMode) { Scenes.AfterLogin = scene; scene = Scenes.Login; }
         Game.Start(scene, Array.IndexOf(args, "--refuse-login") >= 0);
         try
         {

@@ -6,6 +6,8 @@ public static partial class Scenes
 {
     public const string Loading = "Loading";
     public const string Login = "Login";
+    /// <summary>The scene the log-in scene loads: the menu, or the game scene the player was started in.</summary>
+    public static string AfterLogin = MainMenu;
 
     private static void BuildLoading()
     {
@@ -30,7 +32,7 @@ public static partial class Scenes
     {
         Backend();
         Add<Canvas>("Canvas");
-        Add<ObvadorLogin>("ObvadorLogin", null, l => l.NextScene = MainMenu);
+        Add<ObvadorLogin>("ObvadorLogin", null, l => l.NextScene = AfterLogin);
     }
 }
 

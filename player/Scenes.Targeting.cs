@@ -11,7 +11,8 @@ public static partial class Scenes
         Common();
         ShipPrefabs();
         PowerUps();
-        Add<TargetingSceneManager>("SceneManager", null, m => m._QuitGameTransition._Scenes = new[] { MainMenu });
+        // Started by itself (not by the menu's transition), the scene plays what the menu's Play would: level 1, or no level in party mode.
+        Add<TargetingSceneManager>("SceneManager", null, m => { m._QuitGameTransition._Scenes = new[] { MainMenu }; m._TargetingSceneManagerSettings.LevelNumber = isPartyMode ? 0 : 1; });
 
         // The game root binds first, so the shared GameRoot model takes its inspector values.
         var root = Add<GameRootView>("GameRoot", null, r => { r._IsPartyMode = isPartyMode; r._ControlType = ControlType.VirtualJoystick; });
