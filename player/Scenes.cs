@@ -91,12 +91,12 @@ public static partial class Scenes
         return button;
     }
 
-    /// <summary>The server settings the scenes' ThisObvador and AppManAPI carry, pointed at the game-server stand-in.</summary>
+    /// <summary>The server settings the scenes' ThisObvador and AppManAPI carry, pointed at the game-server stand-in; AppMan logs its calls as Obvador does.</summary>
     private static void Backend()
     {
         var url = new Uri(Game.ServerUrl);
         Add<ThisObvador>("ThisObvador", null, o => { o.MobileProtocol = url.Scheme; o.MobileUrlOverride = url.Authority; });
-        Add<AppManAPI>("AppManAPI", null, a => a.EditorUrlOverride = Game.ServerUrl);
+        Add<AppManAPI>("AppManAPI", null, a => { a.EditorUrlOverride = Game.ServerUrl; a.LogResults = true; });
     }
 
     private static void Common()

@@ -1,4 +1,4 @@
-// Stand-in for Google Play Games (PlayGamesPlatform, the Social platform it activates): a local player signs in with no network; scores and events are recorded and answered done, events count for quests; a reset forgets them.
+// Stand-in for Google Play Games (PlayGamesPlatform, the Social platform it activates): a local player signs in with no network (sign-in and sign-out are printed); scores and events are recorded and answered done, events count for quests; a reset forgets them.
 using System;
 using System.Collections.Generic;
 using GooglePlayGames.BasicApi;
@@ -42,7 +42,11 @@ namespace GooglePlayGames
 
         public bool IsAuthenticated() => user.authenticated;
 
-        public void SignOut() => user.authenticated = false;
+        public void SignOut()
+        {
+            Debug.Log("Google Play Games: signed out");
+            user.authenticated = false;
+        }
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
@@ -63,6 +67,7 @@ namespace GooglePlayGames
 
         public void Authenticate(Action<bool> callback)
         {
+            Debug.Log("Google Play Games: sign-in as the local player");
             authenticated = true;
             callback?.Invoke(true);
         }

@@ -1,4 +1,4 @@
-// Stand-in for the Everyplay gameplay-recording SDK: the recording state really toggles and its events fire; nothing is captured.
+// Stand-in for the Everyplay gameplay-recording SDK: the recording state really toggles and its events fire, each start, pause, resume, stop and metadata is printed; nothing is captured.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -31,6 +31,7 @@ public static class Everyplay
     public static void StartRecording()
     {
         Calls.Add("StartRecording");
+        Debug.Log("Everyplay: start recording" + (recording ? " (already recording)" : ""));
         if (recording) return;
         recording = true;
         paused = false;
@@ -40,6 +41,7 @@ public static class Everyplay
     public static void StopRecording()
     {
         Calls.Add("StopRecording");
+        Debug.Log("Everyplay: stop recording" + (recording ? "" : " (not recording)"));
         if (!recording) return;
         recording = false;
         paused = false;
@@ -49,12 +51,14 @@ public static class Everyplay
     public static void PauseRecording()
     {
         Calls.Add("PauseRecording");
+        Debug.Log("Everyplay: pause recording");
         paused = recording;
     }
 
     public static void ResumeRecording()
     {
         Calls.Add("ResumeRecording");
+        Debug.Log("Everyplay: resume recording");
         paused = false;
     }
 
@@ -65,7 +69,11 @@ public static class Everyplay
         Debug.Log("Everyplay: playing the last recording");
     }
 
-    public static void SetMetadata(string key, object value) => Calls.Add("SetMetadata " + key + "=" + value);
+    public static void SetMetadata(string key, object value)
+    {
+        Calls.Add("SetMetadata " + key + "=" + value);
+        Debug.Log("Everyplay: metadata " + key + "=" + value);
+    }
     public static void SetDisableSingleCoreDevices(bool disable) => Calls.Add("SetDisableSingleCoreDevices " + disable);
     public static void SetLowMemoryDevice(bool lowMemory) => Calls.Add("SetLowMemoryDevice " + lowMemory);
     public static void SetMaxRecordingMinutesLength(int minutes) => Calls.Add("SetMaxRecordingMinutesLength " + minutes);

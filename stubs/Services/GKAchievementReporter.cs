@@ -1,4 +1,4 @@
-// Stand-in for the GameCenter achievement-reporter plugin: progress is recorded and answered done.
+// Stand-in for the GameCenter achievement-reporter plugin: progress is printed, recorded and answered done.
 using System;
 using System.Collections.Generic;
 
@@ -11,6 +11,7 @@ public static class GKAchievementReporter
 
     public static void ReportProgress(string achievementId, double percent, Action<bool> callback)
     {
+        UnityEngine.Debug.Log("GameCenter achievements: " + achievementId + " reported at " + percent + "%");
         Reports.Add(achievementId + " " + percent);
         callback?.Invoke(true);
     }

@@ -1,4 +1,4 @@
-// Stand-in for Soomla Highway (the store's cloud sync): there is no cloud, so starting it only marks it started.
+// Stand-in for Soomla Highway (the store's cloud sync): there is no cloud, so starting it only marks it started and prints a line.
 namespace Soomla.Highway
 {
     public static class SoomlaHighway
@@ -7,6 +7,10 @@ namespace Soomla.Highway
 
         static SoomlaHighway() => UnityEngine.EngineHost.ResetDone += () => Initialized = false;
 
-        public static void Initialize() => Initialized = true;
+        public static void Initialize()
+        {
+            UnityEngine.Debug.Log("Soomla Highway: started (no cloud to sync with)");
+            Initialized = true;
+        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Soomla Profile SDK: signs a local player in to each provider with no network; shares are recorded and answered done.
+// Stand-in for the Soomla Profile SDK: signs a local player in to each provider with no network; shares are printed, recorded and answered done.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -70,6 +70,7 @@ namespace Soomla.Profile
         private static void Post(Provider provider, SocialActionType action, string text, string payload)
         {
             ProfileEvents.OnSocialActionStarted?.Invoke(provider, action, payload);
+            Debug.Log("Soomla Profile: " + provider + " " + action.name + " posted: " + text);
             Posts.Add(provider + " " + action.name + ": " + text);
             ProfileEvents.OnSocialActionFinished?.Invoke(provider, action, payload);
         }

@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads: supported, ready after Initialize; Show plays nothing and answers Finished on the next frame.
+// Stand-in for Unity Ads: supported, ready after Initialize; Show plays nothing, prints a line, and answers Finished on the next frame (printed too).
 using System;
 
 namespace UnityEngine.Advertisements
@@ -17,12 +17,14 @@ namespace UnityEngine.Advertisements
 
         public static void Show(string placementId, ShowOptions showOptions)
         {
+            Debug.Log("Unity Ads: showing an ad");
             var shownAt = Time.frameCount;
             Action answer = null;
             answer = () =>
             {
                 if (Time.frameCount == shownAt) return;
                 EngineHost.FrameUpdated -= answer;
+                Debug.Log("Unity Ads: the ad answers " + ShowResult.Finished);
                 showOptions?.resultCallback?.Invoke(ShowResult.Finished);
             };
             EngineHost.FrameUpdated += answer;
