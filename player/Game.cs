@@ -30,7 +30,8 @@ public static class Game
     /// <summary>
     /// Carries out one typed line, standing for what a person does to the window; answers false
     /// once the game has quit (then OnApplicationQuit has been sent). click PATH | key KEYCODE |
-    /// axis NAME VALUE | button NAME down|up | frames N | seconds S | show PATH | joysticks N (connected gamepads) | focus on|off | touch PATH down|drag|up X Y | quit.
+    /// axis NAME VALUE | button NAME down|up | frames N | seconds S | show PATH | joysticks N (connected gamepads) | focus on|off | touch PATH down|drag|up X Y | quit;
+    /// and what the outside world does: invite NAME (a Facebook friend's request) | quest NAME KILLS CRYSTALS (a Play Games quest).
     /// </summary>
     public static bool Execute(string line)
     {
@@ -61,10 +62,35 @@ public static class Game
             case "focus": EngineHost.ApplicationFocus(arg != "off"); EngineHost.Step(); break;
             case "touch": Touch(arg.Split(' ')); EngineHost.Step(); break;
             case "quit": Application.Quit(); break;
+            case "invite": Invite(arg); break;
+            case "quest": Quest(arg.Split(' ')); break;
             default: Console.WriteLine("unknown command: " + words[0]); break;
         }
         if (EngineHost.QuitRequested) EngineHost.ApplicationQuit();
         return !EngineHost.QuitRequested;
+    }
+
+    /// <summary>invite NAME: Facebook friend NAME sends this player a request; the game server holds it until the player's Facebook log-in accepts it.</summary>
+    private static void Invite(string name)
+    {
+        FB.Friends.Add(name);
+        // Addressed by the player's Facebook access token (the Facebook stand-in's, once logged in); no user of this server invited.
+        GameServer.Server.FacebookRequests.Add(("local-facebook-token", name, null));
+        Console.WriteLine("Facebook: " + name + " invites you (the request waits for your Facebook log-in)");
+    }
+
+    /// <summary>The Play Games event the game reports a kill under (ThisObvador.GetEventId).</summary>
+    private const string KillEventId = "YOUR_PLAY_GAMES_KILL_EVENT_ID";
+
+    /// <summary>quest NAME KILLS CRYSTALS: Play Games offers a quest of KILLS kills, its milestone worth CRYSTALS.</summary>
+    private static void Quest(string[] a)
+    {
+        var playGames = GooglePlayGames.PlayGamesPlatform.Instance;
+        if (playGames == null) { Console.WriteLine("Google Play Games is not started yet"); return; }
+        var name = string.Join(" ", a.Take(a.Length - 2));
+        playGames.Quests.Offered.Add(new GooglePlayGames.BasicApi.Quests.Quest("quest-" + (playGames.Quests.Offered.Count + 1), name, KillEventId,
+            ulong.Parse(a[a.Length - 2]), "{\"Currencies\":" + int.Parse(a[a.Length - 1]) + "}"));
+        Console.WriteLine("Google Play Games: quest " + name + " offered (" + a[a.Length - 2] + " kills, " + a[a.Length - 1] + " crystals)");
     }
 
     /// <summary>touch PATH down|drag|up X Y: a finger's pointer event at screen point (X, Y) on the object's EventTrigger.</summary>

@@ -24,15 +24,16 @@ public class SocialTests : GameTest
     [Fact]
     public void FacebookLoginAcceptsInvitesRewardsThemAndSendsInvites()
     {
-        // J18: a Facebook request to this player, from "Dana", counted (as test data) for this player's own invites too.
-        GameServer.Server.FacebookRequests.Add(("local-facebook-token", "Dana", Token));
-        FB.Friends.AddRange(new[] { "friend-1", "friend-2" });
+        // J18: a Facebook request to this player counted (as test data) for this player's own invites, then friend Dana's, typed.
+        GameServer.Server.FacebookRequests.Add(("local-facebook-token", "Sam", Token));
+        Type("invite Dana");
         var before = ThisObvador.Instance.CurrencyBalance;
         var facebook = Root<FacebookRootViewModel>("FacebookRoot");
 
         Type("click Canvas/Main/FacebookButton", "click Canvas/FacebookRoot/LoginButton", "frames 30");
 
         Assert.True(FB.IsLoggedIn);
+        Assert.True(Shown("Thank you for accepting Dana's invitation! Your reward is 10,000 crystals."));
         Assert.Equal(1, facebook.AcceptedInvites);
         Assert.Equal("Accepted Invites: 1", Text("Canvas/FacebookRoot/AcceptedInvites"));
         // 10000 for accepting Dana's invitation, 10000 for the friend who accepted this player's.
@@ -41,7 +42,7 @@ public class SocialTests : GameTest
         Assert.Empty(GameServer.Server.FacebookRequests);
 
         Type("click Canvas/FacebookRoot/InviteButton", "click Canvas/FacebookRoot/ShareButton", "click Canvas/FacebookRoot/LogoutButton");
-        Assert.Equal(2, facebook.SentInvites);
+        Assert.Equal(1, facebook.SentInvites);
         Assert.Contains("Feed ", FB.Calls);
         Assert.False(FB.IsLoggedIn);
     }
@@ -49,9 +50,9 @@ public class SocialTests : GameTest
     [Fact]
     public void QuestIsAcceptedCompletedByKillsAndItsMilestoneRewarded()
     {
-        // J22: a Play Games quest of three kills, worth 300 crystals.
+        // J22: Play Games offers a quest of three kills, worth 300 crystals.
         var quests = PlayGamesPlatform.Instance.Quests;
-        quests.Offered.Add(new Quest("q1", "Hunter", "YOUR_PLAY_GAMES_KILL_EVENT_ID", 3, "{\"Currencies\":300}"));
+        Type("quest Hunter 3 300");
         var before = ThisObvador.Instance.CurrencyBalance;
 
         Type("click Canvas/SocialPlatformRoot/QuestsButton");
@@ -125,10 +126,23 @@ public class SocialTests : GameTest
         Assert.True(Social.localUser.authenticated);
     }
 
+    /// <summary>Starts the menu again on the game data file as changed.</summary>
+    private static void StartWithGameData(Action<JObject> change)
+    {
+        var data = JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(SourceFile()), "../002_ValdaRix/data/game_data.json")));
+        change(data);
+        var path = Path.GetTempFileName();
+        File.WriteAllText(path, data.ToString());
+        try { global::Game.Start(Scenes.MainMenu, gameDataPath: path); }
+        finally { File.Delete(path); }
+        EngineHost.Run(60);
+    }
+
     [Fact]
     public void OtherGamesWithNoneShowsNoGames()
     {
         // J25 with game data that has no CrossPromotion.
+        StartWithGameData(data => data.Remove("CrossPromotion"));
         Type("click Canvas/Main/OtherGamesButton", "frames 10");
         Assert.Equal("No Games", Text("Canvas/FireLinerPopUp/Title"));
         Assert.Equal(0, Find("Canvas/FireLinerCrossPromotionPopUp/ItemsRect").transform.childCount);
@@ -137,28 +151,21 @@ public class SocialTests : GameTest
     [Fact]
     public void OtherGamesListsEachGameButThisOneAndOpensItsStore()
     {
-        // J25 with game data that has CrossPromotion: images that cannot be loaded stay blank.
-        var data = JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(SourceFile()), "../002_ValdaRix/data/game_data.json")));
-        JObject Game(string name) => new JObject { ["Title"] = name, ["ImageUrl"] = "http://127.0.0.1:1/" + name + ".png",
-            ["PlayStoreUrl"] = "https://play.google.com/store/apps/details?id=" + name, ["AppStoreUrl"] = "https://itunes.apple.com/app/" + name };
-        data["CrossPromotion"] = new JObject { ["tankim"] = Game("tankim"), ["rockets"] = Game("rockets"), ["comets"] = Game("comets") };
-        var path = Path.GetTempFileName();
-        File.WriteAllText(path, data.ToString());
-        global::Game.Start(Scenes.MainMenu, gameDataPath: path);
-        EngineHost.Run(60);
+        // J25 with the game data's two games and an entry for this game itself: entries with no image stay blank.
+        StartWithGameData(data => data["CrossPromotion"]["tankim"] = new JObject { ["PlayStoreUrl"] = "https://play.google.com/store/apps/details?id=com.example.tankim" });
 
         Type("click Canvas/Main/OtherGamesButton", "frames 10");
         var items = Find("Canvas/FireLinerCrossPromotionPopUp/ItemsRect").transform;
-        Assert.Equal(new[] { "comets", "rockets" }, Enumerable.Range(0, items.childCount).Select(i => items.GetChild(i).name).OrderBy(n => n));
-        Assert.Null(Find("Canvas/FireLinerCrossPromotionPopUp/ItemsRect/rockets/Image").GetComponent<Image>().sprite);
+        Assert.Equal(new[] { "moonminer", "stargate" }, Enumerable.Range(0, items.childCount).Select(i => items.GetChild(i).name).OrderBy(n => n));
+        Assert.Null(Find("Canvas/FireLinerCrossPromotionPopUp/ItemsRect/stargate/Image").GetComponent<Image>().sprite);
         Assert.Null(Find("Canvas/FireLinerPopUp"));
 
         var output = new StringWriter();
         var console = Console.Out;
         Console.SetOut(output);
-        try { Type("click Canvas/FireLinerCrossPromotionPopUp/ItemsRect/rockets"); }
-        finally { Console.SetOut(console); File.Delete(path); }
-        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=rockets", output.ToString());
+        try { Type("click Canvas/FireLinerCrossPromotionPopUp/ItemsRect/stargate"); }
+        finally { Console.SetOut(console); }
+        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.stargate", output.ToString());
     }
 
     [Fact]

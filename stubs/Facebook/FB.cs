@@ -1,4 +1,4 @@
-// Stand-in for the Facebook Unity SDK 6.x (global FB, FBResult): a local player signed in with no network, an empty social graph; posts are recorded and answered done.
+// Stand-in for the Facebook Unity SDK 6.x (global FB, FBResult): a local player signed in with no network, an empty social graph; posts and requests are printed, recorded and answered done.
 using System;
 using System.Collections.Generic;
 using Facebook;
@@ -28,7 +28,7 @@ public static class FB
     /// <summary>Every request, post and event, one line each ("POST me/photos").</summary>
     public static readonly List<string> Calls = new List<string>();
 
-    /// <summary>The local player's friends' ids (a test may add some); the request dialog sends to all of them.</summary>
+    /// <summary>The local player's friends' ids (a test or the player's `invite` line adds them); the request dialog sends to all of them.</summary>
     public static readonly List<string> Friends = new List<string>();
 
     private static int lastId;
@@ -77,6 +77,7 @@ public static class FB
     public static void AppRequest(string message, string[] to = null, List<object> filters = null, string[] excludeIds = null,
         int? maxRecipients = null, string data = "", string title = "", FacebookDelegate callback = null)
     {
+        Debug.Log("Facebook: request dialog, \"" + message + "\" sent to " + (Friends.Count == 0 ? "no friends" : string.Join(", ", Friends)));
         Calls.Add("AppRequest " + message);
         callback?.Invoke(new FBResult("{\"request\":\"" + ++lastId + "\",\"to\":[" + string.Join(",", Friends.ConvertAll(f => "\"" + f + "\"")) + "]}"));
     }

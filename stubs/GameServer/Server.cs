@@ -30,7 +30,7 @@ namespace GameServer
         /// <summary>Test switch: order ids the store would confirm as paid. The buy endpoint verifies no other order.</summary>
         public static readonly HashSet<string> PaidOrderIds = new HashSet<string>();
 
-        /// <summary>Test data: Facebook app requests not accepted yet (the invitee's Facebook access token, the inviter's name and login token).</summary>
+        /// <summary>Test data (and the player's `invite` line): Facebook app requests not accepted yet (the invitee's Facebook access token, the inviter's name and login token).</summary>
         public static readonly List<(string To, string InviterName, string InviterToken)> FacebookRequests = new List<(string, string, string)>();
 
         static readonly object Sync = new object();

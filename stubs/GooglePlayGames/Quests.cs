@@ -1,4 +1,4 @@
-// Stand-in for the Google Play Games quests API: the quests offered are those a test adds; their milestones complete as their events are incremented; accepts and claims answer as Play Games would.
+// Stand-in for the Google Play Games quests API: the quests offered are those a test or the player's `quest` line adds; their milestones complete as their events are incremented; accepts and claims answer as Play Games would.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,7 +59,7 @@ namespace GooglePlayGames.BasicApi
 
     public class QuestsClient
     {
-        /// <summary>The quests Play Games offers this game (tests add them).</summary>
+        /// <summary>The quests Play Games offers this game (tests and the player's `quest` line add them).</summary>
         public readonly List<Quest> Offered = new List<Quest>();
 
         /// <summary>Play Games' quest list: the player picks the first quest with something to do (a milestone to claim, else a quest to accept), or closes it.</summary>
