@@ -112,10 +112,11 @@ public class GameplayTests : GameTest
     [Fact]
     public void J32_J33_ShotsHitTheOtherSideAndTheKillsCountIntoTheUsersTotal()
     {
-        PlayFirstLevel(4f);
-        Type("seconds 1");
-        // The player's blaster fires at its target: the shot flies from the ship and the weapon cools down.
-        var shot = Object.FindObjectsOfType<ShotView>().First(s => s.Shooter == ViewOf(Player));
+        // Rockets need a full charge and do not fire by themselves: the auto-shooter releases them once charged.
+        ThisObvador.Instance.LoggedInUser.UserData.EquippedItems.WeaponName = "Rockets";
+        PlayFirstLevel(4.25f);
+        // The player's rockets fire at its target: the missile flies from the ship and the weapon cools down.
+        var shot = Object.FindObjectsOfType<MissileView>().First(s => s.Shooter == ViewOf(Player));
         Assert.True(shot.ShotSpeed.magnitude > 0);
 
         Type("seconds 5");

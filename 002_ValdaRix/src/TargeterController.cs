@@ -77,7 +77,7 @@ public class TargeterController : TargeterControllerBase
             // Skips firing once the timer has been disposed, in case a tick is still pending.
             if (autoShootInterval == null || !autoShootInterval.IsDisposed)
             {
-                ExecuteCommand(targeter.ChargeWeapon, JoystickButton.Bottom);
+                ExecuteCommand(targeter.Ship.Weapon.WeaponState is FullyCharged ? targeter.ReleaseWeapon : targeter.ChargeWeapon, JoystickButton.Bottom);
             }
         }
     }
