@@ -22,6 +22,8 @@ public static partial class Scenes
             Button("ContinueButton", won.transform, won.ExecuteStartNextLevel);
             root.GameWonView = won;
         }
+        else
+            root.GameWonView = PartyWon(canvas);
 
         var unlock = Popup<UnlockedItemsView>("UnlockedItems", canvas);
         unlock._UnlockedItemsContainer = Add<RectTransform>("Items", unlock.transform);
@@ -37,6 +39,26 @@ public static partial class Scenes
         var view = Add<T>(name, canvas);
         OnAnimation(view.gameObject.AddComponent<Animator>(), "IsShown", view.OnAnimationEdge);
         view.gameObject.SetActive(false);
+        return view;
+    }
+
+    /// <summary>The party match's end: the winner, a kills row per player (the row prefab's labels and animator), replay and quit.</summary>
+    private static GameWonView PartyWon(Transform canvas)
+    {
+        var row = Resources.Load<GameObject>("PlayerKillsRow");
+        if (row.GetComponents<PlayerKillsRow>().Length == 0)
+        {
+            var kills = row.AddComponent<PlayerKillsRow>();
+            kills.PlayerLabel = Part<Text>("PlayerLabel", row.transform);
+            kills.KillsLabel = Part<Text>("KillsLabel", row.transform);
+            kills.Animator = row.AddComponent<Animator>();
+        }
+        var view = Popup<GameWonView>("GameWon", canvas);
+        view.LevelLabel = Add<Text>("Level", view.transform);
+        view.WinnerLabel = Add<Text>("Winner", view.transform);
+        view.PlayerKills = Add<VerticalLayoutGroup>("PlayerKills", view.transform);
+        view.ReplayButton = Button("ReplayButton", view.transform);
+        Button("QuitButton", view.transform, view.Quit);
         return view;
     }
 

@@ -14,7 +14,8 @@ public static partial class Scenes
         Add<TargetingSceneManager>("SceneManager", null, m => m._QuitGameTransition._Scenes = new[] { MainMenu });
 
         // The game root binds first, so the shared GameRoot model takes its inspector values.
-        var root = Add<GameRootView>("GameRoot", null, r => { r._IsPartyMode = isPartyMode; r._ControlType = ControlType.VirtualJoystick; });
+        // The party scene's match ends at 10 kills or after 3 minutes.
+        var root = Add<GameRootView>("GameRoot", null, r => { r._IsPartyMode = isPartyMode; r._ControlType = ControlType.VirtualJoystick; r._PartyModeKillLimit = 10; r._PartyModeTimeLimit = 180; });
         root._PlayersContainer = Object("Players", root.transform).transform;
         root._EnemiesContainer = Object("Enemies", root.transform).transform;
         root._PowerUpsContainer = Object("PowerUps", root.transform).transform;

@@ -152,7 +152,7 @@ public class LevelEndTests : GameTest
     }
 
     [Fact]
-    public void PartyModePutsEachGamepadPlayerInItsOwnGroupAndRevivesTheDead()
+    public void PartyModePutsEachGamepadPlayerInItsOwnGroupRevivesTheDeadAndEndsAtTheKillLimit()
     {
         Type("joysticks 2", "click Canvas/Main/PlayButton", "frames 60", "click Canvas/Play/PlayButtons/PartyModeButton", "seconds 1");
         Assert.Equal(Scenes.PartyMode, Application.loadedLevelName);
@@ -168,5 +168,28 @@ public class LevelEndTests : GameTest
         Assert.False(first.IsTargeterDead);
         Assert.Equal(first.Ship.MaxHealth, first.Ship.Health);
         Assert.IsType<Playing>(GameRoot.GameState);
+
+        // The kill that brings a player to the scene's kill limit (10) wins the match: the survivor is named.
+        var second = GameRoot.Players[1];
+        second.Kills = 9;
+        first.LastHitter = second;
+        first.GetHit.Execute(first.Ship.MaxHealth);
+        Assert.IsType<GameWon>(GameRoot.GameState);
+        Assert.Equal("Player 2", TextOf("Canvas/GameWon/Winner"));
+        Assert.Equal("10", TextOf("Canvas/GameWon/PlayerKills/PlayerKillsRow[2]/KillsLabel"));
+    }
+
+    [Fact]
+    public void APartyMatchEndsWhenItsTimeLimitRunsOut()
+    {
+        Type("joysticks 2", "click Canvas/Main/PlayButton", "frames 60", "click Canvas/Play/PlayButtons/PartyModeButton", "seconds 1");
+        GameRoot.PartyModeKillLimit = 1000;
+        GameRoot.PartyModeTimeLimit = 5;
+        // "GO!" comes 3 s in; the time limit counts from there.
+        Type("seconds 6.8");
+        Assert.IsType<Playing>(GameRoot.GameState);
+        Type("seconds 0.4");
+        Assert.IsType<GameWon>(GameRoot.GameState);
+        Assert.StartsWith("Player ", TextOf("Canvas/GameWon/Winner"));
     }
 }

@@ -494,6 +494,11 @@ public class GameRootController : GameRootControllerBase
                                                                                          .Delay(TimeSpan.FromSeconds(1d + (TARGETER_SPAWN_INTERVAL*(i - 1))))
                                                                                          .Subscribe(s => { this.ReviveTargeter(newPlayer); });
                                                               reviveTimer.AddTo(this.Disposables);
+
+                                                              // The match is won once a player's kills reach the kill limit.
+                                                              var killLimitTimer = newPlayer.KillsProperty.Where(k => k >= gameRoot.PartyModeKillLimit)
+                                                                                            .Subscribe(k => { this.WinPartyMatch(gameRoot); });
+                                                              killLimitTimer.AddTo(this.Disposables);
                                                           }
                                                           else
                                                           {
@@ -582,6 +587,19 @@ public class GameRootController : GameRootControllerBase
         this.WaitRandomSecondsAndSpawnPowerUp();
         if (!gameRoot.IsPartyMode)
             this.SpawnLevelEnemies();
+        else
+        {
+            // The match also ends once the time limit (in seconds) runs out.
+            var timeLimitTimer = UniRx.Observable.Timer(TimeSpan.FromSeconds(gameRoot.PartyModeTimeLimit)).Subscribe(l => this.WinPartyMatch(gameRoot));
+            timeLimitTimer.AddTo(this.Disposables);
+        }
+    }
+
+    private void WinPartyMatch(GameRootViewModel gameRoot)
+    {
+        // The first limit reached ends the match; GameWonView names the winner.
+        if (gameRoot.GameState is Playing)
+            this.ExecuteCommand(gameRoot.WinGame);
     }
 
     public override void MakeSinglePlayerCharge(GameRootViewModel gameRoot, JoystickButton weaponKey)
