@@ -46,6 +46,12 @@ public class GameplayTests : GameTest
         Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
         Assert.True(Object.FindObjectOfType<FreemiumTrialEndedPopUp>().gameObject.activeInHierarchy);
         Assert.False(ThisObvador.Instance.LoggedInUser.UserData.IsPayedForALLLevels);
+
+        // UNLOCK reaches the store (built for it when no shop visit has), which answers unpaid: the levels stay locked.
+        Type("click Canvas/FreemiumTrialEndedPopUp/YesButton", "frames 10");
+        Assert.Contains(GameServer.Server.AppManCalls, c => c.Contains("OnMarketPurchaseCancelled") && c.Contains("all_levels"));
+        Assert.True(Object.FindObjectOfType<FreemiumTrialEndedPopUp>().gameObject.activeInHierarchy);
+        Assert.Equal(0, FireLinerStoreAssets.FreemiumTrialUnlock.GetBalance());
     }
 
     [Fact]

@@ -24,7 +24,13 @@ public class FreemiumTrialEndedPopUp : FireLinerPopUp
             "UNLOCK",
             "NO THANKS",
             null,
-            () => StoreInventory.BuyItem(FireLinerStoreAssets.FreemiumTrialUnlock.ItemId),
+            () =>
+            {
+                // The store is built by the shop's InitStore, which only a shop or customisation
+                // visit runs; the unlock can come before either.
+                GameManager.Container.Resolve<ShopRootViewModel>("ShopRoot").InitStore.Execute(null);
+                StoreInventory.BuyItem(FireLinerStoreAssets.FreemiumTrialUnlock.ItemId);
+            },
             onDeclined,
             onDeclined);
 
