@@ -126,12 +126,17 @@ public class SocialTests : GameTest
     }
 
     [Fact]
-    public void OtherGamesWithNoneShowsNoGames()
+    public void OtherGamesWithNoneShowsNoGamesAndTheCloseButtonsDismiss()
     {
         // J25 with game data that has no CrossPromotion.
         Type("click Canvas/Main/OtherGamesButton", "frames 10");
         Assert.Equal("No Games", Text("Canvas/FireLinerPopUp/Title"));
         Assert.Equal(0, Find("Canvas/FireLinerCrossPromotionPopUp/ItemsRect").transform.childCount);
+
+        // OK, then the list's close button (it has no action of its own), dismiss both.
+        Type("click Canvas/FireLinerPopUp/YesButton", "frames 30", "click Canvas/FireLinerCrossPromotionPopUp/CancelButton", "frames 30");
+        Assert.Null(Find("Canvas/FireLinerPopUp"));
+        Assert.Null(Find("Canvas/FireLinerCrossPromotionPopUp"));
     }
 
     [Fact]

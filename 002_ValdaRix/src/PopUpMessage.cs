@@ -22,8 +22,8 @@ public class PopUpMessage : BasePopup
     }
 
     /// <summary>
-    /// A tap on the background overlay counts as close. A button only runs its action; the
-    /// AddDismissAction… extensions make it dismiss too.
+    /// A tap on the background overlay counts as close. A button runs its action, or dismisses the
+    /// popup when it has none; the AddDismissAction… extensions make one with an action dismiss too.
     /// </summary>
     public static T Show<T>(string title, string message = null, string yesButtonText = null, string noButtonText = null, string closeButtonText = null, UnityAction onYes = null, UnityAction onNo = null, UnityAction onClose = null, Vector3? offsetOverride = null) where T : PopUpMessage
     {
@@ -31,14 +31,14 @@ public class PopUpMessage : BasePopup
 
         popUp.Title.text = title;
         popUp.Message.text = message;
-        SetButton(popUp.YesButton, popUp.YesButtonText, yesButtonText, onYes);
-        SetButton(popUp.NoButton, popUp.NoButtonText, noButtonText, onNo);
-        SetButton(popUp.CancelButton, popUp.CancelButtonText, closeButtonText, onClose);
+        SetButton(popUp, popUp.YesButton, popUp.YesButtonText, yesButtonText, onYes);
+        SetButton(popUp, popUp.NoButton, popUp.NoButtonText, noButtonText, onNo);
+        SetButton(popUp, popUp.CancelButton, popUp.CancelButtonText, closeButtonText, onClose);
 
         return popUp;
     }
 
-    private static void SetButton(Button button, Text label, string text, UnityAction action)
+    private static void SetButton(PopUpMessage popUp, Button button, Text label, string text, UnityAction action)
     {
         // A pooled popup still holds the listeners of its last use.
         button.onClick.RemoveAllListeners();
@@ -48,6 +48,10 @@ public class PopUpMessage : BasePopup
         if (action != null)
         {
             button.onClick.AddListener(action);
+        }
+        else
+        {
+            button.onClick.AddListener(popUp.Dismiss);
         }
     }
 }
