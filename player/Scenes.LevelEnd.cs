@@ -42,26 +42,6 @@ public static partial class Scenes
         return view;
     }
 
-    /// <summary>The party match's end: the winner, a kills row per player (the row prefab's labels and animator), replay and quit.</summary>
-    private static GameWonView PartyWon(Transform canvas)
-    {
-        var row = Resources.Load<GameObject>("PlayerKillsRow");
-        if (row.GetComponents<PlayerKillsRow>().Length == 0)
-        {
-            var kills = row.AddComponent<PlayerKillsRow>();
-            kills.PlayerLabel = Part<Text>("PlayerLabel", row.transform);
-            kills.KillsLabel = Part<Text>("KillsLabel", row.transform);
-            kills.Animator = row.AddComponent<Animator>();
-        }
-        var view = Popup<GameWonView>("GameWon", canvas);
-        view.LevelLabel = Add<Text>("Level", view.transform);
-        view.WinnerLabel = Add<Text>("Winner", view.transform);
-        view.PlayerKills = Add<VerticalLayoutGroup>("PlayerKills", view.transform);
-        view.ReplayButton = Button("ReplayButton", view.transform);
-        Button("QuitButton", view.transform, view.Quit);
-        return view;
-    }
-
     private static GameOverView GameOver(string name, Transform canvas, bool retry)
     {
         var view = Popup<GameOverView>(name, canvas);
@@ -80,6 +60,26 @@ public static partial class Scenes
         view.Share = Add<RectTransform>("Share", t);
         ShareButtons(view.Share);
         Button("QuitButton", t, view.Quit);
+        return view;
+    }
+
+    /// <summary>The party match's end: the winner, a kills row per player (the row prefab's labels and animator), replay and quit.</summary>
+    private static GameWonView PartyWon(Transform canvas)
+    {
+        var row = Resources.Load<GameObject>("PlayerKillsRow");
+        if (row.GetComponents<PlayerKillsRow>().Length == 0)
+        {
+            var kills = row.AddComponent<PlayerKillsRow>();
+            kills.PlayerLabel = Part<Text>("PlayerLabel", row.transform);
+            kills.KillsLabel = Part<Text>("KillsLabel", row.transform);
+            kills.Animator = row.AddComponent<Animator>();
+        }
+        var view = Popup<GameWonView>("GameWon", canvas);
+        view.LevelLabel = Add<Text>("Level", view.transform);
+        view.WinnerLabel = Add<Text>("Winner", view.transform);
+        view.PlayerKills = Add<VerticalLayoutGroup>("PlayerKills", view.transform);
+        view.ReplayButton = Button("ReplayButton", view.transform);
+        Button("QuitButton", view.transform, view.Quit);
         return view;
     }
 }
