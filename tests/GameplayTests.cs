@@ -46,6 +46,12 @@ public class GameplayTests : GameTest
         Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
         Assert.True(Object.FindObjectOfType<FreemiumTrialEndedPopUp>().gameObject.activeInHierarchy);
         Assert.False(ThisObvador.Instance.LoggedInUser.UserData.IsPayedForALLLevels);
+
+        // UNLOCK reaches the store (built for it when no shop visit has), which answers unpaid: the levels stay locked.
+        Type("click Canvas/FreemiumTrialEndedPopUp/YesButton", "frames 10");
+        Assert.Contains(GameServer.Server.AppManCalls, c => c.Contains("OnMarketPurchaseCancelled") && c.Contains("all_levels"));
+        Assert.True(Object.FindObjectOfType<FreemiumTrialEndedPopUp>().gameObject.activeInHierarchy);
+        Assert.Equal(0, FireLinerStoreAssets.FreemiumTrialUnlock.GetBalance());
     }
 
     [Fact]
@@ -112,10 +118,11 @@ public class GameplayTests : GameTest
     [Fact]
     public void J32_J33_ShotsHitTheOtherSideAndTheKillsCountIntoTheUsersTotal()
     {
-        PlayFirstLevel(4f);
-        Type("seconds 0.25");
-        // The player's blaster fires at its target: the shot flies from the ship and the weapon cools down.
-        var shot = Object.FindObjectsOfType<ShotView>().First(s => s.Shooter == ViewOf(Player));
+        // Rockets need a full charge and do not fire by themselves: the auto-shooter releases them once charged.
+        ThisObvador.Instance.LoggedInUser.UserData.EquippedItems.WeaponName = "Rockets";
+        PlayFirstLevel(4.25f);
+        // The player's rockets fire at its target: the missile flies from the ship and the weapon cools down.
+        var shot = Object.FindObjectsOfType<MissileView>().First(s => s.Shooter == ViewOf(Player));
         Assert.True(shot.ShotSpeed.magnitude > 0);
 
         Type("seconds 5.75");
