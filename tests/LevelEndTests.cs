@@ -128,7 +128,8 @@ public class LevelEndTests : GameTest
         Assert.Null(Find("Canvas/PauseMenu"));
         Type("seconds 3");
         Assert.Equal(1f, Time.timeScale);
-        Type("click Canvas/PauseButton", "seconds 1", "click Canvas/PauseMenu/QuitButton", "frames 10");
+        // Quit while the pause still eases time down: the easing must not go on in the menu.
+        Type("click Canvas/PauseButton", "frames 10", "click Canvas/PauseMenu/QuitButton", "seconds 1");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
         Assert.NotNull(Find("Canvas/Main/PlayButton"));

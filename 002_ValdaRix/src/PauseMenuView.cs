@@ -120,7 +120,10 @@ public class PauseMenuView : PauseMenuViewViewBase {
 	}
 
 	public virtual void Quit() {
-		// Set directly, so quitting from pause does not leave the game frozen.
+		// Stops any easing and sets directly, so quitting from pause does not leave the game frozen.
+		if (timeUpdate != null) {
+			timeUpdate.Dispose();
+		}
 		Time.timeScale = 1;
 		GameRoot.QuitGame.Execute();
 	}
