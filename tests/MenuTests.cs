@@ -12,12 +12,17 @@ public class MenuTests : GameTest
     [Fact]
     public void LoadingSceneWaitsForItsAnimationThenLogsInAndLoadsTheMenu()
     {
-        Game.Start(Scenes.Loading);
+        // A new device: not signed in to Play Games yet.
+        GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
+        Game.Start(Scenes.Loading, refuseFirstLogin: true);
         Type("seconds 1");
         // The log-in scene stays held until the splash animation has ended.
         Assert.Null(Find("ObvadorLogin"));
         Assert.NotEqual("0%", TextOf("Splash/Progress"));
         Type("seconds 4");
+        // A refused log-in's retry loads the menu once, for the one device user.
+        Assert.Equal("Login Failed!", TextOf("Canvas/PopUpMessage/Title"));
+        Type("click Canvas/PopUpMessage/YesButton", "seconds 4");
         Assert.Null(Find("Splash"));
         Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
         var user = Assert.Single(GameServer.Server.Users);

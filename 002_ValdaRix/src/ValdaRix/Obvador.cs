@@ -466,7 +466,7 @@ namespace ValdaRix
             StartAutoSync();
         }
 
-        protected void DoLogin(ObvadorProvider provider, Dictionary<string, object> parameters, Action<Exception> onError = null, ProviderAction? providerAction = null)
+        protected void DoLogin(ObvadorProvider provider, Dictionary<string, object> parameters, Action<Exception> onError = null, ProviderAction? providerAction = null, Action onLoggedIn = null)
         {
             var pr = provider.ToString().ToLower();
             
@@ -484,13 +484,19 @@ namespace ValdaRix
 
                     CheckSchemaCompatability(loginResponse.version);
                     
+                    // only a successful login waits for the game data, so a failed one leaves no listener behind
+                    if (onLoggedIn != null)
+                    {
+                        gameDataListeners.AddListenerWithSender(this, d => onLoggedIn(), true);
+                    }
+
                     GetGameData();
                 }
                 catch (HttpConflictException) // this is a special case to handle
                 {
                     if (!IsLoggedIn) // login again (it will regester the user this time)
                     {
-                        DoLogin(provider, parameters, onError, action);
+                        DoLogin(provider, parameters, onError, action, onLoggedIn);
                     }
                 }
                 catch (Exception e)
@@ -795,11 +801,6 @@ namespace ValdaRix
             // to had an additional provider to a logged in user we need to mark the action as add
             var action = IsLoggedInWithDevice && provider != ObvadorProvider.Device ? ProviderAction.Add : ProviderAction.Login;
 
-            if (onLoggedIn != null)
-            {
-                gameDataListeners.AddListenerWithSender(this, d => onLoggedIn(), true);
-            }
-
             var parameters = new Dictionary<string, object>()
             {
                 {DEVICE_ID_FIELD, DeviceId},
@@ -811,12 +812,12 @@ namespace ValdaRix
             switch (provider.Value)
             {
                 case ObvadorProvider.Device:
-                    DoLogin(provider.Value, parameters, onError, action);
+                    DoLogin(provider.Value, parameters, onError, action, onLoggedIn);
                     break;
                 case (ObvadorProvider.Google):
                 case (ObvadorProvider.Apple):
                     parameters.Add(USER_ID_FIELD, SocialId);
-                    DoLogin(provider.Value, parameters, onError, action);
+                    DoLogin(provider.Value, parameters, onError, action, onLoggedIn);
                     break;
                 default:
                     var ex = "No login implementation for provider: " + provider;
