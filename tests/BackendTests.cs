@@ -98,7 +98,7 @@ public class BackendTests : GameTest
         // J56, J57, J58, J60: what the start and one event report (ThisObvador sets no Flurry key, so Flurry hears nothing).
         Type("click Canvas/SocialPlatformRoot/AchievementsButton", "frames 10");
         var calls = GameServer.Server.AppManCalls;
-        Assert.Contains(calls, c => c.StartsWith("POST users/public/install"));
+        Assert.Single(calls, c => c.StartsWith("POST users/public/install"));
         // The session for the logged-in user, with the organic install's referrer AppsFlyer answered.
         Assert.Contains(calls, c => c.StartsWith("POST users/public/token") && c.Contains(ThisObvador.Instance.LoggedInUser._id) && c.Contains("\"referrer\":{"));
         Assert.Contains(calls, c => c.StartsWith("POST users/report/ShowAchievements"));

@@ -118,6 +118,7 @@ namespace ValdaRix.AppMan
 
             set
             {
+                didReportAppInstall = value;
                 if (value)
                 {
                     // Only the key's presence is read back through HasKey. The stored number
