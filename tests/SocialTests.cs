@@ -54,7 +54,8 @@ public class SocialTests : GameTest
         quests.Offered.Add(new Quest("q1", "Hunter", "YOUR_PLAY_GAMES_KILL_EVENT_ID", 3, "{\"Currencies\":300}"));
         var before = ThisObvador.Instance.CurrencyBalance;
 
-        Type("click Canvas/SocialPlatformRoot/QuestsButton");
+        Type("click Canvas/SocialPlatformRoot/QuestsButton", "frames 10");
+        Assert.Contains(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/report/ShowQuests"));
         Assert.Equal(MilestoneState.NotCompleted, quests.Offered[0].State);
         Assert.True(Shown("Accepted quest: Hunter"));
 

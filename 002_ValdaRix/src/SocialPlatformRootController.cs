@@ -248,7 +248,7 @@ public class SocialPlatformRootController : SocialPlatformRootControllerBase {
         {
             if (playgames.IsAuthenticated())
             {
-                ThisObvador.Instance.ReportEvent("ShowLeaderboards");
+                ThisObvador.Instance.ReportEvent("ShowQuests");
                 playgames.Quests.ShowAllQuestsUI((result, quest, milestone) =>
                 {
                     if (Debug.isDebugBuild)
