@@ -62,6 +62,13 @@ public class ShopTests : GameTest
         Type("key Escape", "frames 10");
         Assert.Equal(4500, (int)Synced["Currency"]);
         Assert.Equal(2, (int)Synced["Upgrades"]["Interceptor"]);
+
+        // The menu loaded again (as after a game): only its own shop answers the store, so a
+        // power-up is paid for once (its store price, 500).
+        UnityEngine.EngineHost.LoadScene(Scenes.MainMenu, false);
+        Type("seconds 1", "click Canvas/Main/ShopButton", "frames 5", "click " + Shop + "ConsumablesButton",
+            "click " + Shop + "ConsumablesPage/Items/PurchasablePowerUp[1]/BuyButton", "frames 2");
+        Assert.Equal(4000, ThisObvador.Instance.CurrencyBalance);
     }
 
     [Fact]

@@ -108,6 +108,23 @@ public class ShopRootController : ShopRootControllerBase
         }
     }
 
+    /// <summary>
+    /// Run when the shop's view goes with its scene: this controller's store event handlers go
+    /// too, so only the current menu's controller answers the store.
+    /// </summary>
+    public override void CloseStore(ShopRootViewModel shopRoot)
+    {
+        StoreEvents.OnSoomlaStoreInitialized -= OnSoomlaStoreInitialized;
+        StoreEvents.OnCurrencyBalanceChanged -= OnCurrencyBalanceChanged;
+        StoreEvents.OnGoodBalanceChanged -= OnGoodBalanceChanged;
+        StoreEvents.OnMarketPurchaseStarted -= OnMarketPurchaseStarted;
+        StoreEvents.OnMarketPurchaseCancelled -= OnMarketPurchaseCancelled;
+        StoreEvents.OnMarketPurchase -= OnMarketPurchase;
+        StoreEvents.OnItemPurchased -= OnItemPurchased;
+        StoreEvents.OnMarketItemsRefreshFinished -= this.OnMarketItemsRefreshFinished;
+        StoreEvents.OnUnexpectedErrorInStore -= OnUnexpectedErrorInStore;
+    }
+
     public override void SetShopStage(ShopRootViewModel shopRoot, ShopStage stage)
     {
         base.SetShopStage(shopRoot, stage);
