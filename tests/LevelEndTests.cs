@@ -139,9 +139,13 @@ public class LevelEndTests : GameTest
     public void RetryRestartsTheLevelWithNewPlayersAndEnemies()
     {
         PlayFirstLevel();
+        // Lost with a streak running: the retry first plays an ad (the stand-in's finishes at once).
+        GameSessionStats.LevelStreak = 1;
         var firstEnemies = GameRoot.CurrentLevel.Enemies.ToArray();
         ShootDownThePlayers();
-        Type("seconds 1.1", "click Canvas/GameOver/RetryButton", "frames 1");
+        Type("seconds 1.1", "click Canvas/GameOver/RetryButton", "frames 10");
+        Assert.Contains(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/report/ShowAdToRetry"));
+        Assert.Equal(0, GameSessionStats.LevelStreak);
         Assert.IsType<Countdown>(GameRoot.GameState);
         Assert.Null(Find("Canvas/GameOver"));
         Assert.Empty(GameRoot.Players);

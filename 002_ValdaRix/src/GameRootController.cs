@@ -548,6 +548,8 @@ public class GameRootController : GameRootControllerBase
         gameRoot.Enemies.Clear();
         gameRoot.Turrets.Clear();
         gameRoot.PowerUps.Clear();
+        // A lost streak ends at the restart, not at the loss, so the game-over retry still sees it.
+        GameSessionStats.LevelStreak = 0;
         gameRoot.InitGame.Execute();
         // The time scale is reset to normal speed.
         Time.timeScale = 1f;
@@ -555,8 +557,6 @@ public class GameRootController : GameRootControllerBase
 
     public override void LoseGame(GameRootViewModel gameRoot)
     {
-        GameSessionStats.LevelStreak = 0;
-
         var events = new Dictionary<string, int> {{"GameOver", gameRoot.CurrentLevelNumber}};
 
         foreach (var pair in gameRoot.SessionStats.PowerUpsCollected)
