@@ -159,6 +159,9 @@ public class ShopTests : GameTest
         Assert.Equal(amount + 1, Data.PowerUps["SpeedUp"]);
         Assert.Equal(price, (balance - ThisObvador.Instance.CurrencyBalance).ToString("N0"));
         Assert.NotEqual("0", price);
+        // The slot then shows the new stock and the next one's (higher) price.
+        Assert.Equal((amount + 1).ToString("N0"), Text(right + "Content/Amount/AmountLabel"));
+        Assert.Equal("1,500", Text(right + "Content/AddButton/PriceLabel"));
         Type("key Escape", "frames 10");
         Assert.Equal("ForceField", (string)Synced["EquippedItems"]["ConsumableNames"][((int)JoystickButton.Left).ToString()]);
     }
