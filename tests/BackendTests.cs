@@ -147,6 +147,8 @@ public class BackendTests : GameTest
         const string buy = "click Canvas/Shop/ShopRoot/CurrencyPage/Items/CrystalPack[1]/BuyButton";
         Type("click Canvas/Main/ShopButton", "frames 30");
         var balance = ThisObvador.Instance.CurrencyBalance;
+        // The first paid order of the run, as the store would confirm it to the server.
+        GameServer.Server.PaidOrderIds.Add("GPA.1");
         SoomlaStore.TestMarketAnswersPaid = true;
         try
         {
@@ -157,5 +159,9 @@ public class BackendTests : GameTest
         Assert.Contains(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/purchase") && c.Contains("crystals_10000"));
         Assert.Contains(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/report/Purchased_crystals_10000"));
         Assert.Contains(OneSignal.Calls, c => c.StartsWith("SendPurchase 0.99"));
+        // The server verified the order's receipt and keeps it.
+        var order = Assert.Single(ServerUser["purchases"]);
+        Assert.Equal("GPA.1", (string)order["orderId"]);
+        Assert.Equal("crystals_10000", (string)order["productId"]);
     }
 }

@@ -500,6 +500,7 @@ public class ShopRootController : ShopRootControllerBase
         Dictionary<string, string> extra)
     {
         ThisObvador.Instance.ReportPurchase(item);
+        ThisObvador.Instance.LogPurchase(item.ItemId, extra);
 
         // The success popup is shown only in the editor.
         if (Application.isEditor)

@@ -210,6 +210,11 @@ namespace Soomla.Store
     {
         public MarketItem MarketItem;
 
+        /// <summary>Paid purchases of this run (a reset starts again): the n-th gets order id "GPA.n" and purchase token "token-n".</summary>
+        private static int orders;
+
+        static PurchaseWithMarket() => EngineHost.ResetDone += () => orders = 0;
+
         public PurchaseWithMarket(string productId, double price)
         {
             MarketItem = new MarketItem(productId, price);
@@ -226,7 +231,9 @@ namespace Soomla.Store
                 StoreEvents.OnMarketPurchaseCancelled?.Invoke(item);
                 return;
             }
-            StoreEvents.OnMarketPurchase?.Invoke(item, payload, new Dictionary<string, string>());
+            orders++;
+            var extra = new Dictionary<string, string> { { "orderId", "GPA." + orders }, { "purchaseToken", "token-" + orders } };
+            StoreEvents.OnMarketPurchase?.Invoke(item, payload, extra);
             item.Give(1);
             StoreEvents.OnItemPurchased?.Invoke(item, payload);
         }
