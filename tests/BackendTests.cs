@@ -98,7 +98,7 @@ public class BackendTests : GameTest
         // J56, J57, J58, J60: what the start and one event report (ThisObvador sets no Flurry key, so Flurry hears nothing).
         Type("click Canvas/SocialPlatformRoot/AchievementsButton", "frames 10");
         var calls = GameServer.Server.AppManCalls;
-        Assert.Contains(calls, c => c.StartsWith("POST users/public/install"));
+        Assert.Single(calls, c => c.StartsWith("POST users/public/install"));
         // The session for the logged-in user, with the organic install's referrer AppsFlyer answered.
         Assert.Contains(calls, c => c.StartsWith("POST users/public/token") && c.Contains(ThisObvador.Instance.LoggedInUser._id) && c.Contains("\"referrer\":{"));
         Assert.Contains(calls, c => c.StartsWith("POST users/report/ShowAchievements"));
@@ -148,6 +148,8 @@ public class BackendTests : GameTest
         const string buy = "click Canvas/Shop/ShopRoot/CurrencyPage/Items/CrystalPack[1]/BuyButton";
         Type("click Canvas/Main/ShopButton", "frames 30");
         var balance = ThisObvador.Instance.CurrencyBalance;
+        // The first paid order of the run, as the store would confirm it to the server.
+        GameServer.Server.PaidOrderIds.Add("GPA.1");
         SoomlaStore.TestMarketAnswersPaid = true;
         try
         {
@@ -158,5 +160,9 @@ public class BackendTests : GameTest
         Assert.Contains(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/purchase") && c.Contains("crystals_10000"));
         Assert.Contains(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/report/Purchased_crystals_10000"));
         Assert.Contains(OneSignal.Calls, c => c.StartsWith("SendPurchase 0.99"));
+        // The server verified the order's receipt and keeps it.
+        var order = Assert.Single(ServerUser["purchases"]);
+        Assert.Equal("GPA.1", (string)order["orderId"]);
+        Assert.Equal("crystals_10000", (string)order["productId"]);
     }
 }

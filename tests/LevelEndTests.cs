@@ -131,7 +131,8 @@ public class LevelEndTests : GameTest
         Assert.Null(Find("Canvas/PauseMenu"));
         Type("seconds 3");
         Assert.Equal(1f, Time.timeScale);
-        Type("click Canvas/PauseButton", "seconds 1", "click Canvas/PauseMenu/QuitButton", "frames 10");
+        // Quit while the pause still eases time down: the easing must not go on in the menu.
+        Type("click Canvas/PauseButton", "frames 10", "click Canvas/PauseMenu/QuitButton", "seconds 1");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(Scenes.MainMenu, Application.loadedLevelName);
         Assert.NotNull(Find("Canvas/Main/PlayButton"));
@@ -141,9 +142,13 @@ public class LevelEndTests : GameTest
     public void RetryRestartsTheLevelWithNewPlayersAndEnemies()
     {
         PlayFirstLevel();
+        // Lost with a streak running: the retry first plays an ad (the stand-in's finishes at once).
+        GameSessionStats.LevelStreak = 1;
         var firstEnemies = GameRoot.CurrentLevel.Enemies.ToArray();
         ShootDownThePlayers();
-        Type("seconds 1.1", "click Canvas/GameOver/RetryButton", "frames 1");
+        Type("seconds 1.1", "click Canvas/GameOver/RetryButton", "frames 10");
+        Assert.Contains(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/report/ShowAdToRetry"));
+        Assert.Equal(0, GameSessionStats.LevelStreak);
         Assert.IsType<Countdown>(GameRoot.GameState);
         Assert.Null(Find("Canvas/GameOver"));
         Assert.Empty(GameRoot.Players);

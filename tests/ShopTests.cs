@@ -62,6 +62,13 @@ public class ShopTests : GameTest
         Type("key Escape", "frames 10");
         Assert.Equal(4500, (int)Synced["Currency"]);
         Assert.Equal(2, (int)Synced["Upgrades"]["Interceptor"]);
+
+        // The menu loaded again (as after a game): only its own shop answers the store, so a
+        // power-up is paid for once (its store price, 500).
+        UnityEngine.EngineHost.LoadScene(Scenes.MainMenu, false);
+        Type("seconds 1", "click Canvas/Main/ShopButton", "frames 5", "click " + Shop + "ConsumablesButton",
+            "click " + Shop + "ConsumablesPage/Items/PurchasablePowerUp[1]/BuyButton", "frames 2");
+        Assert.Equal(4000, ThisObvador.Instance.CurrencyBalance);
     }
 
     [Fact]
@@ -155,6 +162,9 @@ public class ShopTests : GameTest
         Assert.Equal(amount + 1, Data.PowerUps["SpeedUp"]);
         Assert.Equal(price, (balance - ThisObvador.Instance.CurrencyBalance).ToString("N0"));
         Assert.NotEqual("0", price);
+        // The slot then shows the new stock and the next one's (higher) price.
+        Assert.Equal((amount + 1).ToString("N0"), Text(right + "Content/Amount/AmountLabel"));
+        Assert.Equal("1,500", Text(right + "Content/AddButton/PriceLabel"));
         Type("key Escape", "frames 10");
         Assert.Equal("ForceField", (string)Synced["EquippedItems"]["ConsumableNames"][((int)JoystickButton.Left).ToString()]);
     }

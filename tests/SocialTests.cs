@@ -59,7 +59,8 @@ public class SocialTests : GameTest
         Type("quest Hunter 3 300");
         var before = ThisObvador.Instance.CurrencyBalance;
 
-        Type("click Canvas/SocialPlatformRoot/QuestsButton");
+        Type("click Canvas/SocialPlatformRoot/QuestsButton", "frames 10");
+        Assert.Contains(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/report/ShowQuests"));
         Assert.Equal(MilestoneState.NotCompleted, quests.Offered[0].State);
         Assert.True(Shown("Accepted quest: Hunter"));
 
