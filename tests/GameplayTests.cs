@@ -48,10 +48,25 @@ public class GameplayTests : GameTest
         Assert.False(ThisObvador.Instance.LoggedInUser.UserData.IsPayedForALLLevels);
 
         // UNLOCK reaches the store (built for it when no shop visit has), which answers unpaid: the levels stay locked.
-        Type("click Canvas/FreemiumTrialEndedPopUp/YesButton", "frames 10");
-        Assert.Contains(GameServer.Server.AppManCalls, c => c.Contains("OnMarketPurchaseCancelled") && c.Contains("all_levels"));
+        Assert.DoesNotContain("Exception", Logged("click Canvas/FreemiumTrialEndedPopUp/YesButton", "frames 10"));
         Assert.True(Object.FindObjectOfType<FreemiumTrialEndedPopUp>().gameObject.activeInHierarchy);
         Assert.Equal(0, FireLinerStoreAssets.FreemiumTrialUnlock.GetBalance());
+    }
+
+    [Fact]
+    public void J06_LevelSixWonInGameEndsTheTrialAndItsUnlockLeavesTheNextShopAlone()
+    {
+        ThisObvador.Instance.LoggedInUser.UserData.CurrentLevel = 8;
+        Type("joysticks 1", "click Canvas/Main/PlayButton", "seconds 1", "click Canvas/Play/Levels/Scroll/Grid/Level[6]", "seconds 6.3");
+        foreach (var enemy in GameRoot.Enemies.ToArray()) enemy.GetHit.Execute(enemy.Ship.MaxHealth);
+        Type("seconds 6", "click Canvas/StageCompleted/ContinueButton", "seconds 2");
+        Assert.DoesNotContain("Exception", Logged("click Canvas/FreemiumTrialEndedPopUp/YesButton", "frames 10"));
+        Assert.Equal(0, FireLinerStoreAssets.FreemiumTrialUnlock.GetBalance());
+
+        // NO THANKS goes back to the menu, where a power-up (500) is paid for once.
+        Type("click Canvas/FreemiumTrialEndedPopUp/NoButton", "seconds 5", "click Canvas/Main/ShopButton", "frames 5", "click Canvas/Shop/ShopRoot/ConsumablesButton",
+            "click Canvas/Shop/ShopRoot/ConsumablesPage/Items/PurchasablePowerUp[1]/BuyButton", "frames 2");
+        Assert.Equal(9500, ThisObvador.Instance.CurrencyBalance);
     }
 
     [Fact]

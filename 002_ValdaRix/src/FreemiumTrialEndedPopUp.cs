@@ -26,9 +26,12 @@ public class FreemiumTrialEndedPopUp : FireLinerPopUp
             null,
             () =>
             {
-                // The store is built by the shop's InitStore, which only a shop or customisation
-                // visit runs; the unlock can come before either.
-                GameManager.Container.Resolve<ShopRootViewModel>("ShopRoot").InitStore.Execute(null);
+                // The shop builds the whole store on its first visit; before that, the unlock alone
+                // is enough to buy it.
+                if (!StoreInfo.Goods.Contains(FireLinerStoreAssets.FreemiumTrialUnlock))
+                {
+                    SoomlaStore.Initialize(new FireLinerStoreAssets());
+                }
                 StoreInventory.BuyItem(FireLinerStoreAssets.FreemiumTrialUnlock.ItemId);
             },
             onDeclined,
