@@ -53,6 +53,9 @@ public class SlotController : SlotControllerBase
         {
             ThisObvador.Instance.AddCurrency(-slot.Consumable.PriceAmount);
             ExecuteCommand(slot.Consumable.Buy);
+            // The slot's item shows its new stock and its next price.
+            slot.Consumable.Amount = slot.Consumable.GetUserAmount(ThisObvador.Instance.GameData);
+            slot.Consumable.UpdateItemPrice(ThisObvador.Instance.GameData);
             AudioPlayer.Instance.PlaySound(AudioPlayer.Instance.Unlock);
 
             var pos = new Vector3(0, 0, -5);
