@@ -152,6 +152,7 @@ class FacebookHelper
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         tex.Apply();
         byte[] screenshot = tex.EncodeToPNG();
+        UnityEngine.Object.Destroy(tex);
 
         var wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", screenshot, "screenshot.png");
@@ -472,12 +473,12 @@ class FacebookHelper
                     request.Send((requestResponse) =>
                         {
                             Debug.Log("Got JSON: " + requestResponse.response.Text);
-                            var jsonData = JsonConvert.DeserializeObject<Dictionary<string, object>>(requestResponse.response.Text);
+                            var jsonData = Json.Deserialize(requestResponse.response.Text) as Dictionary<string, object>;
                             if (jsonData != null)
                             {
-                                var jsonFromData = jsonData["from"] as Dictionary<string,object>;
+                                var jsonFromData = jsonData.ContainsKey("from") ? jsonData["from"] as Dictionary<string,object> : null;
 
-                                // If "from" is not a Dictionary, the popup shows an empty name.
+                                // If "from" is missing or not an object, the popup shows an empty name.
                                 PopUpMessage.Show("Facebook", "You were invited by: " + (jsonFromData == null ? string.Empty : jsonFromData["name"]));
                             }
                         });

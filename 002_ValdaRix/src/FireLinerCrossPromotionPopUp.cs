@@ -78,6 +78,16 @@ public class FireLinerCrossPromotionPopUp : CrossPromotionPopUp
         }
     }
 
+    protected void OnDestroy()
+    {
+        // A dismissed pop-up keeps its handler while pooled for reuse; a destroyed one takes it
+        // off the scene's joystick manager.
+        if (isSelectedListenerAttached)
+        {
+            UnitySingleton.DoWithSceneInstance<JoystickManager>(this, joyManager => joyManager.OnSelected -= OnItemSelected);
+        }
+    }
+
     protected override void OnDismissed()
     {
         base.OnDismissed();
@@ -129,7 +139,10 @@ public class FireLinerCrossPromotionPopUp : CrossPromotionPopUp
         // The first sibling gets auto focus and is where left from the cancel button leads.
         if (siblingIndex == 0)
         {
-            crossButton.gameObject.AddComponent<AutoFocuser>();
+            if (!crossButton.GetComponent<AutoFocuser>())
+            {
+                crossButton.gameObject.AddComponent<AutoFocuser>();
+            }
             var cancelNav = CancelButton.navigation;
             cancelNav.selectOnLeft = crossButton;
             CancelButton.navigation = cancelNav;

@@ -19,6 +19,7 @@ public class LevelsRootView : LevelsRootViewViewBase {
 	private GridLayoutGroup levelGrid;
 	private Coroutine scrollCoroutine;
 	private bool isSelectedListenerAttached;
+	private bool isDragListenerAttached;
 	private float currLevelPage;
 	private int pageCount;
 
@@ -90,11 +91,15 @@ public class LevelsRootView : LevelsRootViewViewBase {
 
 			ScrollToLevelWhenReady();
 
-			// Dragging cancels any auto-scroll so it does not fight the user.
-			ScrollRect.AddListener(EventTriggerType.BeginDrag, _ => {
-				StopAllCoroutines();
-				scrollCoroutine = null;
-			});
+			// Dragging cancels any auto-scroll so it does not fight the user. Added on the first
+			// enable only, as the trigger keeps it.
+			if (!isDragListenerAttached) {
+				ScrollRect.AddListener(EventTriggerType.BeginDrag, _ => {
+					StopAllCoroutines();
+					scrollCoroutine = null;
+				});
+				isDragListenerAttached = true;
+			}
 		}
 	}
 
@@ -178,8 +183,8 @@ public class LevelsRootView : LevelsRootViewViewBase {
 		// Stops within 5 units of the target, or at once when the target is outside the range from
 		// 0 to the container height, then snaps to the target.
 		while ((ScrollRect.content.localPosition - nextScrollPos).magnitude > 5.0f && currLevelPage > 0.0f && currLevelPage < LevelContainerRect.rect.height) {
-			// With AutoScrollSpeed at 1 or more, Lerp clamps t and reaches the target in one step.
-			ScrollRect.content.localPosition = Vector3.Lerp(ScrollRect.content.localPosition, nextScrollPos, AutoScrollSpeed);
+			// Each frame covers AutoScrollSpeed × unscaled frame time of the remaining distance.
+			ScrollRect.content.localPosition = Vector3.Lerp(ScrollRect.content.localPosition, nextScrollPos, Time.unscaledDeltaTime * AutoScrollSpeed);
 			yield return new WaitForEndOfFrame();
 		}
 

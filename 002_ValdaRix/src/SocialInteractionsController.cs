@@ -75,8 +75,9 @@ public class SocialInteractionsController : SocialInteractionsControllerBase
         {
             Debug.Log("Logging in now..");
             // After login finishes, Share runs again through the command; this time the logged-in
-            // branch does the posting.
-            ProfileEvents.OnLoginFinished += (userProfile, s) =>
+            // branch does the posting. Set, not added, so a retry left by a cancelled or failed
+            // login is replaced rather than run too.
+            ProfileEvents.OnLoginFinished = (userProfile, s) =>
             {
                 ExecuteCommand(socialInteractions.Share, message);
             };

@@ -304,7 +304,7 @@ public class SocialPlatformRootController : SocialPlatformRootControllerBase {
         {
             if (Debug.isDebugBuild)
             {
-                Debug.Log(quest.Name + ": " + status);
+                Debug.Log((quest != null ? quest.Name : "Quest") + ": " + status);
             }
 
             FireLinerPopUp.ShowSimplePopUp("Quest", status == QuestAcceptStatus.Success
