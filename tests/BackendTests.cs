@@ -1,5 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using Soomla.Store;
 using UnityEngine;
 using ValdaRix.Enums;
@@ -164,5 +170,101 @@ public class BackendTests : GameTest
         var order = Assert.Single(ServerUser["purchases"]);
         Assert.Equal("GPA.1", (string)order["orderId"]);
         Assert.Equal("crystals_10000", (string)order["productId"]);
+    }
+
+    [Fact]
+    public void ServerUserDataNamingATypeIsReadAsTheDeclaredType()
+    {
+        // Find 1: the server keeps user data as the Unity build wrote it, naming its type; the game reads its own type.
+        ThisObvador.Instance.SyncData();
+        Type("frames 10");
+        var userData = new Newtonsoft.Json.Linq.JObject { ["$type"] = "ThisObvadorUserData, Assembly-CSharp" };
+        userData.Merge(ServerUser["UserData"]);
+        userData["Currency"] = 4321;
+        using (var client = new System.Net.Http.HttpClient())
+        using (var put = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Put, GameServer.Server.BaseUrl + "users/syncData"))
+        {
+            put.Headers.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", Token);
+            put.Content = new System.Net.Http.StringContent(new Newtonsoft.Json.Linq.JObject { ["userData"] = userData }.ToString(), Encoding.UTF8, "application/json");
+            Assert.True(client.Send(put).IsSuccessStatusCode);
+        }
+
+        ThisObvador.Instance.GetGameData();
+        Type("frames 10");
+        Assert.Equal(4321, ThisObvador.Instance.CurrencyBalance);
+    }
+
+    private static int SyncRequests(string log) => log.Split('\n').Count(line => line.TrimEnd().EndsWith("PUT " + GameServer.Server.BaseUrl + "users/syncData/"));
+
+    [Fact]
+    public void OtherSyncsLeaveOnePeriodicSync()
+    {
+        // Find 37: a sync on pause or another call while auto sync runs starts no second periodic loop.
+        var obvador = ThisObvador.Instance;
+        obvador.AutoSync = true;
+        obvador.SyncData();
+        Type("frames 10");
+        obvador.OnApplicationPause(true);
+        Type("frames 10");
+        obvador.SyncData();
+        Type("frames 10");
+        Assert.Equal(1, SyncRequests(Logged("seconds 10")));
+    }
+
+    [Fact]
+    public void PeriodicSyncGoesOnAfterNetworkErrors()
+    {
+        // Find 42: the periodic sync and its retry fail while the network is down; the next one syncs.
+        var obvador = ThisObvador.Instance;
+        obvador.AutoSync = true;
+        obvador.SyncData();
+        Type("frames 10");
+        var server = obvador.MobileUrlOverride;
+        obvador.MobileUrlOverride = "127.0.0.1:1";
+        Type("seconds 16");
+        obvador.MobileUrlOverride = server;
+        obvador.AddCurrency(5);
+        Type("seconds 10");
+        Assert.Equal(obvador.CurrencyBalance, (int)ServerUser["UserData"]["Currency"]);
+    }
+
+    [Fact]
+    public void HttpObvadorEscapesQueriesAndSendsFormsAndBinaryWithoutToken()
+    {
+        // Finds 21, 36, 41: the WWW client's Get, PostForm with a file and PostBinary with no token, to a server that records them.
+        var listener = new HttpListener();
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+        probe.Stop();
+        listener.Prefixes.Add(url);
+        listener.Start();
+        var received = new List<(string Url, string ContentType, string Body)>();
+        Task.Run(async () =>
+        {
+            while (true)
+            {
+                var context = await listener.GetContextAsync();
+                using (var reader = new StreamReader(context.Request.InputStream)) lock (received) received.Add((context.Request.RawUrl, context.Request.ContentType, reader.ReadToEnd()));
+                context.Response.Close();
+            }
+        });
+        var answers = new List<ValdaRix.ObvadorResponse>();
+        try
+        {
+            ValdaRix.HttpObvador.Get(url + "search", new Dictionary<string, string> { { "name", "Dana & Co = ü" } }, "token", "", answers.Add);
+            ValdaRix.HttpObvador.PostForm(url + "upload", new Dictionary<string, object> { { "name", "Dana" }, { "file", new byte[] { 1, 2, 3 } } }, "token", "", answers.Add);
+            ValdaRix.HttpObvador.PostBinary(url + "binary", Encoding.UTF8.GetBytes("payload"), null, "", answers.Add);
+            Type("frames 5");
+        }
+        finally { listener.Close(); }
+
+        Assert.Equal(3, answers.Count(a => a.ErrorString == null));
+        var query = received.Single(r => r.Url.StartsWith("/search"));
+        Assert.Equal("Dana & Co = ü", System.Web.HttpUtility.ParseQueryString(query.Url.Substring(query.Url.IndexOf('?')))["name"]);
+        var form = received.Single(r => r.Url == "/upload");
+        Assert.StartsWith("multipart/form-data; boundary=", form.ContentType);
+        Assert.Contains("--" + form.ContentType.Split("boundary=")[1].Trim('"') + "\r\nContent-Disposition: form-data; name=\"file\"", form.Body);
+        Assert.Equal("payload", received.Single(r => r.Url == "/binary").Body);
     }
 }

@@ -35,7 +35,9 @@ public class ExampleObvador : Obvador<ExampleObvadorUser, ExampleGameDataModel, 
 
     public override string BaseUrl {
       get {
-        return String.Format("{0}://{1}/", MobileProtocol, !String.IsNullOrEmpty(MobileUrlOverride) ? MobileUrlOverride : MobileUrl);
+        return Application.isEditor
+          ? String.Format("{0}://{1}/", EditorProtocol, !String.IsNullOrEmpty(EditorUrlOverride) ? EditorUrlOverride : EditorUrl)
+          : String.Format("{0}://{1}/", MobileProtocol, !String.IsNullOrEmpty(MobileUrlOverride) ? MobileUrlOverride : MobileUrl);
       }
     }
     public override string GameName { get { return "Example"; } }

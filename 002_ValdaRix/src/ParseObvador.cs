@@ -33,7 +33,9 @@ public class ParseObvador : ValdaRix.Obvador<ParseObvadorUser, ParseObvadorGameD
     {
         get
         {
-			return string.Format("{0}://{1}/", MobileProtocol, string.IsNullOrEmpty(MobileUrlOverride) ? MobileUrl : MobileUrlOverride);
+			return Application.isEditor
+				? string.Format("{0}://{1}/", EditorProtocol, string.IsNullOrEmpty(EditorUrlOverride) ? EditorUrl : EditorUrlOverride)
+				: string.Format("{0}://{1}/", MobileProtocol, string.IsNullOrEmpty(MobileUrlOverride) ? MobileUrl : MobileUrlOverride);
         }
     }
     

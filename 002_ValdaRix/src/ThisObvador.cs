@@ -166,7 +166,9 @@ public class ThisObvador : Obvador<ThisObvadorUser, ThisGameDataModel, ThisObvad
     {
         get
         {
-            return string.Format("{0}://{1}/", MobileProtocol, !string.IsNullOrEmpty(MobileUrlOverride) ? MobileUrlOverride : MobileUrl);
+            return Application.isEditor
+                ? string.Format("{0}://{1}/", EditorProtocol, !string.IsNullOrEmpty(EditorUrlOverride) ? EditorUrlOverride : EditorUrl)
+                : string.Format("{0}://{1}/", MobileProtocol, !string.IsNullOrEmpty(MobileUrlOverride) ? MobileUrlOverride : MobileUrl);
         }
     }
     public override string GameName { get { return "tankim"; } }

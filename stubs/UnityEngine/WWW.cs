@@ -32,6 +32,8 @@ namespace UnityEngine
             if (headers != null)
                 foreach (var h in headers)
                 {
+                    // as Unity's request does: a null header value is refused
+                    if (h.Value == null) throw new ArgumentException("Cannot set a request header with a null value: " + h.Key);
                     if (h.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase)) { if (request.Content != null) request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value); }
                     else request.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 }

@@ -56,6 +56,8 @@ namespace ValdaRix
             yield return www;
 
             HandleRequestResponse(url, www, logPrefix, callback);
+
+            www.Dispose();
         }
 
         /// <summary>
@@ -100,25 +102,29 @@ namespace ValdaRix
             WWW www = new WWW(url, form.data, new Dictionary<string, string>
                     {
                         { "Authorization", token ?? string.Empty },
-                        { "Content-Type", isBinary ? "application/octet-stream" : "application/x-www-form-urlencoded" }
+                        { "Content-Type", isBinary ? form.headers["Content-Type"] : "application/x-www-form-urlencoded" }
                     });
 
             yield return www;
 
             HandleRequestResponse(url, www, logPrefix, callback);
+
+            www.Dispose();
         }
 
         private IEnumerator CreateBinaryRequest(string url, byte[] data, string token, string logPrefix, Action<ObvadorResponse> callback)
         {
             WWW www = new WWW(url, data, new Dictionary<string, string>
                     {
-                        { "Authorization", token },
+                        { "Authorization", token ?? string.Empty },
                         { "Content-Type", "application/octet-stream" }
                     });
 
             yield return www;
 
             HandleRequestResponse(url, www, logPrefix, callback);
+
+            www.Dispose();
         }
 
         private void LogRequest(RequestMethod method, string url, string logPrefix)
@@ -137,14 +143,14 @@ namespace ValdaRix
 
         public static void Get(string url, Dictionary<string, string> queryStringParameters, string token, string logPrefix, Action<ObvadorResponse> callback = null)
         {
-            // Each pair is appended with a trailing "&", and "?" is added only if the url lacks
-            // one. For example, "/a" with {x:1, y:2} becomes "/a?x=1&y=2&".
+            // Each pair is appended, escaped, with a trailing "&", and "?" is added only if the url
+            // lacks one. For example, "/a" with {x:1, y:"a b"} becomes "/a?x=1&y=a%20b&".
             if (queryStringParameters != null)
             {
                 if (!url.Contains("?"))
                     url += "?";
                 const string Amp = "&";
-                url = queryStringParameters.Aggregate(url, (current, queryStringParameter) => current + queryStringParameter.Key + "=" + queryStringParameter.Value + Amp);
+                url = queryStringParameters.Aggregate(url, (current, queryStringParameter) => current + Uri.EscapeDataString(queryStringParameter.Key) + "=" + Uri.EscapeDataString(queryStringParameter.Value ?? string.Empty) + Amp);
             }
 
             Instance.StartCoroutine(Instance.CreateRequest(RequestMethod.GET, url, null, token, logPrefix, callback));

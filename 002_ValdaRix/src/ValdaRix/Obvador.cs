@@ -50,6 +50,7 @@ namespace ValdaRix
         protected bool isSyncingData;
         protected JsonSerializerSettings jsonSerializerSettings;
         protected bool isNotificationsInitialized;
+        protected bool isAppsFlyerSubscribed;
         protected bool isWaitingForGameData;
 
         protected EventListenersWithSenders<GD> gameDataListeners = new EventListenersWithSenders<GD>();
@@ -224,7 +225,7 @@ namespace ValdaRix
                     ObjectCreationHandling = ObjectCreationHandling.Auto,
                     PreserveReferencesHandling = PreserveReferencesHandling.All,
                     ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
-                    TypeNameHandling = TypeNameHandling.All, // is needed because of generics
+                    TypeNameHandling = TypeNameHandling.None, // the declared (generic) types are read; type names in the data are not honored
                     Error = OnJsonDeserializeError
                 });
             }
@@ -685,11 +686,12 @@ namespace ValdaRix
 
         protected void WaitFixedIntervalAndSyncData()
         {
-            if (AutoSync)
+            // one periodic sync is scheduled at a time; isSyncingData is cleared when it runs
+            if (AutoSync && !isSyncingData)
             {
                 isSyncingData = true;
 
-                this.WaitAndDo(ParseObvadorInterval, () => SyncData());
+                this.WaitAndDo(ParseObvadorInterval, () => { isSyncingData = false; SyncData(); });
             }
         }
 
@@ -921,6 +923,10 @@ namespace ValdaRix
                             {
                                 this.WaitAndDo(7, () => SyncData(false));                                    
                             }
+                            else
+                            {
+                                WaitFixedIntervalAndSyncData();
+                            }
                         }
                     });
             }
@@ -1137,13 +1143,19 @@ namespace ValdaRix
         {
             if (!string.IsNullOrEmpty(AppsFlyerDevKey) && !Application.isEditor)
             {
-                AppsFlyerTrackerCallbacks.Instance.OnGotReferrer += StartSession;
-                
-                AppsFlyerTrackerCallbacks.Instance.OnGotDataError += error => LogError(error);
-                
-                AppsFlyerTrackerCallbacks.Instance.OnGotAttribution += attribution => Log("Attribution: " + attribution);
-                
-                AppsFlyerTrackerCallbacks.Instance.OnGotAttributionError += error => LogError(error);
+                // this runs on every game data fetch: the handlers are added only the first time
+                if (!isAppsFlyerSubscribed)
+                {
+                    isAppsFlyerSubscribed = true;
+
+                    AppsFlyerTrackerCallbacks.Instance.OnGotReferrer += StartSession;
+                    
+                    AppsFlyerTrackerCallbacks.Instance.OnGotDataError += error => LogError(error);
+                    
+                    AppsFlyerTrackerCallbacks.Instance.OnGotAttribution += attribution => Log("Attribution: " + attribution);
+                    
+                    AppsFlyerTrackerCallbacks.Instance.OnGotAttributionError += error => LogError(error);
+                }
 
                 AppsFlyer.setAppsFlyerKey(AppsFlyerDevKey);
                 AppsFlyer.setCurrencyCode("USD");

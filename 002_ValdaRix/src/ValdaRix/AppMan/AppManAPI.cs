@@ -197,6 +197,8 @@ namespace ValdaRix.AppMan
                     }
                     catch (Exception e)
                     {
+                        // not marked, so a later call reports the install again
+                        isCallingReportInstall = false;
                         LogWarning(e.ToString());
                     }
                 });
