@@ -544,30 +544,35 @@ public class GameRootViewModel : GameRootViewModelBase {
 	/// The same enemy may also sit in a LevelViewModel's Enemies and get ParentLevel from there.
 	/// </summary>
 	protected override void EnemiesCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs args) {
+		if (args.NewItems == null) return;
 		foreach( EnemyViewModel item in args.NewItems.OfType<EnemyViewModel>() ) {
 			item.ParentGameRoot = this;
 		}
 	}
 
 	protected override void PlayersCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs args) {
+		if (args.NewItems == null) return;
 		foreach( PlayerViewModel item in args.NewItems.OfType<PlayerViewModel>() ) {
 			item.ParentGameRoot = this;
 		}
 	}
 
 	protected override void PowerUpsCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs args) {
+		if (args.NewItems == null) return;
 		foreach( PowerUpViewModel item in args.NewItems.OfType<PowerUpViewModel>() ) {
 			item.ParentGameRoot = this;
 		}
 	}
 
 	protected override void UnlockedItemsCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs args) {
+		if (args.NewItems == null) return;
 		foreach( UnlockedItemViewModel item in args.NewItems.OfType<UnlockedItemViewModel>() ) {
 			item.ParentGameRoot = this;
 		}
 	}
 
 	protected override void TurretsCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs args) {
+		if (args.NewItems == null) return;
 		foreach( TurretViewModel item in args.NewItems.OfType<TurretViewModel>() ) {
 			item.ParentGameRoot = this;
 		}

@@ -132,6 +132,7 @@ public class LevelViewModel : LevelViewModelBase {
 	/// Only added enemies get ParentLevel set. Removed enemies keep their reference to this level.
 	/// </summary>
 	protected override void EnemiesCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs args) {
+		if (args.NewItems == null) return;
 		foreach( EnemyViewModel item in args.NewItems.OfType<EnemyViewModel>() ) {
 			item.ParentLevel = this;
 		}

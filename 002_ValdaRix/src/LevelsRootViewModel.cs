@@ -117,6 +117,7 @@ public class LevelsRootViewModel : LevelsRootViewModelBase {
 	/// back-reference.
 	/// </summary>
 	protected override void LevelsCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs args) {
+		if (args.NewItems == null) return;
 		foreach( LevelViewModel item in args.NewItems.OfType<LevelViewModel>() ) {
 			item.ParentLevelsRoot = this;
 		}

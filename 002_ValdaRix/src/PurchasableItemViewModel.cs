@@ -179,12 +179,12 @@ public class PurchasableItemViewModel : PurchasableItemViewModelBase
     
 
     /// <summary>
-    /// Does nothing, and shows no popup, unless the item is upgradable and Level is below
-    /// gameData.UpgradeCount.
+    /// Does nothing, and shows no popup, unless the item is upgradable and Level (the user data's
+    /// while Level is still 0, not yet loaded) is below gameData.UpgradeCount.
     /// </summary>
     public void UpgradeItem(ThisGameDataModel gameData, UnityAction OpenShop, UnityAction<ThisGameDataModel,PurchasableItemViewModel> OnSuccess =null )
     {
-        if (IsUpgradable && this.Level < gameData.UpgradeCount)
+        if (IsUpgradable && (this.Level == 0 ? Level_UserData : this.Level) < gameData.UpgradeCount)
         {
 
             // Refreshes PriceAmount for the current level before comparing it with the balance.

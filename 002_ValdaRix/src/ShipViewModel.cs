@@ -199,6 +199,7 @@ public class ShipViewModel : ShipViewModelBase
     {
 		// Only newly added items are linked, and removed slots keep their ParentShip. OfType skips
 		// any item that is not a SlotViewModel.
+		if (args.NewItems == null) return;
 		foreach( var model in args.NewItems.OfType< SlotViewModel >() )
 		{
 			model.ParentShip = this;

@@ -169,6 +169,7 @@ public class ShopRootViewModel : ShopRootViewModelBase
     {
 		// Only newly added items are linked, and removed ones keep their ParentShopRoot. All four
 		// handlers follow this pattern for their own item type.
+		if (args.NewItems == null) return;
 		foreach( var model in args.NewItems.OfType< PurchasableItemViewModel >() )
 		{
 			model.ParentShopRoot = this;
@@ -177,6 +178,7 @@ public class ShopRootViewModel : ShopRootViewModelBase
 
     protected override void PurchasableShipsCollectionChanged( System.Collections.Specialized.NotifyCollectionChangedEventArgs args )
     {
+		if (args.NewItems == null) return;
 		foreach( var model in args.NewItems.OfType< PurchasableShipViewModel >() )
 		{
 			model.ParentShopRoot = this;
@@ -185,6 +187,7 @@ public class ShopRootViewModel : ShopRootViewModelBase
 
     protected override void PurchasbleWeaponsCollectionChanged( System.Collections.Specialized.NotifyCollectionChangedEventArgs args )
     {
+		if (args.NewItems == null) return;
 		foreach( var model in args.NewItems.OfType< PurchasableWeaponViewModel >() )
 		{
 			model.ParentShopRoot = this;
@@ -193,6 +196,7 @@ public class ShopRootViewModel : ShopRootViewModelBase
 
     protected override void PurchasableConsumablesCollectionChanged( System.Collections.Specialized.NotifyCollectionChangedEventArgs args )
     {
+		if (args.NewItems == null) return;
 		foreach( var model in args.NewItems.OfType< PurchasableConsumableViewModel >() )
 		{
 			model.ParentShopRoot = this;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UniRx;
 
@@ -7,7 +8,8 @@ using UniRx;
 /// </summary>
 public abstract class TimeLimitedPowerUpController : TimeLimitedPowerUpControllerBase {
 
-    private IDisposable onUpdate;
+    /// <summary>Each active power-up's drain, so a second activation neither leaks nor ends another's.</summary>
+    private readonly Dictionary<PowerUpViewModel, IDisposable> onUpdate = new Dictionary<PowerUpViewModel, IDisposable>();
 
     public override void InitializePowerUp(PowerUpViewModel powerUp)
     {
@@ -24,18 +26,23 @@ public abstract class TimeLimitedPowerUpController : TimeLimitedPowerUpControlle
         base.Activate(powerUp, affectedTargeter);
 
         // Each physics step uses up the fixed delta time, so at a 0.02 second step a capacity of
-        // 10 lasts 500 steps.
-        onUpdate = Observable.EveryFixedUpdate().Subscribe(u => powerUp.UsePowerUp.Execute(Time.fixedDeltaTime));
+        // 10 lasts 500 steps. An activation again before DeActivate replaces its own drain.
+        IDisposable previous;
+        if (onUpdate.TryGetValue(powerUp, out previous))
+            previous.Dispose();
+        onUpdate[powerUp] = Observable.EveryFixedUpdate().Subscribe(u => powerUp.UsePowerUp.Execute(Time.fixedDeltaTime));
     }
 
     public override void DeActivate(PowerUpViewModel powerUp)
     {
         base.DeActivate(powerUp);
 
-        // Null when deactivated without a prior activation.
-        if (onUpdate != null)
+        // None when deactivated without a prior activation.
+        IDisposable drain;
+        if (onUpdate.TryGetValue(powerUp, out drain))
         {
-            onUpdate.Dispose();
+            drain.Dispose();
+            onUpdate.Remove(powerUp);
         }
 	}
 }

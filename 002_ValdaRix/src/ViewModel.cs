@@ -735,6 +735,7 @@ public class ShipCustomizationViewModel : ShipCustomizationViewModelBase
     {
         // Only added items get this view model as parent. Removed items keep their old reference,
         // and OfType skips items of any other type.
+        if (args.NewItems == null) return;
         foreach (EquippableShipViewModel item in args.NewItems.OfType<EquippableShipViewModel>())
         {
             item.ParentShipCustomization = this;
@@ -744,6 +745,7 @@ public class ShipCustomizationViewModel : ShipCustomizationViewModelBase
     protected override void EquippableWeaponsCollectionChanged(NotifyCollectionChangedEventArgs args)
     {
         // Same rule for weapons: only added items are given this view model as parent.
+        if (args.NewItems == null) return;
         foreach (EquippableWeaponViewModel item in args.NewItems.OfType<EquippableWeaponViewModel>())
         {
             item.ParentShipCustomization = this;
@@ -753,6 +755,7 @@ public class ShipCustomizationViewModel : ShipCustomizationViewModelBase
     protected override void EquippableConsumablesCollectionChanged(NotifyCollectionChangedEventArgs args)
     {
         // Same rule for consumables: only added items are given this view model as parent.
+        if (args.NewItems == null) return;
         foreach (PurchasableConsumableViewModel item in args.NewItems.OfType<PurchasableConsumableViewModel>())
         {
             item.ParentShipCustomization = this;

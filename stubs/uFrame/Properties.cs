@@ -147,7 +147,7 @@ namespace UFrame.MVVM
         {
             var item = this[index];
             base.RemoveItem(index);
-            RaiseRemoved(new List<T> { item });
+            Raise(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, item, index));
         }
 
         protected override void SetItem(int index, T item)
@@ -162,15 +162,10 @@ namespace UFrame.MVVM
             if (Count == 0) return;
             var old = new List<T>(this);
             base.ClearItems();
-            RaiseRemoved(old);
+            // As uFrame's, a removal carries no NewItems (null); the items cleared go in OldItems,
+            // which the bindings read to drop their views.
+            Raise(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, (IList)old));
         }
-
-        /// <summary>
-        /// Removals carry the items in OldItems and an empty NewItems (the handlers read NewItems
-        /// on every change); the BCL args allow that only as a Replace.
-        /// </summary>
-        private void RaiseRemoved(List<T> removed) =>
-            Raise(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, (IList)new List<T>(), (IList)removed));
 
         private void Raise(NotifyCollectionChangedEventArgs args) => CollectionChanged?.Invoke(args);
 
