@@ -159,11 +159,11 @@ namespace UFrame.MVVM
 
         protected override void ClearItems()
         {
-            if (Count == 0) return;
             var old = new List<T>(this);
             base.ClearItems();
-            // As uFrame's, a removal carries no NewItems (null); the items cleared go in OldItems,
-            // which the bindings read to drop their views.
+            // As uFrame's (an ObservableCollection), Clear raises even when empty and a removal
+            // carries no NewItems (null); the items cleared go in OldItems, which the bindings
+            // read to drop their views.
             Raise(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, (IList)old));
         }
 
