@@ -79,6 +79,15 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void APopUpSlidesToItsPlaceOnTheScreenCentredCanvas()
+    {
+        Assert.NotEqual(Vector3.zero, Find("Canvas").transform.position);
+        Type("key Escape", "seconds 2");
+        var popUp = Find("Canvas/QuitGamePopUp").GetComponent<QuitGamePopUp>();
+        Assert.True(Vector3.Distance(popUp.transform.localPosition, popUp.Offset) <= 0.1f, popUp.transform.localPosition.ToString());
+    }
+
+    [Fact]
     public void FirstTimePlayWithoutGamepadGoesStraightIntoLevelOne()
     {
         Type("click Canvas/Main/PlayButton", "frames 5");

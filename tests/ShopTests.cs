@@ -214,6 +214,21 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void J16_AVideoLongerThanTheLoadTimeoutPlaysToItsEndAndCredits()
+    {
+        // The ad is ready at once and plays 15 s: the 10 s load timeout must not cut it short.
+        UnityEngine.Advertisements.Advertisement.TestVideoSeconds = 15;
+        try
+        {
+            Type("click Canvas/Main/ShopButton", "frames 5", "click " + Shop + "CurrencyPage/Items/WatchVideoItem/BuyButton", "seconds 12");
+            Assert.Null(Find("Canvas/FireLinerPopUp"));
+            Type("seconds 4");
+            Assert.Equal(10000 + ThisObvador.Instance.UserCalculatedVideoBonus, ThisObvador.Instance.CurrencyBalance);
+        }
+        finally { UnityEngine.Advertisements.Advertisement.TestVideoSeconds = 0; }
+    }
+
+    [Fact]
     public void J17_LikingThePageCreditsTheLikeBonusOnceWhenTheGameIsBack()
     {
         Type("click Canvas/Main/ShopButton", "frames 5", "click " + Shop + "CurrencyPage/Items/LikeItem/BuyButton", "focus off", "focus on", "frames 10");

@@ -44,16 +44,17 @@ public class AdsController : AdsControllerBase {
 
     public override void LoadAd(AdsViewModel ads) {
         base.LoadAd(ads);
-        
-        CheckIfAdIsReadyToShow(ads);
 
-        // Gives up after 10 seconds on a device, or 3 seconds in the editor.
+        // Gives up after 10 seconds on a device, or 3 seconds in the editor. Set before the check,
+        // so an ad that is ready at once disposes it before it shows.
         timeoutTimer = Observable.Timer(System.TimeSpan.FromSeconds(Application.isEditor ? 3 : 10))
             .Subscribe(_ => {
                 ShowNoAdMessage(ads);
             })
             .DisposeWhenChanged(ads.AdStateProperty)
             .DisposeWith(ads) as SingleAssignmentDisposable;
+
+        CheckIfAdIsReadyToShow(ads);
     }
 
     private void CheckIfAdIsReadyToShow(AdsViewModel ads) {

@@ -27,7 +27,7 @@ public abstract class BasePopup : MonoBehaviour
     /// the shown state.
     /// </summary>
     private bool isDismissing;
-    protected ParticleSystem[] activeParticleSystems;
+    protected ParticleSystem[] activeParticleSystems = new ParticleSystem[0];
 
     public Button BackgroundButton;
     protected Transform thisTransform;
@@ -140,7 +140,7 @@ public abstract class BasePopup : MonoBehaviour
         {
             // Unscaled time keeps the slide running while timeScale is 0. Each frame covers about
             // 7×deltaTime of the remaining gap, e.g. 7×0.016 ≈ 11% at 60 fps, so it eases out.
-            ThisTransform.position = Vector3.Lerp(ThisTransform.position, Offset, Time.unscaledDeltaTime*7f);
+            ThisTransform.localPosition = Vector3.Lerp(ThisTransform.localPosition, Offset, Time.unscaledDeltaTime*7f);
             yield return null;
         }
     }

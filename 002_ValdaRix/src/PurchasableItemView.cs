@@ -410,9 +410,11 @@ public class PurchasableItemView : PurchasableItemViewViewBase
             var itemImage = Resources.Load<Sprite>(PurchasableItem.ItemId);
             if (itemImage)
             {
-                // Adds a new Image on every fallback load; the sprite is loaded from Resources by
-                // the item id.
-                var image = VisualContainer.gameObject.AddComponent<Image>();
+                // The container's Image, added on the first fallback load, takes the sprite loaded
+                // from Resources by the item id.
+                var image = VisualContainer.GetComponent<Image>();
+                if (!image)
+                    image = VisualContainer.gameObject.AddComponent<Image>();
                 image.preserveAspect = true;
                 image.sprite = itemImage;
             }
@@ -526,8 +528,12 @@ public class PurchasableItemView : PurchasableItemViewViewBase
                     labelPosition.PopLabel("Unlocked!");
                     labelPosition.CreateShockWaveHere();
 
-                    Rotator.Rotation = UnityEngine.Random.insideUnitSphere * 17f;
-                    Rotator.Speed = 75f;
+                    // A sprite visual has no rotator.
+                    if (Rotator)
+                    {
+                        Rotator.Rotation = UnityEngine.Random.insideUnitSphere * 17f;
+                        Rotator.Speed = 75f;
+                    }
 
                     foreach (var ps in ParticleSystems)
                     {
@@ -545,7 +551,8 @@ public class PurchasableItemView : PurchasableItemViewViewBase
                             ps.startSize /= 2f;
                         }
 
-                        StartCoroutine(SetRotatorSpeed(0f));
+                        if (Rotator)
+                            StartCoroutine(SetRotatorSpeed(0f));
                     });
                 }
             }

@@ -53,6 +53,7 @@ namespace UnityEngine
             c.awoken = true;
             // Filled just before Awake, so values the scene table set on an inactive object stay.
             if (c.gameObject.placeholderDepth >= 0) Placeholders.Fill(c, c.gameObject.placeholderDepth);
+            if (c is Canvas canvas) canvas.Place();
             Send(c, "Awake");
             if (c is Behaviour b && b.isActiveAndEnabled) { Send(c, "OnEnable"); QueueStart(c); }
         }

@@ -50,9 +50,17 @@ namespace UnityEngine
 
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
+        private RenderMode mode;
+        public RenderMode renderMode { get => mode; set { mode = value; Place(); } }
         public Camera worldCamera { get; set; }
         public int sortingOrder { get; set; }
+
+        /// <summary>Unity drives a root Screen Space - Overlay canvas: its transform sits at the screen's centre, a unit a pixel (placed as it awakes).</summary>
+        internal void Place()
+        {
+            if (mode == RenderMode.ScreenSpaceOverlay && transform.parent == null)
+                transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+        }
     }
 
     public class Renderer : Behaviour

@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads: supported, ready after Initialize; Show plays nothing, prints a line, and answers Finished on the next frame (printed too).
+// Stand-in for Unity Ads: supported, ready after Initialize; Show plays nothing, prints a line, and answers Finished on the next frame (printed too), or once a test's TestVideoSeconds have passed.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -15,14 +15,18 @@ namespace UnityEngine.Advertisements
 
         public static bool IsReady() => isInitialized;
 
+        /// <summary>Tests only: how long the video plays (unscaled seconds) before it answers; 0, the next frame.</summary>
+        public static float TestVideoSeconds;
+
         public static void Show(string placementId, ShowOptions showOptions)
         {
             Debug.Log("Unity Ads: showing an ad");
             var shownAt = Time.frameCount;
+            var endsAt = Time.unscaledTime + TestVideoSeconds;
             Action answer = null;
             answer = () =>
             {
-                if (Time.frameCount == shownAt) return;
+                if (Time.frameCount == shownAt || Time.unscaledTime < endsAt) return;
                 EngineHost.FrameUpdated -= answer;
                 Debug.Log("Unity Ads: the ad answers " + ShowResult.Finished);
                 showOptions?.resultCallback?.Invoke(ShowResult.Finished);
