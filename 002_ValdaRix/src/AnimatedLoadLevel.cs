@@ -89,6 +89,8 @@ public class AnimatedLoadLevel : LoadLevel
 						}
 						yield return null;
 				}
+				// Each later load waits for its own loading animation again.
+				animEnded = false;
 				Handheld.StopActivityIndicator();
 				Destroy(LevelObjects);
 				yield return async;

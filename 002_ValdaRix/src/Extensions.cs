@@ -13,12 +13,12 @@ public static class Extensions {
     // ~~~~~~~~~~~~~~~~~~~~~~~~~ Labels ~~~~~~~~~~~~~~~~~~~~~~~~~ //
     public static void PopLabel(this Vector3 position, string text) {
         // in case there's an existing pop up label already that's within the position and should be overwritten or counted
-        if (existingPop && existingPop.gameObject && existingPop.gameObject.activeSelf && (existingPop.transform.position == position || existingPop.text.Contains(text))) {
-            if (existingPop.text.Contains(text)) {
-                // Strips the base text and separator to leave the count: "Coin X 3" gives "3" and
-                // becomes "Coin X 4"; a bare "Coin" gives "Coin X 2". If the rest doesn't parse,
-                // countValue becomes 0.
-                var count = existingPop.text.Replace(text, string.Empty).Replace(LABEL_COUNT, string.Empty);
+        if (existingPop && existingPop.gameObject && existingPop.gameObject.activeSelf && (existingPop.transform.position == position || existingPop.text == text || existingPop.text.StartsWith(text + LABEL_COUNT))) {
+            if (existingPop.text == text || existingPop.text.StartsWith(text + LABEL_COUNT)) {
+                // Strips the leading base text and separator to leave the count: "Coin X 3" gives
+                // "3" and becomes "Coin X 4"; a bare "Coin" gives "Coin X 2". If the rest doesn't
+                // parse, countValue becomes 0.
+                var count = existingPop.text.Substring(text.Length).Replace(LABEL_COUNT, string.Empty);
                 var countValue = 1;
                 if (!string.IsNullOrEmpty(count)) {
                     int.TryParse(count, out countValue);

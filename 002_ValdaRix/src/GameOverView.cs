@@ -16,6 +16,7 @@ public class GameOverView : GameOverViewViewBase
 	public Color RetryLoadingTextColor = Color.black;
 
     private Color? originalColor;
+    private Color? originalVideoColor;
     private AdsViewModel ads;
     private IDisposable adChanged;
 
@@ -126,7 +127,7 @@ public class GameOverView : GameOverViewViewBase
             if (originalColor.HasValue)
             {
                 RetryButtonText.color = originalColor.Value;
-                RetryVideoImage.color = originalColor.Value;
+                RetryVideoImage.color = originalVideoColor.Value;
             }
             RetryButtonText.text = "Retry";
             RetryButton.interactable = true;
@@ -153,11 +154,21 @@ public class GameOverView : GameOverViewViewBase
             if (originalColor == null)
             {
                 originalColor = RetryButtonText.color;
+                originalVideoColor = RetryVideoImage.color;
             }
             RetryButtonText.text = "Loading Video";
             RetryButtonText.color = RetryLoadingTextColor;
             RetryVideoImage.color = RetryLoadingTextColor;
             RetryButton.interactable = false;
+            // A retry after an ad state reset the button drops the earlier ad and its subscription.
+            if (adChanged != null)
+            {
+                adChanged.Dispose();
+            }
+            if (ads != null)
+            {
+                ads.Dispose();
+            }
             ads = new AdsController().CreateAds();
             // The subscription ends when the ads model is disposed or when the game state changes.
             adChanged = ads.AdStateProperty

@@ -18,13 +18,13 @@ public class InsufficientFundsPopUp : FireLinerPopUp {
 	public Text VideoTooltipText;
 
 	/// <summary>
-	/// Singular or plural currency name follows the balance, e.g. 1 gives "crystal", 0 gives "no
+	/// Singular or plural currency name follows each amount, e.g. 1 gives "crystal", 0 gives "no
 	/// crystals".
 	/// </summary>
 	public static void Show(string itemName, int itemPrice, int currencyBalance, UnityAction buyCurrency) {
 		var popUp = Show<InsufficientFundsPopUp>(
 			"Insufficient Funds!",
-			string.Format("{0} costs {1:N0} {3}{4} but you have {2} {3}{4}. Get some more {3}s and try again...", itemName, itemPrice, currencyBalance > 0 ? currencyBalance.ToString("N0") : "no", FireLinerStoreAssets.GameCurrency.Name.ToLower(), currencyBalance == 1 ? string.Empty : "s"),
+			string.Format("{0} costs {1:N0} {3}{5} but you have {2} {3}{4}. Get some more {3}s and try again...", itemName, itemPrice, currencyBalance > 0 ? currencyBalance.ToString("N0") : "no", FireLinerStoreAssets.GameCurrency.Name.ToLower(), currencyBalance == 1 ? string.Empty : "s", itemPrice == 1 ? string.Empty : "s"),
 			"BUY CRYSTALS",
 			null,
 			null,
@@ -50,6 +50,13 @@ public class InsufficientFundsPopUp : FireLinerPopUp {
 					var previousText = popUp.Message.text;
 					popUp.Message.text = "Loading video...";
 
+					// A tap after an ad state re-enabled the button drops the earlier ad and its subscription.
+					if (adChanged != null) {
+						adChanged.Dispose();
+					}
+					if (ads != null) {
+						ads.Dispose();
+					}
 					ads = new AdsController().CreateAds();
 					// Every ad state change re-enables the button and restores the message; only a
 					// fully watched ad grants the bonus and dismisses.

@@ -172,7 +172,7 @@ public class ShipCustomizationController : ShipCustomizationControllerBase
 			this.ExecuteCommand(ShipCustomization.EquipWeapon, equippableWeapon);
 		});
 		equippableWeapon.BindCommandExecuted(equippableWeapon.Upgrade, () => {
-			this.ExecuteCommand(ShipCustomization.EquipWeapon, equippableWeapon);
+			this.ExecuteCommand(ShipCustomization.UpgradeWeapon, equippableWeapon);
 		});
 		ShipCustomization.EquippableWeapons.Add(equippableWeapon);
 	}
@@ -188,7 +188,7 @@ public class ShipCustomizationController : ShipCustomizationControllerBase
 			this.ExecuteCommand(ShipCustomization.EquipShip, equippableShip.Ship);
 		});
 		equippableShip.BindCommandExecuted(equippableShip.Upgrade, () => {
-			this.ExecuteCommand(ShipCustomization.EquipShip, equippableShip.Ship);
+			this.ExecuteCommand(ShipCustomization.UpgradeShip, equippableShip);
 		});
 		ShipCustomization.EquippableShips.Add(equippableShip);
 	}

@@ -122,7 +122,7 @@ public class UIJoystick : UnityEngine.MonoBehaviour {
 		moveTo.z = OriginalPosition.z;
 
 		// Lerp approaches without arriving exactly; the snap after the loop sets the exact target.
-		while (Vector3.Distance(ThisTransform.position, moveTo) > 0.0f) {
+		while (Vector3.Distance(ThisTransform.position, moveTo) > 0.01f) {
 			ThisTransform.position = Vector3.Lerp(ThisTransform.position, moveTo, speed*Time.smoothDeltaTime);
 			yield return new WaitForEndOfFrame();
 		}
@@ -132,7 +132,9 @@ public class UIJoystick : UnityEngine.MonoBehaviour {
 
 	IEnumerator SmoothFadeTo(float speed, float fadeTo) {
 		var color = ThisImage.color;
-		while (Mathf.Abs(color.a - fadeTo) > 0) {
+		// Lerp stalls a float step short of the target, so the loop ends close to it and the
+		// alpha is then set exactly.
+		while (Mathf.Abs(color.a - fadeTo) > 0.01f) {
 			color.a = Mathf.Lerp(color.a, fadeTo, speed * Time.smoothDeltaTime);
 			ThisImage.color = color;
 			yield return new WaitForEndOfFrame();
