@@ -172,7 +172,7 @@ public class ShipCustomizationController : ShipCustomizationControllerBase
 			this.ExecuteCommand(ShipCustomization.EquipWeapon, equippableWeapon);
 		});
 		equippableWeapon.BindCommandExecuted(equippableWeapon.Upgrade, () => {
-			this.ExecuteCommand(ShipCustomization.UpgradeWeapon, equippableWeapon);
+			this.ExecuteCommand(ShipCustomization.EquipWeapon, equippableWeapon);
 		});
 		ShipCustomization.EquippableWeapons.Add(equippableWeapon);
 	}
@@ -188,7 +188,7 @@ public class ShipCustomizationController : ShipCustomizationControllerBase
 			this.ExecuteCommand(ShipCustomization.EquipShip, equippableShip.Ship);
 		});
 		equippableShip.BindCommandExecuted(equippableShip.Upgrade, () => {
-			this.ExecuteCommand(ShipCustomization.UpgradeShip, equippableShip);
+			this.ExecuteCommand(ShipCustomization.EquipShip, equippableShip.Ship);
 		});
 		ShipCustomization.EquippableShips.Add(equippableShip);
 	}
