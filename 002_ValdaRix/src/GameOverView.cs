@@ -149,7 +149,7 @@ public class GameOverView : GameOverViewViewBase
         if (GameSessionStats.LevelStreak > 0)
         {
             ThisObvador.Instance.ReportEvent("ShowAdToRetry", GameRoot.CurrentLevelNumber);
-            // Captures the colour only once, so a second attempt does not save the loading colour
+            // Captures the colours only once, so a second attempt does not save the loading colour
             // as the original.
             if (originalColor == null)
             {
