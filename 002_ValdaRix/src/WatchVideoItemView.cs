@@ -52,7 +52,11 @@ public class WatchVideoItemView : WatchVideoItemViewViewBase
 		ButtonText.color = Color.gray;
 		ItemPriceLabel.text = "Loading video...";
 		// Every tap creates a new ads root; the previous subscription is disposed first so only
-		// one ad reward can be paid.
+		// one ad reward can be paid. The previous ads root is released too.
+		if (ads != null)
+		{
+			ads.Dispose();
+		}
 		ads = new AdsController().CreateAds();
 		if ((adChange != null) && (!adChange.IsDisposed))
 		{
