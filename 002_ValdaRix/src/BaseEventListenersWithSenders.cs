@@ -48,7 +48,9 @@ public abstract class BaseEventListenersWithSenders<D>
 
     protected void NotifyListeners(D data)
     {
-        foreach (var sender in senders)
+        // A copy is walked, so listeners may add senders while they run and dropped senders can
+        // leave the list.
+        foreach (var sender in senders.ToArray())
         {
             // Destroyed MonoBehaviours convert to false through Unity's bool check, so their
             // listeners are skipped and removed; other senders only need to be non-null.
@@ -60,10 +62,11 @@ public abstract class BaseEventListenersWithSenders<D>
                 listener.Action(data);
             }
 
-            // Invalid senders, missing entries and one-time listeners are dropped after this pass.
+            // Invalid senders, missing entries and one-time listeners are dropped, from both lists.
             if (!validSender || listener == null || listener.IsOneTimeOnly)
             {
                 listeners.Remove(sender);
+                senders.Remove(sender);
             }
         }
     }

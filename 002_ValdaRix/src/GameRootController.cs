@@ -149,15 +149,16 @@ public class GameRootController : GameRootControllerBase
             if (ThisObvador.Instance.LoggedInUser.UserData.TotalKills > 100)
                 this.SocialPlatformRoot.UnlockAchievement.Execute(AchievementID.Kills_100);
 
-            // The scan is skipped once either multi-kill achievement is stored for the user.
-            if (!ThisObvador.Instance.LoggedInUser.UserData.UnlockedAchievementIDs.Contains(AchievementID.DoubleKill.Name) &&
+            // The scan is skipped once both multi-kill achievements are stored for the user.
+            if (!ThisObvador.Instance.LoggedInUser.UserData.UnlockedAchievementIDs.Contains(AchievementID.DoubleKill.Name) ||
                 !ThisObvador.Instance.LoggedInUser.UserData.UnlockedAchievementIDs.Contains(AchievementID.TripleKill.Name))
             {
                 // The Hashtable acts as a set of kill timestamps that lie within 0.5s of a
-                // neighbouring kill. Kills at 0.0s, 0.3s and 2.0s give 2 entries, which unlocks
-                // DoubleKill. Separate pairs add up across the session: 0.0s, 0.3s, 5.0s and 5.2s
-                // give 4 entries, which also unlocks TripleKill.
+                // neighbouring kill, one run of close kills at a time; the longest run counts.
+                // Kills at 0.0s, 0.3s and 2.0s give 2, which unlocks DoubleKill; 0.0s, 0.3s, 5.0s
+                // and 5.2s also give 2, as two separate pairs.
                 var kills = new Hashtable();
+                var longestRun = 0;
                 // The times are sorted so that each kill only needs comparing with the one before
                 // it.
                 var sorted = this.GameRoot.SessionStats.KillTimes.OrderBy(t => t).ToArray();
@@ -174,13 +175,16 @@ public class GameRootController : GameRootControllerBase
                         if (!kills.ContainsKey(current))
                             kills.Add(current, null);
                     }
+                    else
+                        kills.Clear();
+                    longestRun = Math.Max(longestRun, kills.Count);
                 }
 
-                if (kills.Count > 0)
+                if (longestRun > 0)
                 {
-                    if (kills.Count >= 2)
+                    if (longestRun >= 2)
                         this.SocialPlatformRoot.UnlockAchievement.Execute(AchievementID.DoubleKill);
-                    if (kills.Count >= 3)
+                    if (longestRun >= 3)
                         this.SocialPlatformRoot.UnlockAchievement.Execute(AchievementID.TripleKill);
                 }
             }
@@ -189,7 +193,7 @@ public class GameRootController : GameRootControllerBase
 
     private void PostScores()
     {
-        if (!Application.isEditor || this.SocialPlatformRoot != null)
+        if (this.SocialPlatformRoot != null)
         {
             this.SocialPlatformRoot.PostLevelToLeaderboard.Execute(this.GameRoot.CurrentLevel.LevelNumber);
             this.SocialPlatformRoot.PostKillsToLeaderboard.Execute(ThisObvador.Instance.LoggedInUser.UserData.TotalKills);
@@ -577,9 +581,10 @@ public class GameRootController : GameRootControllerBase
 
         ThisObvador.Instance.ReportEvents(events.ToDictionary(pair => pair.Key, pair => (object)pair.Value));
 
-        // Players are cleared before the achievements are unlocked.
+        // Players are cleared before the achievements are unlocked; the lost level is not a
+        // completed one.
         gameRoot.Players.Clear();
-        this.UnlockLevelAchievements(this.GameRoot.CurrentLevelNumber);
+        this.UnlockLevelAchievements(this.GameRoot.CurrentLevelNumber - 1);
     }
 
     public override void StartGame(GameRootViewModel gameRoot)

@@ -139,9 +139,12 @@ public class LevelController : LevelControllerBase
 						{
 							ThisObvador.Instance.AddCurrency(crystal.BaseAmount + crystal.ComboBonus);
 							// The stats use the values captured when the level was built, not any
-							// later change to crystal.BaseAmount.
-							level.ParentGameRoot.SessionStats.CurrencyCollected += baseAmount;
-							level.ParentGameRoot.SessionStats.ComboBonus += comboBonus;
+							// later change to crystal.BaseAmount; with no session tracked there are none.
+							if (level.ParentGameRoot.SessionStats != null)
+							{
+								level.ParentGameRoot.SessionStats.CurrencyCollected += baseAmount;
+								level.ParentGameRoot.SessionStats.ComboBonus += comboBonus;
+							}
 						});
 
 						currencies.Add(crystal);
@@ -174,7 +177,7 @@ public class LevelController : LevelControllerBase
 		    CrystalViewModel crystal = currencies[index];
 		    Vector3 offset = (Random.Range(-2f, 2f) * Random.insideUnitCircle);
 		    // A small z offset in front of the enemy keeps the crystals visible.
-		    offset.z = enemy.AvatarPosition.z + 0.1f;
+		    offset.z = 0.1f;
 		    Observable.Timer(TimeSpan.FromSeconds(CURRENCY_SPAWN_INTERVAL * index)).Subscribe(l =>
 		    {
 			    CrystalView currencyView =

@@ -14,6 +14,7 @@ public class Looper : ViewComponent
 {
     private IDisposable update;
     private Nullable<Bounds> cachedCameraBounds;
+    private Component rendererParent;
     protected Transform thisTransform;
     protected OutOfScreenNotifier notifer;
 
@@ -26,11 +27,12 @@ public class Looper : ViewComponent
     }
 
     /// <summary>
-    /// Can be called again with a different parent; any earlier fixed-update poll is disposed first
-    /// so only one runs at a time.
+    /// Can be called again with a different parent; any earlier fixed-update poll and notifier
+    /// hook are removed first so only one runs at a time.
     /// </summary>
     public void InitRenderer(Component parent)
     {
+        rendererParent = parent;
         var thisRenderer = parent.GetComponent<Renderer>();
 
         if (!thisTransform)
@@ -49,6 +51,11 @@ public class Looper : ViewComponent
         {
             update.Dispose();
             update = null;
+        }
+
+        if (notifer)
+        {
+            notifer.OnOutOfScreen -= LoopPosition;
         }
 
         if (thisRenderer)
@@ -102,11 +109,21 @@ public class Looper : ViewComponent
         }
     }
 
+    protected void OnEnable()
+    {
+        // The poll that OnDisable stopped starts again, for the parent last given.
+        if (update == null && rendererParent)
+        {
+            InitRenderer(rendererParent);
+        }
+    }
+
     protected void OnDisable()
     {
         if (update != null)
         {
             update.Dispose();
+            update = null;
         }
     }
 

@@ -50,10 +50,12 @@ public class PlayerView : PlayerViewViewBase
     public override void Start()
     {
         base.Start();
-        // Read once at Start, so a joystick connected later is not picked up by this view.
+        // Read once at Start, so a joystick connected later is not picked up by this view. Input
+        // is polled only while the ship is active (not dead and pooled), and no more once the
+        // object is destroyed.
         isUsingJoystick = JoystickManager.AreJoysticksExistAndConfigured;
         if (isUsingJoystick)
-            Observable.EveryUpdate().Subscribe(_ => { CheckForInput(); });
+            this.UpdateAsObservable().Subscribe(_ => { CheckForInput(); }).DisposeWith(gameObject);
     }
 
     public override void OnEnable()

@@ -38,7 +38,7 @@ public class ShipView : ShipViewViewBase {
             _SlotsContainer = new GameObject("SlotContainer").transform;
             _SlotsContainer.SetParent(transform, false);
         }
-        return transform.InstantiateViewOrGetFromPool("SlotView", weaponSlot);
+        return _SlotsContainer.InstantiateViewOrGetFromPool("SlotView", weaponSlot);
     }
 
     public override void OnEnable() {
@@ -63,10 +63,10 @@ public class ShipView : ShipViewViewBase {
 
     public override void WeaponChanged(WeaponViewModel weapon) {
         base.WeaponChanged(weapon);
-        // The old view is pooled under the new weapon's name, so the two share a pool key only
-        // when the names match. The new weapon is dereferenced here, before the null check below.
+        // The old view is pooled under its own object's name, the previous weapon's; the new
+        // weapon may be null.
         if (weaponView && weaponView.gameObject) {
-            ObjectPooler.Instance.PoolObject(weapon.WeaponModel.WeaponName, weaponView.gameObject);
+            ObjectPooler.Instance.PoolObject(weaponView.gameObject);
         }
         if (weapon != null) {
             weaponView = transform.InstantiateViewOrGetFromPool(weapon.WeaponModel.WeaponName, weapon);
@@ -179,8 +179,11 @@ public class ShopRootView : ShopRootViewViewBase {
     public override void OnDestroy() {
         base.OnDestroy();
         // The store is closed when this view is destroyed, pairing with the init that runs on
-        // every enable.
+        // every enable; the joystick manager's selection no longer reaches it.
         ExecuteCloseStore();
+        if (isSelectedListenerAttached) {
+            this.DoWithSceneInstance<JoystickManager>(joyManager => joyManager.OnSelected -= OnItemSelected);
+        }
     }
 
     private void UpdateCurrencyLabel() {

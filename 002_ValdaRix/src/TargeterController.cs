@@ -10,9 +10,10 @@ public class TargeterController : TargeterControllerBase
 {
 
     /// <summary>
-    /// One shared timer per controller; starting a new one always disposes the old.
+    /// One timer per targeter served by this controller; starting a new one always disposes that
+    /// targeter's old one.
     /// </summary>
-    private SingleAssignmentDisposable autoShootInterval = null;
+    private readonly Dictionary<TargeterViewModel, SingleAssignmentDisposable> autoShootIntervals = new Dictionary<TargeterViewModel, SingleAssignmentDisposable>();
     protected Dictionary<JoystickButton, SlotViewModel> slots;
     
 
@@ -35,9 +36,13 @@ public class TargeterController : TargeterControllerBase
             {
                 StartAutoShooting(targeter);
             }
-            else if (autoShootInterval != null && !autoShootInterval.IsDisposed)
+            else
             {
-                autoShootInterval.Dispose();
+                var autoShootInterval = AutoShootInterval(targeter);
+                if (autoShootInterval != null && !autoShootInterval.IsDisposed)
+                {
+                    autoShootInterval.Dispose();
+                }
             }
         });
 
@@ -50,8 +55,15 @@ public class TargeterController : TargeterControllerBase
     private void StartAutoShooting(TargeterViewModel targeter)
     {
         StartShooting(targeter);
-        // Each stun time change restarts the timer, since the interval uses the stun time.
-        targeter.StunTimeProperty.Subscribe(_ => StartShooting(targeter));
+        // Each stun time change restarts the timer, since the interval uses the stun time, until
+        // auto-shoot is next switched.
+        targeter.StunTimeProperty.Subscribe(_ => StartShooting(targeter)).DisposeWhenChanged(targeter.AutoShootProperty);
+    }
+
+    private SingleAssignmentDisposable AutoShootInterval(TargeterViewModel targeter)
+    {
+        SingleAssignmentDisposable autoShootInterval;
+        return autoShootIntervals.TryGetValue(targeter, out autoShootInterval) ? autoShootInterval : null;
     }
 
     private void StartShooting(TargeterViewModel targeter)
@@ -59,11 +71,12 @@ public class TargeterController : TargeterControllerBase
         // Clamped to at least 0.01 seconds so a zero or negative stun time cannot make a zero
         // interval.
         var interval = Mathf.Max(targeter.StunTime, 0.01f);
+        var autoShootInterval = AutoShootInterval(targeter);
         if (autoShootInterval != null && !autoShootInterval.IsDisposed)
         {
             autoShootInterval.Dispose();
         }
-        autoShootInterval = Observable.Interval(TimeSpan.FromSeconds(interval))
+        autoShootIntervals[targeter] = Observable.Interval(TimeSpan.FromSeconds(interval))
                                        .Subscribe(l => ShootWeapons(targeter))
                                        .DisposeWhenChanged(targeter.StunTimeProperty)
                                        .DisposeWhenChanged(targeter.AutoShootProperty)
@@ -75,6 +88,7 @@ public class TargeterController : TargeterControllerBase
         if (!targeter.IsTargeterDead && targeter.Target != null && targeter.AutoShoot)
         {
             // Skips firing once the timer has been disposed, in case a tick is still pending.
+            var autoShootInterval = AutoShootInterval(targeter);
             if (autoShootInterval == null || !autoShootInterval.IsDisposed)
             {
                 ExecuteCommand(targeter.Ship.Weapon.WeaponState is FullyCharged ? targeter.ReleaseWeapon : targeter.ChargeWeapon, JoystickButton.Bottom);

@@ -221,11 +221,12 @@ public abstract class TargeterView : TargeterViewViewBase, IOverrideCollisions
     {
         base.ShipChanged(ship);
 
-        // The old ship model goes back to the pool before the new one loads; with a null ship the
-        // targeter is left with no model.
+        // The old ship model goes back to the pool before the new one loads, and is no longer this
+        // targeter's; with a null ship the targeter is left with no model.
         if (shipView && shipView.gameObject)
         {
             ObjectPooler.Instance.PoolObject(shipView.gameObject);
+            shipView = null;
         }
 
         if (ship != null)

@@ -12,6 +12,8 @@ public abstract class TargetingStrategy : ViewComponent
 {
     private P<TargeterViewModel> selectedTarget;
     private IDisposable searchInterval;
+    private IDisposable targetDeath;
+    private IDisposable targetDestroyed;
 
     protected abstract TargeterView FindTargetView();
 
@@ -27,11 +29,16 @@ public abstract class TargetingStrategy : ViewComponent
         set
         {
             SelectedTargetProperty.Value = value;
+            // Only the selected target's death clears the selection: each assignment disposes the
+            // previous target's death subscription.
+            if (targetDeath != null)
+            {
+                targetDeath.Dispose();
+                targetDeath = null;
+            }
             if (value != null)
             {
-                // Each assignment adds a new death subscription that is never disposed. A target
-                // that dies later clears the selection even if another target is now selected.
-                value.TargeterStateProperty
+                targetDeath = value.TargeterStateProperty
                      .Where(s => s is Dead)
                      .Subscribe(_ => SelectedTarget = null);
             }
@@ -65,13 +72,17 @@ public abstract class TargetingStrategy : ViewComponent
            .Subscribe(u =>
             {
                 var target = FindTargetView();
-                // When nothing is found, the previous selection stays.
-                if (target)
+                // When nothing is found, or the same target again, the previous selection stays.
+                if (target && SelectedTarget != target.Targeter)
                 {
                     SelectedTarget = target.Targeter;
-                    // Each half-second tick that finds the target adds another destroy
-                    // subscription, owned by that target's object.
-                    target.gameObject
+                    // One destroy subscription, for the newly selected target, owned by that
+                    // target's object; the previous target's is disposed.
+                    if (targetDestroyed != null)
+                    {
+                        targetDestroyed.Dispose();
+                    }
+                    targetDestroyed = target.gameObject
                         .OnDestroyObservable()
                         .Subscribe(_ => SelectedTarget = null)
                         .DisposeWith(target.gameObject)

@@ -37,7 +37,7 @@ public class TurretView : TurretViewViewBase
 
     protected override Vector3 MovementDirection
     {
-        get { return movementTarget; }
+        get { return movementTarget + movementOffset; }
     }
 
     protected override void OnShipViewLoaded(ViewBase loadedShip)
@@ -78,10 +78,10 @@ public class TurretView : TurretViewViewBase
     private void ChangeOffset()
     {
         movementOffset = Random.insideUnitCircle * 0.7f;
-        // Unit vector to the target plus a wobble of up to 0.7, or just the wobble when there is
-        // no target or it is within the stand-off distance. Each call schedules the next, every
-        // MoveInterval seconds.
-        movementTarget = (Targeter.Target != null && Vector3.Distance(Targeter.Target.AvatarPosition, Targeter.AvatarPosition) > MinDistanceFromTarget ? (Targeter.Target.AvatarPosition - Targeter.AvatarPosition).normalized : Vector3.zero) + movementOffset;
+        // Unit vector to the target, or zero when there is no target or it is within the stand-off
+        // distance; MovementDirection adds the decaying wobble of up to 0.7. Each call schedules
+        // the next, every MoveInterval seconds.
+        movementTarget = (Targeter.Target != null && Vector3.Distance(Targeter.Target.AvatarPosition, Targeter.AvatarPosition) > MinDistanceFromTarget ? (Targeter.Target.AvatarPosition - Targeter.AvatarPosition).normalized : Vector3.zero);
         WaitAndChangeOffset();
     }
 

@@ -9,10 +9,10 @@ public class WeaponSlotView : WeaponSlotViewViewBase {
     {
       base.WeaponChanged(weapon);
 
-      // The old weapon view goes back to the pool under the previous weapon's name, read before
-      // the new one takes effect.
+      // The old weapon view goes back to the pool under its own object's name, the previous
+      // weapon's, as the slot already holds the new one.
       if (this.weaponView && this.weaponView.gameObject)
-        ObjectPooler.Instance.PoolObject(WeaponSlot.Weapon.WeaponModel.WeaponName, weaponView.gameObject, null);
+        ObjectPooler.Instance.PoolObject(weaponView.gameObject, null);
 
       // A null weapon leaves the slot without a view.
       if (weapon != null)

@@ -162,7 +162,8 @@ public class WeaponView : WeaponViewViewBase
 		if (Weapon.ChargeTime > 0)
 		{
 			AudioPlayer.Instance.PlayWeapon(Weapon.WeaponModel.WeaponName, false);
-			ScaleCharge(MaxChargeScale, Weapon.ChargeTime);
+			// The lerp factor is a rate, so a longer charge time grows the prop more slowly.
+			ScaleCharge(MaxChargeScale, 1f / Weapon.ChargeTime);
 		}
 	}
 }
