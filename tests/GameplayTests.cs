@@ -151,4 +151,31 @@ public class GameplayTests : GameTest
         // A shot that missed went back to its pool at the screen's border.
         Assert.All(Object.FindObjectsOfType<ShotView>(), s => Assert.True(Mathf.Abs(s.transform.position.x) < 20 && Mathf.Abs(s.transform.position.y) < 12));
     }
+
+    [Fact]
+    public void J31_ThePlayerKeepsItsNewTargetWhenThePreviousOneDies()
+    {
+        PlayFirstLevel(4.6f);
+        var first = Player.Target;
+        Assert.NotNull(first);
+        // Standing in for steering: the ship is put onto another enemy, and the next search locks on to that one.
+        var second = GameRoot.Enemies.First(e => e != first);
+        ViewOf(Player).transform.position = ViewOf(second).transform.position;
+        Type("seconds 0.55");
+        Assert.Same(second, Player.Target);
+        first.GetHit.Execute(first.Ship.MaxHealth);
+        Assert.Same(second, Player.Target);
+    }
+
+    [Fact]
+    public void J30_AGamepadPlayersDeadShipTakesNoMoreInput()
+    {
+        Type("joysticks 1", "click Canvas/Main/PlayButton", "seconds 1", "click Canvas/Play/Levels/Scroll/Grid/Level[1]", "seconds 5");
+        var player = Player;
+        var charges = 0;
+        player.ChargeWeapon.Subscribe(_ => charges++);
+        player.GetHit.Execute(player.Ship.MaxHealth);
+        Type("button Joystick1Bottom down", "frames 5", "button Joystick1Bottom up", "frames 5");
+        Assert.Equal(0, charges);
+    }
 }

@@ -101,6 +101,18 @@ public class LevelEndTests : GameTest
     }
 
     [Fact]
+    public void ATripleKillUnlocksTripleKillForAUserWhoAlreadyHoldsDoubleKill()
+    {
+        ThisObvador.Instance.LoggedInUser.UserData.UnlockedAchievementIDs.Add(AchievementID.DoubleKill.Name);
+        PlayFirstLevel();
+        // Three enemies shot down a tenth of a second apart; the kill achievements are looked at 2 s later.
+        Type("seconds 1.3");
+        foreach (var enemy in GameRoot.Enemies.Take(3).ToArray()) { enemy.GetHit.Execute(enemy.Ship.MaxHealth); Type("frames 6"); }
+        Type("seconds 2");
+        Assert.Contains(AchievementID.TripleKill.Name, ThisObvador.Instance.LoggedInUser.UserData.UnlockedAchievementIDs);
+    }
+
+    [Fact]
     public void LosingShowsTheGameOverStatsAndItsQuitReturnsToTheMenu()
     {
         PlayFirstLevel();
@@ -199,5 +211,42 @@ public class LevelEndTests : GameTest
         Type("seconds 0.4");
         Assert.IsType<GameWon>(GameRoot.GameState);
         Assert.StartsWith("Player ", TextOf("Canvas/GameWon/Winner"));
+    }
+}
+
+/// <summary>The game scene started by itself (`-- Targeting`, after the log-in): no menu, so no social platform root.</summary>
+public class TargetingStartLevelEndTests : GameTest
+{
+    public TargetingStartLevelEndTests() : base(LogInThen(Scenes.Targeting), 300)
+    {
+        Scenes.AfterLogin = Scenes.MainMenu;
+        GameSessionStats.LevelStreak = 0;
+    }
+
+    private static string LogInThen(string scene)
+    {
+        Scenes.AfterLogin = scene;
+        return Scenes.Login;
+    }
+
+    private static GameRootViewModel GameRoot => Root<GameRootViewModel>("GameRoot");
+
+    [Fact]
+    public void TheSeriesIsWonWithoutASocialPlatformRoot()
+    {
+        var log = "";
+        Assert.IsType<Playing>(GameRoot.GameState);
+        for (var level = 1; level <= 3; level++)
+        {
+            Assert.Equal(level, GameRoot.CurrentLevelNumber);
+            Type("seconds 1.3");
+            foreach (var enemy in GameRoot.Enemies.ToArray()) enemy.GetHit.Execute(enemy.Ship.MaxHealth);
+            log += Logged("seconds 4");
+            if (GameRoot.UnlockedItems.Count > 0) Type("click Canvas/UnlockedItems/ContinueButton");
+            log += Logged("seconds 5");
+        }
+        Assert.IsType<GameWon>(GameRoot.GameState);
+        Assert.DoesNotContain("Exception", log);
+        Assert.Contains(GameServer.Server.AppManCalls, c => c.StartsWith("POST users/report/LevelSeriesCompleted"));
     }
 }
