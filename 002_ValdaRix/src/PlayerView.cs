@@ -82,7 +82,8 @@ public class PlayerView : PlayerViewViewBase
     }
 
     /// <summary>
-    /// Polled every frame, and only when joysticks were configured at Start.
+    /// Polled every frame while the ship is active, and only when joysticks were configured at
+    /// Start.
     /// </summary>
     protected void CheckForInput()
     {
