@@ -113,6 +113,15 @@ public class LevelEndTests : GameTest
     }
 
     [Fact]
+    public void EnemiesShotDownInTheSameFrameEachCountTowardsTheMultiKills()
+    {
+        PlayFirstLevel();
+        ShootDownTheEnemies();
+        Type("seconds 2");
+        Assert.Contains(AchievementID.TripleKill.Name, ThisObvador.Instance.LoggedInUser.UserData.UnlockedAchievementIDs);
+    }
+
+    [Fact]
     public void LosingShowsTheGameOverStatsAndItsQuitReturnsToTheMenu()
     {
         PlayFirstLevel();

@@ -153,8 +153,9 @@ public class GameRootController : GameRootControllerBase
             if (!ThisObvador.Instance.LoggedInUser.UserData.UnlockedAchievementIDs.Contains(AchievementID.DoubleKill.Name) ||
                 !ThisObvador.Instance.LoggedInUser.UserData.UnlockedAchievementIDs.Contains(AchievementID.TripleKill.Name))
             {
-                // The Hashtable acts as a set of kill timestamps that lie within 0.5s of a
-                // neighbouring kill, one run of close kills at a time; the longest run counts.
+                // The Hashtable acts as a set of kills (by their place among the sorted times, so
+                // kills in the same frame each count) that lie within 0.5s of a neighbouring kill,
+                // one run of close kills at a time; the longest run counts.
                 // Kills at 0.0s, 0.3s and 2.0s give 2, which unlocks DoubleKill; 0.0s, 0.3s, 5.0s
                 // and 5.2s also give 2, as two separate pairs.
                 var kills = new Hashtable();
@@ -170,10 +171,10 @@ public class GameRootController : GameRootControllerBase
                     var diff = current.Subtract(last).TotalSeconds;
                     if (diff < 0.5)
                     {
-                        if (!kills.ContainsKey(last))
-                            kills.Add(last, null);
-                        if (!kills.ContainsKey(current))
-                            kills.Add(current, null);
+                        if (!kills.ContainsKey(i - 1))
+                            kills.Add(i - 1, null);
+                        if (!kills.ContainsKey(i))
+                            kills.Add(i, null);
                     }
                     else
                         kills.Clear();
