@@ -197,6 +197,9 @@ public class LevelEndTests : GameTest
         Assert.False(first.IsTargeterDead);
         Assert.Equal(first.Ship.MaxHealth, first.Ship.Health);
         Assert.IsType<Playing>(GameRoot.GameState);
+        // The revived player aims at its rival again.
+        Type("seconds 1");
+        Assert.Same(GameRoot.Players[1], first.Target);
 
         // The kill that brings a player to the scene's kill limit (10) wins the match: the survivor is named.
         var second = GameRoot.Players[1];

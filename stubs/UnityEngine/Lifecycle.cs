@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -85,15 +86,16 @@ namespace UnityEngine
 
         internal static List<GameObject> ActiveSubtree(GameObject go) => go.activeInHierarchy ? Subtree(go).FindAll(g => g.activeInHierarchy) : new List<GameObject>();
 
-        /// <summary>These objects have left the active hierarchy: coroutines stopped, OnDisable.</summary>
+        /// <summary>These objects have left the active hierarchy: coroutines stopped, OnDisable to each behaviour enabled as they left (even if another's OnDisable disables it).</summary>
         internal static void Disabled(List<GameObject> left)
         {
+            var wasEnabled = new HashSet<Component>(left.SelectMany(g => g.components).Where(c => c is Behaviour b && b.enabled));
             foreach (var g in left)
             {
                 foreach (var c in g.components.ToArray())
                 {
                     if (c is MonoBehaviour mb) mb.StopAllCoroutines();
-                    if (c.awoken && !c.destroyed && c is Behaviour b && b.enabled) Send(c, "OnDisable");
+                    if (c.awoken && !c.destroyed && wasEnabled.Contains(c)) Send(c, "OnDisable");
                 }
             }
         }
