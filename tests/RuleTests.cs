@@ -52,6 +52,7 @@ public class RuleTests : GameTest
         Assert.Null(Answer(Request.Post(Game.ServerUrl + "users/public/login/google", google, null, null)));
         Assert.IsType<HttpConflictException>(Answer(Request.Post(Game.ServerUrl + "users/addProvider/google", google, token, null)));
     }
+
     /// <summary>
     /// A list that loses items (a removal, or the Clear each rebuild starts with) tells its handlers
     /// of no new items: the game goes on, and each list's items point back at their owner.

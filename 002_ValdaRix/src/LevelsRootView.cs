@@ -73,6 +73,14 @@ public class LevelsRootView : LevelsRootViewViewBase {
 		return level;
 	}
 
+	public override void OnDestroy() {
+		base.OnDestroy();
+		// The joystick manager's selection no longer reaches a destroyed view.
+		if (isSelectedListenerAttached) {
+			UnitySingleton.DoWithSceneInstance<JoystickManager>(this, joyManager => joyManager.OnSelected -= OnItemSelected);
+		}
+	}
+
 	private void OnItemSelected(GameObject selectedGameObject) {
 		// Joystick selection events arrive even while this view is hidden, so they are ignored
 		// unless it is active.

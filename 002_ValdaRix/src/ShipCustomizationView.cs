@@ -949,6 +949,16 @@ public class ShipCustomizationView : ShipCustomizationViewViewBase, IActiveBackB
     private Coroutine scrollCoroutine;
     private bool isSelectedListenerAttached = false;
 
+    public override void OnDestroy()
+    {
+        base.OnDestroy();
+        // The joystick manager's selection no longer reaches a destroyed view.
+        if (isSelectedListenerAttached)
+        {
+            ValdaRix.Singletons.UnitySingleton.DoWithSceneInstance<JoystickManager>(this, joyManager => joyManager.OnSelected -= OnItemSelected);
+        }
+    }
+
     public void HandleBackButton()
     {
         HideALL();
