@@ -74,8 +74,8 @@ public class PurchasableShipView : PurchasableShipViewViewBase
         {
             var value = ship.CalculateUpgradedHealth(PurchasableShip.Level);
 
-            // Health is shown at ten times its value in the text, while the slider uses the raw
-            // value against the highest ship health.
+            // value is a tenth of the data's Health (CalculateUpgradedHealth), so the text shows it times
+            // ten beside ship.Health, while the slider uses value against the highest ship health.
             HealthLabel.text = WrapProperty(ship.Health, value * 10, "N0", string.Empty);
 
             if (HealthSlider)
