@@ -23,14 +23,15 @@ public static partial class Scenes
         root._TurretsContainer = Object("Turrets", root.transform).transform;
         root.SkyBoxes = new[] { new Material { name = "Nebula" }, new Material { name = "Deep" }, new Material { name = "Galaxy" } };
 
-        // Just outside the screen's edges (the camera sees 35.6 x 20 units): a shot that reaches one goes back to its pool.
+        // 2 units beyond the screen's edges (the camera sees 35.6 x 20 units), past the band where a ship is still partly
+        // seen and not yet wrapped round, so a shot reaches a ship wherever it shows; a shot that reaches one goes back to its pool.
         var borders = Object("Borders").transform;
         void Border(string name, float x, float y, float width, float height) =>
             Add<BoxCollider>(name, borders, b => { b.tag = GameTag.Border.Value; b.transform.position = new Vector3(x, y); b.size = new Vector3(width, height, 10); });
-        Border("Top", 0, 11, 40, 2);
-        Border("Bottom", 0, -11, 40, 2);
-        Border("Left", -18.8f, 0, 2, 24);
-        Border("Right", 18.8f, 0, 2, 24);
+        Border("Top", 0, 13, 44, 2);
+        Border("Bottom", 0, -13, 44, 2);
+        Border("Left", -20.8f, 0, 2, 28);
+        Border("Right", 20.8f, 0, 2, 28);
 
         var canvas = Add<Canvas>("Canvas").transform;
         root.CurrencyLabel = Add<Text>("Currency", canvas);

@@ -149,7 +149,24 @@ public class GameplayTests : GameTest
         // The enemies' shots took some of the player's health.
         Assert.True(Player.Ship.Health < Player.Ship.MaxHealth);
         // A shot that missed went back to its pool at the screen's border.
-        Assert.All(Object.FindObjectsOfType<ShotView>(), s => Assert.True(Mathf.Abs(s.transform.position.x) < 20 && Mathf.Abs(s.transform.position.y) < 12));
+        Assert.All(Object.FindObjectsOfType<ShotView>(), s => Assert.True(Mathf.Abs(s.transform.position.x) < 22 && Mathf.Abs(s.transform.position.y) < 14));
+    }
+
+    [Fact]
+    public void J32_AShipRestingHalfOutOfTheViewAtItsEdgeIsStillHitByTheShotsFiredAtIt()
+    {
+        PlayFirstLevel(4.6f);
+        var enemy = GameRoot.Enemies.First();
+        foreach (var other in GameRoot.Enemies.Where(e => e != enemy).ToArray()) other.GetHit.Execute(other.Ship.MaxHealth);
+        // Both ships on the view's top edge (y 10), half out of it and not wrapped round; the enemy is held 4 units off, firing along the edge.
+        ViewOf(Player).transform.position = new Vector3(-10, 10);
+        var health = Player.Ship.Health;
+        for (var frame = 0; frame < 180 && Player.Ship.Health == health; frame++)
+        {
+            ViewOf(enemy).transform.position = new Vector3(-6, 10);
+            Type("frames 1");
+        }
+        Assert.True(Player.Ship.Health < health);
     }
 
     [Fact]
