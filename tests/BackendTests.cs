@@ -23,7 +23,7 @@ public class BackendTests : GameTest
     [Fact]
     public void LogsInByDeviceAddsGoogleAndLogsInByGoogle()
     {
-        // J53: started with no Play Games sign-in, the game logs in by device.
+        // Started with no Play Games sign-in, the game logs in by device.
         Type("click Canvas/SocialPlatformRoot/SignOutButton");
         Game.Start(Scenes.Loading);
         EngineHost.Run(300);
@@ -49,7 +49,7 @@ public class BackendTests : GameTest
     [Fact]
     public void GameDataIsSanitisedCachedAndUsedWhenOffline()
     {
-        // J54: the server's user had no user data; the defaults gave it the starting ship and currency.
+        // The server's user had no user data; the defaults gave it the starting ship and currency.
         var data = ThisObvador.Instance.GameData;
         ThisObvador.Instance.SyncData();
         Type("frames 10");
@@ -70,7 +70,7 @@ public class BackendTests : GameTest
     [Fact]
     public void UserDataSyncsOnPauseEveryIntervalAfterReLoginAndOnQuit()
     {
-        // J55: on pause, every 7 s once AutoSync is on, after a re-login, and on quit.
+        // On pause, every 7 s once AutoSync is on, after a re-login, and on quit.
         var obvador = ThisObvador.Instance;
         obvador.AddCurrency(5);
         obvador.OnApplicationPause(true);
@@ -101,7 +101,7 @@ public class BackendTests : GameTest
     [Fact]
     public void StartAndEventsReachAppManFacebookPushAndHighway()
     {
-        // J56, J57, J58, J60: what the start and one event report (ThisObvador sets no Flurry key, so Flurry hears nothing).
+        // What the start and one event report (ThisObvador sets no Flurry key, so Flurry hears nothing).
         Type("click Canvas/SocialPlatformRoot/AchievementsButton", "frames 10");
         var calls = GameServer.Server.AppManCalls;
         Assert.Single(calls, c => c.StartsWith("POST users/public/install"));
@@ -117,7 +117,7 @@ public class BackendTests : GameTest
     [Fact]
     public void ReplayIsRecordedWithTheGameStateAndPlayedBackFromGameOver()
     {
-        // J52: with a gamepad, replays are on.
+        // With a gamepad, replays are on.
         GameSessionStats.LevelStreak = 0;
         Type("joysticks 1", "click Canvas/Main/PlayButton", "frames 5", "click Canvas/Play/Levels/Scroll/Grid/Level[1]", "seconds 5");
         var root = Root<GameRootViewModel>("GameRoot");
@@ -150,7 +150,7 @@ public class BackendTests : GameTest
     [Fact]
     public void MarketPurchaseIsReported()
     {
-        // J14 paid, J59: a purchase the market answered paid is credited and reported.
+        // A purchase the market answered paid is credited and reported.
         const string buy = "click Canvas/Shop/ShopRoot/CurrencyPage/Items/CrystalPack[1]/BuyButton";
         Type("click Canvas/Main/ShopButton", "frames 30");
         var balance = ThisObvador.Instance.CurrencyBalance;

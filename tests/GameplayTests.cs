@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Level select and the level played (jobs J06, J27–J33), from the menu through typed input and frames.</summary>
+/// <summary>Level select and the level played, from the menu through typed input and frames.</summary>
 public class GameplayTests : GameTest
 {
     private static GameRootViewModel GameRoot => Root<GameRootViewModel>("GameRoot");
@@ -19,7 +19,7 @@ public class GameplayTests : GameTest
     private static void PlayFirstLevel(float seconds) => Type("click Canvas/Main/PlayButton", "seconds " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
     [Fact]
-    public void J06_TheLevelListOffersTheCurrentLevelAndTheThreeBelowAndAClickStartsTheLevel()
+    public void TheLevelListOffersTheCurrentLevelAndTheThreeBelowAndAClickStartsTheLevel()
     {
         ThisObvador.Instance.LoggedInUser.UserData.CurrentLevel = 5;
         Type("click Canvas/Main/PlayButton", "seconds 1");
@@ -36,7 +36,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J06_PastTheFreeLevelsAGamepadPlayerWithoutTheUnlockGetsTheTrialEndedPopUp()
+    public void PastTheFreeLevelsAGamepadPlayerWithoutTheUnlockGetsTheTrialEndedPopUp()
     {
         ThisObvador.Instance.LoggedInUser.UserData.CurrentLevel = 8;
         Type("joysticks 1", "click Canvas/Main/PlayButton", "seconds 1");
@@ -54,7 +54,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J06_LevelSixWonInGameEndsTheTrialAndItsUnlockLeavesTheNextShopAlone()
+    public void LevelSixWonInGameEndsTheTrialAndItsUnlockLeavesTheNextShopAlone()
     {
         ThisObvador.Instance.LoggedInUser.UserData.CurrentLevel = 8;
         Type("joysticks 1", "click Canvas/Main/PlayButton", "seconds 1", "click Canvas/Play/Levels/Scroll/Grid/Level[6]", "seconds 6.3");
@@ -70,7 +70,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J27_J28_TheLevelIsPreparedThenTheCountdownSpawnsThePlayerAndStartsThePlay()
+    public void TheLevelIsPreparedThenTheCountdownSpawnsThePlayerAndStartsThePlay()
     {
         PlayFirstLevel(0.5f);
         Assert.Equal(Scenes.Targeting, Application.loadedLevelName);
@@ -95,7 +95,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J29_J31_TheLevelsEnemiesComeInAndEachSideLocksOnToTheOther()
+    public void TheLevelsEnemiesComeInAndEachSideLocksOnToTheOther()
     {
         PlayFirstLevel(3.3f);
         // One enemy comes in every 0.2 s.
@@ -116,7 +116,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J30_TheVirtualJoystickMovesTheShipWhichWrapsRoundTheScreen()
+    public void TheVirtualJoystickMovesTheShipWhichWrapsRoundTheScreen()
     {
         PlayFirstLevel(3f);
         var ship = ViewOf(Player).transform;
@@ -131,7 +131,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J32_J33_ShotsHitTheOtherSideAndTheKillsCountIntoTheUsersTotal()
+    public void ShotsHitTheOtherSideAndTheKillsCountIntoTheUsersTotal()
     {
         // Rockets need a full charge and do not fire by themselves: the auto-shooter releases them once charged.
         ThisObvador.Instance.LoggedInUser.UserData.EquippedItems.WeaponName = "Rockets";
@@ -153,7 +153,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J32_AShipRestingHalfOutOfTheViewAtItsEdgeIsStillHitByTheShotsFiredAtIt()
+    public void AShipRestingHalfOutOfTheViewAtItsEdgeIsStillHitByTheShotsFiredAtIt()
     {
         PlayFirstLevel(4.6f);
         var enemy = GameRoot.Enemies.First();
@@ -170,7 +170,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J31_ThePlayerKeepsItsNewTargetWhenThePreviousOneDies()
+    public void ThePlayerKeepsItsNewTargetWhenThePreviousOneDies()
     {
         PlayFirstLevel(4.6f);
         var first = Player.Target;
@@ -185,7 +185,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J30_AGamepadPlayersDeadShipTakesNoMoreInput()
+    public void AGamepadPlayersDeadShipTakesNoMoreInput()
     {
         Type("joysticks 1", "click Canvas/Main/PlayButton", "seconds 1", "click Canvas/Play/Levels/Scroll/Grid/Level[1]", "seconds 5");
         var player = Player;

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>A level's end (jobs J46–J51) and party mode (J07), played from the menu through typed input.</summary>
+/// <summary>A level's end and party mode, played from the menu through typed input.</summary>
 public class LevelEndTests : GameTest
 {
     // The level streak is a static of the game's: it outlives the engine's reset between tests.

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J24: the Lootsie rewards button in the menu, achievements passed on.</summary>
+/// <summary>The Lootsie rewards button in the menu, achievements passed on.</summary>
 public class LootsieMenuTests : GameTest
 {
     public LootsieMenuTests() : base(Scenes.MainMenu, 60) { }
@@ -19,7 +19,7 @@ public class LootsieMenuTests : GameTest
     }
 }
 
-/// <summary>J61: the SDK test screen as a scene of its own.</summary>
+/// <summary>The SDK test screen as a scene of its own.</summary>
 public class LootsieTestScreenTests : GameTest
 {
     public LootsieTestScreenTests() : base(Scenes.LootsieTest, 2) { }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The start and the menu (jobs J01–J05), played through typed input from the player's scenes.</summary>
+/// <summary>The start and the menu, played through typed input from the player's scenes.</summary>
 public class MenuTests : GameTest
 {
     private static MainMenuRootViewModel MainMenuRoot => Root<MainMenuRootViewModel>("MainMenuRoot");

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Power-ups, consumables, turrets and crystals in a level (jobs J34–J45), played from the menu through typed input.</summary>
+/// <summary>Power-ups, consumables, turrets and crystals in a level, played from the menu through typed input.</summary>
 public class PowerUpTests : GameTest
 {
     private const string Custom = "Canvas/CustomizeShip/ShipCustomization/";
@@ -83,7 +83,7 @@ public class PowerUpTests : GameTest
     }
 
     [Fact]
-    public void J36_PowerUpsAppearEverySoManySecondsHideUncollectedAndTheShipCollectsThem()
+    public void PowerUpsAppearEverySoManySecondsHideUncollectedAndTheShipCollectsThem()
     {
         // A level's power-ups come 10 to 20 s apart (the ship may have cleared level 1 before then).
         PlayFirstLevel();
@@ -117,7 +117,7 @@ public class PowerUpTests : GameTest
     }
 
     [Fact]
-    public void J38_J39_J40_J42_TimeLimitedPowerUpsChangeTheShipUntilTheyRunOut()
+    public void TimeLimitedPowerUpsChangeTheShipUntilTheyRunOut()
     {
         // Each kind's stat, then its value while active and after, from the value before and the weapon's game data.
         Func<ShipViewModel, float> speeds = s => s.Acceleration * 1000 + s.TopSpeed;
@@ -153,7 +153,7 @@ public class PowerUpTests : GameTest
     }
 
     [Fact]
-    public void J37_J41_J43_ShieldAndForceFieldTakeTheRamsAndHealthRefills()
+    public void ShieldAndForceFieldTakeTheRamsAndHealthRefills()
     {
         Equip("Left", "EquippablePowerUp[7]");
         Equip("Right", "EquippablePowerUp[6]");
@@ -192,7 +192,7 @@ public class PowerUpTests : GameTest
     }
 
     [Fact]
-    public void J44_MysteryActivatesARandomOtherPowerUpOnTheShip()
+    public void MysteryActivatesARandomOtherPowerUpOnTheShip()
     {
         Equip("Right", "EquippablePowerUp[8]");
         PlayFirstLevel();
@@ -206,7 +206,7 @@ public class PowerUpTests : GameTest
     }
 
     [Fact]
-    public void J34_ASlotButtonSpawnsItsPowerUpAtTheShipAndUsesOneFromStock()
+    public void ASlotButtonSpawnsItsPowerUpAtTheShipAndUsesOneFromStock()
     {
         PlayFirstLevel();
         Assert.Equal("1", Find(Right + "/AmountBadge/Amount").GetComponent<Text>().text);
@@ -220,7 +220,7 @@ public class PowerUpTests : GameTest
     }
 
     [Fact]
-    public void J35_TheTurretSlotSpawnsACopyOfTheShipThatFightsAndGoesBackToStockOnQuit()
+    public void TheTurretSlotSpawnsACopyOfTheShipThatFightsAndGoesBackToStockOnQuit()
     {
         Equip("Left", "EquippableTurret");
         PlayFirstLevel();
@@ -244,7 +244,7 @@ public class PowerUpTests : GameTest
     }
 
     [Fact]
-    public void J45_ADeadEnemysCrystalsCreditTheShipWithTheLevelStreakBonus()
+    public void ADeadEnemysCrystalsCreditTheShipWithTheLevelStreakBonus()
     {
         PlayFirstLevel();
         Type("seconds 1.5");

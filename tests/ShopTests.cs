@@ -3,7 +3,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The shop and ship customisation (jobs J08–J17), played from the menu through its buttons.</summary>
+/// <summary>The shop and ship customisation, played from the menu through its buttons.</summary>
 public class ShopTests : GameTest
 {
     private const string Shop = "Canvas/Shop/ShopRoot/";
@@ -18,7 +18,7 @@ public class ShopTests : GameTest
     private static ShipCustomizationViewModel Customization => Root<ShipCustomizationViewModel>("ShipCustomization");
 
     [Fact]
-    public void J12_TheShopShowsTheCatalogueOfTheGameDataAndItsButtonsSwitchPages()
+    public void TheShopShowsTheCatalogueOfTheGameDataAndItsButtonsSwitchPages()
     {
         Type("click Canvas/Main/ShopButton", "frames 5");
         var gameData = ThisObvador.Instance.GameData;
@@ -41,7 +41,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J13_BuyingAShipWithCrystalsOwnsItThenItsButtonUpgradesIt()
+    public void BuyingAShipWithCrystalsOwnsItThenItsButtonUpgradesIt()
     {
         Type("click Canvas/Main/ShopButton", "frames 5", "click " + Shop + "ShipsButton");
         const string interceptor = Shop + "ShipsPage/Items/PurchasableShip[2]/";
@@ -94,7 +94,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J09_J10_BuyingTheNextWeaponAndEquippingItIsSavedOnLeaving()
+    public void BuyingTheNextWeaponAndEquippingItIsSavedOnLeaving()
     {
         // One gamepad: the customise button opens player 1's ship.
         var log = Logged("joysticks 1", "click Canvas/Main/CustomizeShipButton", "frames 5");
@@ -121,7 +121,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J10_UpgradingTheEquippedShipAndWeaponRaisesTheirLevelAndStats()
+    public void UpgradingTheEquippedShipAndWeaponRaisesTheirLevelAndStats()
     {
         Type("joysticks 1", "click Canvas/Main/CustomizeShipButton", "frames 5");
         const string ship = Custom + "EquippedShipContainer/CustomizableShip/";
@@ -139,7 +139,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J11_ASlotTakesAConsumableAndABoughtSlotOpens()
+    public void ASlotTakesAConsumableAndABoughtSlotOpens()
     {
         Type("joysticks 1", "click Canvas/Main/CustomizeShipButton", "frames 5");
         const string right = Custom + "WeaponSlotPlaceHolderRight/Slot/", left = Custom + "WeaponSlotPlaceHolderLeft/Slot/";
@@ -170,7 +170,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J08_WithTwoGamepadsEachPlayerPicksAndKeepsItsOwnUser()
+    public void WithTwoGamepadsEachPlayerPicksAndKeepsItsOwnUser()
     {
         Type("joysticks 2", "click Canvas/Main/CustomizeShipButton", "frames 5");
         Assert.Equal(MenuStages.Players, Root<MainMenuRootViewModel>("MainMenuRoot").Stage);
@@ -181,7 +181,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J14_ACrystalPackIsNotCreditedWhileTheMarketAnswersUnpaid()
+    public void ACrystalPackIsNotCreditedWhileTheMarketAnswersUnpaid()
     {
         Type("click Canvas/Main/ShopButton", "frames 5", "click " + Shop + "CurrencyPage/Items/CrystalPack[1]/BuyButton", "frames 10");
         Assert.Equal(10000, ThisObvador.Instance.CurrencyBalance);
@@ -189,7 +189,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J15_J16_WithoutEnoughCrystalsThePopUpOpensTheCrystalsPageOrPlaysAVideo()
+    public void WithoutEnoughCrystalsThePopUpOpensTheCrystalsPageOrPlaysAVideo()
     {
         Type("click Canvas/Main/ShopButton", "frames 5", "click " + Shop + "ShipsButton", "click " + Shop + "ShipsPage/Items/PurchasableShip[2]/BuyButton",
             "click " + Shop + "WeaponsButton", "click " + Shop + "WeaponsPage/Items/PurchasableWeapon[2]/BuyButton",
@@ -207,14 +207,14 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J16_AWatchedVideoCreditsTheVideoBonus()
+    public void AWatchedVideoCreditsTheVideoBonus()
     {
         Type("click Canvas/Main/ShopButton", "frames 5", "click " + Shop + "CurrencyPage/Items/WatchVideoItem/BuyButton", "frames 30");
         Assert.Equal(10000 + ThisObvador.Instance.UserCalculatedVideoBonus, ThisObvador.Instance.CurrencyBalance);
     }
 
     [Fact]
-    public void J16_AVideoLongerThanTheLoadTimeoutPlaysToItsEndAndCredits()
+    public void AVideoLongerThanTheLoadTimeoutPlaysToItsEndAndCredits()
     {
         // The ad is ready at once and plays 15 s: the 10 s load timeout must not cut it short.
         UnityEngine.Advertisements.Advertisement.TestVideoSeconds = 15;
@@ -229,7 +229,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void J17_LikingThePageCreditsTheLikeBonusOnceWhenTheGameIsBack()
+    public void LikingThePageCreditsTheLikeBonusOnceWhenTheGameIsBack()
     {
         Type("click Canvas/Main/ShopButton", "frames 5", "click " + Shop + "CurrencyPage/Items/LikeItem/BuyButton", "focus off", "focus on", "frames 10");
         Assert.Equal(11000, ThisObvador.Instance.CurrencyBalance);

@@ -24,7 +24,7 @@ public class SocialTests : GameTest
     [Fact]
     public void FacebookLoginAcceptsInvitesRewardsThemAndSendsInvites()
     {
-        // J18: a Facebook request to this player counted (as test data) for this player's own invites, then friend Dana's, typed.
+        // A Facebook request to this player counted (as test data) for this player's own invites, then friend Dana's, typed.
         GameServer.Server.FacebookRequests.Add(("local-facebook-token", "Sam", Token));
         Type("invite Dana");
         var before = ThisObvador.Instance.CurrencyBalance;
@@ -54,7 +54,7 @@ public class SocialTests : GameTest
     [Fact]
     public void QuestIsAcceptedCompletedByKillsAndItsMilestoneRewarded()
     {
-        // J22: Play Games offers a quest of three kills, worth 300 crystals.
+        // Play Games offers a quest of three kills, worth 300 crystals.
         var quests = PlayGamesPlatform.Instance.Quests;
         Type("quest Hunter 3 300");
         var before = ThisObvador.Instance.CurrencyBalance;
@@ -93,7 +93,7 @@ public class SocialTests : GameTest
     [Fact]
     public void ShareFromTheUnlockedItemsScreenPostsThroughEachProvider()
     {
-        // J19: level 1 won, its unlocked items shown with their share panel.
+        // Level 1 won, its unlocked items shown with their share panel.
         PlayFirstLevel();
         ShootDown(GameRoot.Enemies.ToArray());
         Type("seconds 0.6");
@@ -105,7 +105,7 @@ public class SocialTests : GameTest
     [Fact]
     public void KillsCloseTogetherUnlockTheMultiKillAchievements()
     {
-        // J20: three enemies shot down 0.2 s apart are a double and a triple kill, reported 2 s later.
+        // Three enemies shot down 0.2 s apart are a double and a triple kill, reported 2 s later.
         PlayFirstLevel();
         var enemies = GameRoot.Enemies.ToArray();
         ShootDown(enemies[0]);
@@ -123,7 +123,7 @@ public class SocialTests : GameTest
     [Fact]
     public void SignOutThenAchievementsAskForSignInAgain()
     {
-        // J23, and the sign-in the achievements and leaderboards screens ask for (J20, J21).
+        // Signing out of Play Games, and the sign-in the achievements and leaderboards screens ask for.
         Type("click Canvas/SocialPlatformRoot/SignOutButton");
         Assert.False(Social.localUser.authenticated);
 
@@ -146,7 +146,7 @@ public class SocialTests : GameTest
     [Fact]
     public void OtherGamesWithNoneShowsNoGamesAndTheCloseButtonsDismiss()
     {
-        // J25 with game data that has no CrossPromotion.
+        // Other games, with game data that has no CrossPromotion.
         StartWithGameData(data => data.Remove("CrossPromotion"));
         Type("click Canvas/Main/OtherGamesButton", "frames 10");
         Assert.Equal("No Games", Text("Canvas/FireLinerPopUp/Title"));
@@ -161,7 +161,7 @@ public class SocialTests : GameTest
     [Fact]
     public void OtherGamesListsEachGameButThisOneAndOpensItsStore()
     {
-        // J25 with the game data's two games and an entry for this game itself: entries with no image stay blank.
+        // Other games, with the game data's two games and an entry for this game itself: entries with no image stay blank.
         StartWithGameData(data => data["CrossPromotion"]["tankim"] = new JObject { ["PlayStoreUrl"] = "https://play.google.com/store/apps/details?id=com.example.tankim" });
 
         Type("click Canvas/Main/OtherGamesButton", "frames 10");
@@ -181,7 +181,7 @@ public class SocialTests : GameTest
     [Fact]
     public void MuteIsKeptAndSoundsPlay()
     {
-        // J26: the mute toggle pauses the listener and is remembered; sounds play on their sources.
+        // The mute toggle pauses the listener and is remembered; sounds play on their sources.
         Type("click Canvas/Main/Mute");
         Assert.True(AudioListener.pause);
         Assert.Equal(7, PlayerPrefs.GetInt("mute"));
