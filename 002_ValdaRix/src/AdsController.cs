@@ -11,7 +11,7 @@ public class AdsController : AdsControllerBase {
     private const string gameId = "YOUR_UNITY_ADS_GAME_ID";
     private SingleAssignmentDisposable timeoutTimer;
     private SingleAssignmentDisposable checkTimer;
-    private SingleAssignmentDisposable adState;
+    private SingleAssignmentDisposable adStateSubscription;
 
     public override void InitializeAds(AdsViewModel ads) {
         // Initialization runs only once even if several ads view models initialize. Test mode
@@ -23,7 +23,7 @@ public class AdsController : AdsControllerBase {
 
         // Any state change cancels the pending timeout. Reaching ReadyToShowAd shows the ad
         // straight away.
-        adState = ads.AdStateProperty.Subscribe(s => {
+        adStateSubscription = ads.AdStateProperty.Subscribe(s => {
             if (timeoutTimer != null) {
                 timeoutTimer.Dispose();
             }
@@ -109,8 +109,8 @@ public class AdsController : AdsControllerBase {
         if (checkTimer != null) {
             checkTimer.Dispose();
         }
-        if (adState != null) {
-            adState.Dispose();
+        if (adStateSubscription != null) {
+            adStateSubscription.Dispose();
         }
 
         // A skip counts as a completed watch when joysticks exist and are configured. Every other

@@ -120,12 +120,12 @@ public class AdsViewModel : AdsViewModelBase
     {
         // A controller that is not an AdsControllerBase makes this null, and the next line then
         // throws.
-        var serverController = controller as AdsControllerBase;
-        LoadAd = new CommandWithSender<AdsViewModel>(this, serverController.LoadAd);
-        ShowAd = new CommandWithSender<AdsViewModel>(this, serverController.ShowAd);
-        SkipAd = new CommandWithSender<AdsViewModel>(this, serverController.SkipAd);
-        CompleteAdWatch = new CommandWithSender<AdsViewModel>(this, serverController.CompleteAdWatch);
-        GetReadyToShowAd = new CommandWithSender<AdsViewModel>(this, serverController.GetReadyToShowAd);
+        var adsController = controller as AdsControllerBase;
+        LoadAd = new CommandWithSender<AdsViewModel>(this, adsController.LoadAd);
+        ShowAd = new CommandWithSender<AdsViewModel>(this, adsController.ShowAd);
+        SkipAd = new CommandWithSender<AdsViewModel>(this, adsController.SkipAd);
+        CompleteAdWatch = new CommandWithSender<AdsViewModel>(this, adsController.CompleteAdWatch);
+        GetReadyToShowAd = new CommandWithSender<AdsViewModel>(this, adsController.GetReadyToShowAd);
     }
 
     /// <summary>

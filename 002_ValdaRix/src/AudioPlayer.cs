@@ -98,9 +98,7 @@ public class AudioPlayer : ValdaRix.Singletons.CodeGeneratedSingleton {
     }
 
     private AudioSource GetPowerUpAudioSource(string powerUpName) {
-        var powerUp = powerUpName;
-
-        switch (powerUp) {
+        switch (powerUpName) {
             case "CoolDowner": return CoolDowner;
             case "DoubleBarrel": return DoubleBarrel;
             case "ForceField": return ForceField;

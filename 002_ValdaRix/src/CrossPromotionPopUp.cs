@@ -88,10 +88,10 @@ public class CrossPromotionPopUp : PopUpMessage
         // Rounds to the nearest item index, then shifts by vertical velocity times 2 so a fling
         // carries on toward the next item. Example: position 0.6 with 5 items gives 2.4, which
         // rounds to 2.
-        var normalizedClosestValue = Mathf.Round(ScrollRect.verticalNormalizedPosition*numOfCrossPromos) -
-                                     ScrollRect.velocity.y*2f;
+        var closestItemPosition = Mathf.Round(ScrollRect.verticalNormalizedPosition*numOfCrossPromos) -
+                                  ScrollRect.velocity.y*2f;
         // Max with 1 avoids dividing by zero with one item or none; the result is clamped to 0..1.
-        var normalizedClosestVal = Mathf.Clamp01(normalizedClosestValue/Mathf.Max(numOfCrossPromos, 1));
+        var normalizedClosestVal = Mathf.Clamp01(closestItemPosition/Mathf.Max(numOfCrossPromos, 1));
 
         scrollCoroutine = StartCoroutine(ScrollRect.SmoothScrollTo(normalizedClosestVal, AutoScrollSpeed,
             ScrollThreashold));

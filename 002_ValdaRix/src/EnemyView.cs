@@ -115,9 +115,9 @@ public class EnemyView : EnemyViewViewBase
         }
     }
 
-    public override void IsBossChanged(bool isBossChanged)
+    public override void IsBossChanged(bool isBoss)
     {
-        base.IsBossChanged(isBossChanged);
+        base.IsBossChanged(isBoss);
         SetAnimationController();
     }
 
