@@ -175,7 +175,7 @@ public class BackendTests : GameTest
     [Fact]
     public void ServerUserDataNamingATypeIsReadAsTheDeclaredType()
     {
-        // Find 1: the server keeps user data as the Unity build wrote it, naming its type; the game reads its own type.
+        // The server keeps user data as the Unity build wrote it, naming its type; the game reads its own type.
         ThisObvador.Instance.SyncData();
         Type("frames 10");
         var userData = new Newtonsoft.Json.Linq.JObject { ["$type"] = "ThisObvadorUserData, Assembly-CSharp" };
@@ -199,7 +199,7 @@ public class BackendTests : GameTest
     [Fact]
     public void OtherSyncsLeaveOnePeriodicSync()
     {
-        // Find 37: a sync on pause or another call while auto sync runs starts no second periodic loop.
+        // A sync on pause or another call while auto sync runs starts no second periodic loop.
         var obvador = ThisObvador.Instance;
         obvador.AutoSync = true;
         obvador.SyncData();
@@ -214,7 +214,7 @@ public class BackendTests : GameTest
     [Fact]
     public void PeriodicSyncGoesOnAfterNetworkErrors()
     {
-        // Find 42: the periodic sync and its retry fail while the network is down; the next one syncs.
+        // The periodic sync and its retry fail while the network is down; the next one syncs.
         var obvador = ThisObvador.Instance;
         obvador.AutoSync = true;
         obvador.SyncData();
@@ -231,7 +231,7 @@ public class BackendTests : GameTest
     [Fact]
     public void HttpObvadorEscapesQueriesAndSendsFormsAndBinaryWithoutToken()
     {
-        // Finds 21, 36, 41: the WWW client's Get, PostForm with a file and PostBinary with no token, to a server that records them.
+        // The WWW client's Get, PostForm with a file and PostBinary with no token, to a server that records them.
         var listener = new HttpListener();
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();

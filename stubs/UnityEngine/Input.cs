@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public static class Input
     {
-        // name -> frame in which it went down (or up, negated); absent = up.
+        // name -> whether it is down and the frame in which it last changed; absent = up.
         internal static readonly Dictionary<string, (bool down, int frame)> keys = new Dictionary<string, (bool, int)>();
         internal static readonly Dictionary<string, (bool down, int frame)> buttons = new Dictionary<string, (bool, int)>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
