@@ -400,7 +400,6 @@ class FacebookHelper
         }
         var request = string.Format("me/objects/{0}", objectType);
         Debug.Log(string.Format("Reuest: {0} with: {1}", request, Json.Serialize(objectData)));
-        var url = request;
         var method = HttpMethod.POST;
         FacebookDelegate onComplete = (response) =>
         {
@@ -424,16 +423,15 @@ class FacebookHelper
         var formData = new Dictionary<string, string>();
         // The whole object is sent as one JSON string in the "object" form field.
         formData.Add("object", Json.Serialize(objectData));
-        FB.API(url, method, onComplete, formData);
+        FB.API(request, method, onComplete, formData);
     }
 
     public void ShowShareDialog(FacebookDelegate onComplete = null)
     {
         Debug.Log("ShowShareDialog");
 
-        FacebookDelegate feedDelegate = onComplete;
         // No text or properties are preset by this call; every string argument is empty.
-        FB.Feed(string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, null, feedDelegate);
+        FB.Feed(string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, null, onComplete);
     }
 
     public void DeepLinkCallback(FBResult response)

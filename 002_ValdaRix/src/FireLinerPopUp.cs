@@ -26,9 +26,7 @@ public class FireLinerPopUp : PopUpMessage
             if (onYes != null) onYes();
         };
 
-        var result = PopUpMessage.Show<Pu>(title, message, yesText, noText, cancelText, yes, no, cancel, offsetOverride);
-
-        return result.AddDismissActionCancelNoButton<Pu>();
+        return PopUpMessage.Show<Pu>(title, message, yesText, noText, cancelText, yes, no, cancel, offsetOverride).AddDismissActionCancelNoButton<Pu>();
     }
 
     public static FireLinerPopUp ShowSimplePopUp(string title, string message, string yesText = "OK", UnityAction onYes = null, UnityAction onNo = null, UnityAction onCancel = null, Vector3? offsetOverride = null)

@@ -69,8 +69,7 @@ public class LevelsRootView : LevelsRootViewViewBase {
 			}
 		}
 
-		LevelView level = _LevelsContainer.InstantiateViewOrGetFromPool(item, Vector3.zero, Quaternion.identity) as LevelView;
-		return level;
+		return _LevelsContainer.InstantiateViewOrGetFromPool(item, Vector3.zero, Quaternion.identity) as LevelView;
 	}
 
 	public override void OnDestroy() {

@@ -37,8 +37,7 @@ public class ObvadorLogin : MonoBehaviour {
 
     protected virtual PopUpMessage ShowLogInFailedMessage(string title, string message, string yesText,UnityEngine.Events.UnityAction action)
     {
-        UnityEngine.Events.UnityAction yesAction = action;
-        return PopUpMessage.Show(title, message, yesText, null, null, yesAction,null,default(UnityEngine.Events.UnityAction), null);
+        return PopUpMessage.Show(title, message, yesText, null, null, action,null,default(UnityEngine.Events.UnityAction), null);
     }
 	void LoadNextScene()
 	{

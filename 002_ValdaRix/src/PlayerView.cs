@@ -145,8 +145,7 @@ public class PlayerView : PlayerViewViewBase
         // inactive object gets none either.
         if (!PlayerTag && gameObject && gameObject.activeSelf && isActiveAndEnabled && Player.PlayerNumber != 0)
         {
-            var newPlayerTag = ObjectPooler.Instance.InstantiateOrGetPooledObject("PlayerTag");
-            PlayerTag = newPlayerTag.transform;
+            PlayerTag = ObjectPooler.Instance.InstantiateOrGetPooledObject("PlayerTag").transform;
             var playerLabelText = (PlayerTag).GetComponent<TextMesh>();
             // The number appears only with more than one joystick, e.g. player 2 shows "2" above
             // the marker.

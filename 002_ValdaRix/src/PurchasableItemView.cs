@@ -375,12 +375,12 @@ public class PurchasableItemView : PurchasableItemViewViewBase
 
     protected virtual void LoadVisual()
     {
-        var transform1 = this.transform;
-        var localPosition = transform1.localPosition;
+        var cardTransform = this.transform;
+        var localPosition = cardTransform.localPosition;
         // Keeps the card at depth zero so the 3D preview renders in the same plane as the rest of
         // the UI.
         localPosition.z = 0;
-        transform1.localPosition = localPosition;
+        cardTransform.localPosition = localPosition;
 
         if (visualItemId != PurchasableItem.ItemId)
         {
@@ -390,13 +390,11 @@ public class PurchasableItemView : PurchasableItemViewViewBase
             // the bare item id, and FallbackVisualLoad uses a sprite when that gives nothing.
             if (PurchasableItem.IsUsePrefabForVisual)
             {
-                var pooledGo = ObjectPooler.Instance.InstantiateOrGetPooledObject(VisualName);
-                OnVisualLoaded(pooledGo.transform);
+                OnVisualLoaded(ObjectPooler.Instance.InstantiateOrGetPooledObject(VisualName).transform);
             }
             else
             {
-                var pooledGo = ObjectPooler.Instance.InstantiateOrGetPooledObject(PurchasableItem.ItemId);
-                FallbackVisualLoad(pooledGo);
+                FallbackVisualLoad(ObjectPooler.Instance.InstantiateOrGetPooledObject(PurchasableItem.ItemId));
             }
         }
     }
