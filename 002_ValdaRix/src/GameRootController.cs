@@ -48,7 +48,7 @@ public class GameRootController : GameRootControllerBase
 
         // Checkpoints are multiples of 3, rounded down with integer division. Level 7 gives 6 and
         // level 9 gives 9.
-        var currentCheckpoint = (this.GameRoot.CurrentLevelNumber / 3) * 3;
+        var currentCheckpoint = (this.GameRoot.CurrentLevelNumber / LevelController.LEVEL_TIERS) * LevelController.LEVEL_TIERS;
         var unlockedItems = this.UnlockItems(this.GameRoot.CurrentLevelNumber);
 
         // The stored level only moves forward, and it lands one past the checkpoint. For example,
@@ -398,7 +398,7 @@ public class GameRootController : GameRootControllerBase
                                                                        {
                                                                            // Every third level waits 3s before
                                                                            // OnLevelCompleted; other levels run it at once.
-                                                                           if (gameRoot.CurrentLevelNumber % 3 != 0)
+                                                                           if (gameRoot.CurrentLevelNumber % LevelController.LEVEL_TIERS != 0)
                                                                                this.OnLevelCompleted();
                                                                            else
                                                                            {
@@ -448,7 +448,7 @@ public class GameRootController : GameRootControllerBase
         base.StartNextLevel(gameRoot);
         // Finishing a level that is a multiple of 3 wins the series instead of starting the next
         // level, unless the game is already in GameWon.
-        if (!(gameRoot.GameState is GameWon) && gameRoot.CurrentLevelNumber%3 == 0)
+        if (!(gameRoot.GameState is GameWon) && gameRoot.CurrentLevelNumber%LevelController.LEVEL_TIERS == 0)
             this.ExecuteCommand(gameRoot.WinGame);
         else
             this.ExecuteCommand(gameRoot.StartLevel, gameRoot.CurrentLevelNumber + 1);

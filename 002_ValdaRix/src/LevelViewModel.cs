@@ -20,7 +20,7 @@ public class LevelViewModel : LevelViewModelBase {
 	/// </summary>
 	public bool IsBossLevel {
 		get {
-			return LevelNumber % 3 == 0;
+			return LevelNumber % LevelController.LEVEL_TIERS == 0;
 		}
 	}
 	

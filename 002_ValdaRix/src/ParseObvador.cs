@@ -11,18 +11,14 @@ public class ParseObvador : ValdaRix.Obvador<ParseObvadorUser, ParseObvadorGameD
 	[Header("Editor")]
 	public string EditorProtocol = "http";
 	
-	/// <summary>
-	/// The first option is the same string as TARGET_URL_DEV, so the default still matches a
-	/// choice.
-	/// </summary>
-	[PopupAttribute(new object[] { "localhost:3007", TARGET_URL_TEST, TARGET_URL_PROD })]
+	[PopupAttribute(new object[] { TARGET_URL_DEV, TARGET_URL_TEST, TARGET_URL_PROD })]
 	public string EditorUrl = TARGET_URL_DEV;
 
 	[Header("Mobile")]
 	[PopupAttribute(new object[] { "http", "https" })]
 	public string MobileProtocol = "https";
 	
-	[PopupAttribute(new object[] { "localhost:3007", TARGET_URL_TEST, TARGET_URL_PROD })]
+	[PopupAttribute(new object[] { TARGET_URL_DEV, TARGET_URL_TEST, TARGET_URL_PROD })]
 	public string MobileUrl = TARGET_URL_TEST;
 
 	protected const string TARGET_URL_DEV = "localhost:3007";
