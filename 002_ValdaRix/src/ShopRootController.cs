@@ -90,14 +90,14 @@ public class ShopRootController : ShopRootControllerBase
                     this.ValidatePurchasableItemState(gameData, purchasableShipViewModel);
                 }
 
-                foreach (var purchasableShipViewModel in shopRoot.PurchasbleWeapons)
+                foreach (var purchasableWeaponViewModel in shopRoot.PurchasbleWeapons)
                 {
-                    this.ValidatePurchasableItemState(gameData, purchasableShipViewModel);
+                    this.ValidatePurchasableItemState(gameData, purchasableWeaponViewModel);
                 }
 
-                foreach (var purchasablePowerUpController in shopRoot.PurchasableConsumables)
+                foreach (var purchasableConsumableViewModel in shopRoot.PurchasableConsumables)
                 {
-                    this.ValidatePurchasableItemState(gameData, purchasablePowerUpController);
+                    this.ValidatePurchasableItemState(gameData, purchasableConsumableViewModel);
                 }
             }, true);
 

@@ -35,8 +35,7 @@ public abstract class SocialInteractionsControllerBase : Controller
 
     public override ViewModel CreateEmpty()
     {
-        // Built with deferred init so the controller decides when InitializeSocialInteractions
-        // runs.
+        // With true the constructor runs InitializeSocialInteractions once the view model is built.
         return new SocialInteractionsViewModel(this, true);
     }
 

@@ -30,15 +30,15 @@ public static class ThisExtensions
     /// </summary>
     public static ShipViewModel CreateShipViewModel(this ShipModel ship,ThisObvadorUser user = null)
     {
-        var shipView = new ShipController().CreateShip();
-        shipView.ShipModel = ship;
+        var shipViewModel = new ShipController().CreateShip();
+        shipViewModel.ShipModel = ship;
         var level = ThisObvador.Instance.GetUpgradeLevel(ship.ShipName, user);
-        shipView.HealthProperty.ResetValue(ship.CalculateUpgradedHealth(level));
-        shipView.MaxHealthProperty.ResetValue(shipView.Health);
-        shipView.AccelerationProperty.ResetValue(ship.CalculateUpgradedAcceleration(level));
-        shipView.TopSpeedProperty.ResetValue(ship.CalculateUpgradedTopSpeed(level));
+        shipViewModel.HealthProperty.ResetValue(ship.CalculateUpgradedHealth(level));
+        shipViewModel.MaxHealthProperty.ResetValue(shipViewModel.Health);
+        shipViewModel.AccelerationProperty.ResetValue(ship.CalculateUpgradedAcceleration(level));
+        shipViewModel.TopSpeedProperty.ResetValue(ship.CalculateUpgradedTopSpeed(level));
 
-        return shipView;
+        return shipViewModel;
     }
 
     /// <summary>
@@ -46,25 +46,25 @@ public static class ThisExtensions
     /// </summary>
     public static WeaponViewModel CreateWeaponViewModel(this WeaponModel weapon,ThisObvadorUser user = null)
     {
-        var weaponView = new WeaponController().CreateWeapon();
-        weaponView.WeaponModel = weapon;
+        var weaponViewModel = new WeaponController().CreateWeapon();
+        weaponViewModel.WeaponModel = weapon;
         var level = ThisObvador.Instance.GetUpgradeLevel(weapon.WeaponName, user);
-        weaponView.ChargeTimeProperty.ResetValue(weapon.CalculateUpgradedChargeTime(level));
-        weaponView.CooldownTimeProperty.ResetValue(weapon.CalculateUpgradedCoolDownTime(level));
-        weaponView.DamageProperty.ResetValue(weapon.CalculateUpgradedDamage(level));
-        weaponView.HasFullChargeBonusProperty.ResetValue(weapon.HasFullChargeBonus);
-        weaponView.IsAutoFireProperty.ResetValue(weapon.IsAutoFire);
-        weaponView.IsChargeRequiredProperty.ResetValue(weapon.IsChargeRequired);
-        weaponView.ShotForceProperty.ResetValue(weapon.CalculateUpgradedShotForce(level));
-        weaponView.ShotsPerFireProperty.ResetValue(weapon.CalculateUpgradedShotsPerFire(level));
-        return weaponView;
+        weaponViewModel.ChargeTimeProperty.ResetValue(weapon.CalculateUpgradedChargeTime(level));
+        weaponViewModel.CooldownTimeProperty.ResetValue(weapon.CalculateUpgradedCoolDownTime(level));
+        weaponViewModel.DamageProperty.ResetValue(weapon.CalculateUpgradedDamage(level));
+        weaponViewModel.HasFullChargeBonusProperty.ResetValue(weapon.HasFullChargeBonus);
+        weaponViewModel.IsAutoFireProperty.ResetValue(weapon.IsAutoFire);
+        weaponViewModel.IsChargeRequiredProperty.ResetValue(weapon.IsChargeRequired);
+        weaponViewModel.ShotForceProperty.ResetValue(weapon.CalculateUpgradedShotForce(level));
+        weaponViewModel.ShotsPerFireProperty.ResetValue(weapon.CalculateUpgradedShotsPerFire(level));
+        return weaponViewModel;
     }
 
-    public static ShotViewModel CreateShotViewModel(this WeaponViewModel weaponView)
+    public static ShotViewModel CreateShotViewModel(this WeaponViewModel weaponViewModel)
     {
         // The shot controller is found by name, ShotType followed by "Controller"; when no such
         // type exists the plain ShotController is used instead of failing.
-        var shotType = (Type.GetType(weaponView.WeaponModel.ShotType + "Controller") ?? typeof (ShotController));
+        var shotType = (Type.GetType(weaponViewModel.WeaponModel.ShotType + "Controller") ?? typeof (ShotController));
         var shotController = shotType.InvokeDefaultConstructor<ShotController>();
         
         return shotController.CreateShot();

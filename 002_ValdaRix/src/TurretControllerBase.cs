@@ -16,7 +16,7 @@ public abstract class TurretControllerBase : TargeterController
 
     public override ViewModel CreateEmpty()
     {
-        return new TurretViewModel(this, deferInit: true);
+        return new TurretViewModel(this, true);
     }
 
     public virtual TurretViewModel CreateTurret()

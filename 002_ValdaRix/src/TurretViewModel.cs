@@ -5,7 +5,7 @@ public class TurretViewModel : TargeterViewModel
 {
     private GameRootViewModel _ParentGameRoot;
 
-    public TurretViewModel(TurretControllerBase controller, bool deferInit = true) : base(controller, deferInit)
+    public TurretViewModel(TurretControllerBase controller, bool initialize = true) : base(controller, initialize)
     {
     }
 
