@@ -42,7 +42,7 @@ public class ThisObvador : Obvador<ThisObvadorUser, ThisGameDataModel, ThisObvad
         // so on; 5 becomes 4, 3 becomes 1.
         gameData.LoggedInUser.UserData.CurrentLevel = gameData.LoggedInUser.UserData.CurrentLevel <= 0 ? 1 : gameData.LoggedInUser.UserData.CurrentLevel;
         //temporarily rounding currentLevel to avoid old users who reached between regular levels
-        gameData.LoggedInUser.UserData.CurrentLevel = ((gameData.LoggedInUser.UserData.CurrentLevel - 1) / 3) * 3 + 1;
+        gameData.LoggedInUser.UserData.CurrentLevel = ((gameData.LoggedInUser.UserData.CurrentLevel - 1) / LevelController.LEVEL_TIERS) * LevelController.LEVEL_TIERS + 1;
 
         return gameData;
     }
@@ -256,14 +256,14 @@ public class ThisObvador : Obvador<ThisObvadorUser, ThisGameDataModel, ThisObvad
 
     #region Ships
 
-    public ShipModel GetShipByName(string shipName, bool throwError = true)
+    public ShipModel GetShipByName(string shipName, bool logError = true)
     {
         // SingleOrDefault throws if two ships share a name. A missing ship returns null and is
-        // logged only when throwError is set.
+        // logged only when logError is set.
         var ship = Ships.SingleOrDefault(s => s.ShipName == shipName);
         if (ship == null)
         {
-            if (throwError) Debug.LogError("Can't find ship: " + shipName);
+            if (logError) Debug.LogError("Can't find ship: " + shipName);
         }
         return ship;
     }
@@ -272,12 +272,12 @@ public class ThisObvador : Obvador<ThisObvadorUser, ThisGameDataModel, ThisObvad
 
     #region Weapons
 
-    public WeaponModel GetWeaponByName(string weaponName, bool throwError = true)
+    public WeaponModel GetWeaponByName(string weaponName, bool logError = true)
     {
         var weapon = Weapons.SingleOrDefault(w => w.WeaponName == weaponName);
         if (weapon == null)
         {
-            if (throwError) Debug.LogError("Can't find weapon: " + weaponName);
+            if (logError) Debug.LogError("Can't find weapon: " + weaponName);
         }
         return weapon;
     }
@@ -374,9 +374,9 @@ public class ThisObvador : Obvador<ThisObvadorUser, ThisGameDataModel, ThisObvad
     {
         // The divisions are integer divisions done before conversion to float. Player 1 gives (1,
         // 0, 0), and player 3 gives (2.5, 1, 1), all at alpha 0.75.
-        var first = (float)(playerNumber / 1 - (playerNumber / 3) * 0.5f);
-        var second = (float)(playerNumber / 2 - (playerNumber / 4) * 0.5f);
-        var third = (float)(playerNumber / 3 - (playerNumber / 5) * 0.5f);
+        var first = playerNumber / 1 - (playerNumber / 3) * 0.5f;
+        var second = playerNumber / 2 - (playerNumber / 4) * 0.5f;
+        var third = playerNumber / 3 - (playerNumber / 5) * 0.5f;
         return new Color(first, second, third, 0.75f);
     }
 
