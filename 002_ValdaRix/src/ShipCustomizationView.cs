@@ -645,7 +645,7 @@ public class ShipCustomizationView : ShipCustomizationViewViewBase, IActiveBackB
         {
             autoRotation = visualTransform.gameObject.AddComponent<AutoRotation>();
         }
-        autoRotation.Speed = 50;
+        autoRotation.Speed = PurchasableItemView.ROTATION_SPEED;
         autoRotation.Rotation = Vector3.up;
     }
 

@@ -115,7 +115,7 @@ public abstract class TargeterView : TargeterViewViewBase, IOverrideCollisions
                 Targeter.LastHitter = shotView.Shooter.Targeter;
                 // A shot deals a tenth of its weapon's Damage, so a weapon with Damage 50 removes
                 // 5 per hit.
-                Targeter.GetHit.Execute(shotView.Shot.ParentWeapon.Damage * .1f);
+                Targeter.GetHit.Execute(shotView.Shot.ParentWeapon.Damage * ShotView.SHOT_DAMAGE_MODIFIER);
             }
         }
         else if (colliderTransform.HasTag(GameTag.Player) ||

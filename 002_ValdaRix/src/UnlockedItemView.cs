@@ -9,6 +9,6 @@ public class UnlockedItemView : UnlockedItemViewViewBase
         base.OnVisualLoaded(loadedVisual);
         visual.eulerAngles = InitialItemRotation;
         // Rotation speed for the showcase spin.
-        Rotator.Speed = 50f;
+        Rotator.Speed = ROTATION_SPEED;
     }
 }
