@@ -1,3 +1,2 @@
-// Joins the namespaces that Unity's one-assembly build lets the game's files see without a using line.
+// Joins the namespace that Unity's one-assembly build lets the game's files see without a using line.
 global using uFrame.MVVM;
-global using UFrame.MVVM;

@@ -1,6 +1,6 @@
 // The scene table's game scene: the level played, alone or in party mode.
 using System.Collections;
-using UFrame.MVVM;
+using uFrame.MVVM;
 using UnityEngine;
 using UnityEngine.UI;
 

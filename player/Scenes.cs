@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UFrame.MVVM;
+using uFrame.MVVM;
 using ValdaRix.AppMan;
 
 public static partial class Scenes

@@ -33,5 +33,5 @@ public abstract class GameTest : IDisposable
 
     protected static GameObject Find(string path) => Game.Find(path);
 
-    protected static T Root<T>(string name) where T : class => UFrame.MVVM.GameManager.Container.Resolve<T>(name);
+    protected static T Root<T>(string name) where T : class => uFrame.MVVM.GameManager.Container.Resolve<T>(name);
 }

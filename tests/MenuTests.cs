@@ -91,7 +91,7 @@ public class MenuTests : GameTest
     public void FirstTimePlayWithoutGamepadGoesStraightIntoLevelOne()
     {
         Type("click Canvas/Main/PlayButton", "frames 5");
-        var sceneManager = Assert.IsType<TargetingSceneManager>(UFrame.MVVM.GameManager.ActiveSceneManager);
+        var sceneManager = Assert.IsType<TargetingSceneManager>(uFrame.MVVM.GameManager.ActiveSceneManager);
         Assert.Equal(1, sceneManager._TargetingSceneManagerSettings.LevelNumber);
         Assert.Equal(1, Root<GameRootViewModel>("GameRoot").CurrentLevel.LevelNumber);
     }

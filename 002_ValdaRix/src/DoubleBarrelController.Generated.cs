@@ -1,5 +1,5 @@
 using UnityEngine.Assertions;
-using UFrame.MVVM;
+using uFrame.MVVM;
 
 /// <summary>
 /// Time-limited DoubleBarrel power-up controller; subclasses only supply InitializeDoubleBarrel.

@@ -1,5 +1,5 @@
 using System;
-using UFrame.MVVM;
+using uFrame.MVVM;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -30,7 +30,7 @@ public abstract class ForceFieldViewBase : TimeLimitedPowerUpViewBase {
         // The model comes from the ForceFieldController resolved from the global container.
         return RequestViewModel(GameManager.Container.Resolve<ForceFieldController>(null, false));
     }
-    protected override void InitializeViewModel(UFrame.MVVM.ViewModel viewModel) {
+    protected override void InitializeViewModel(uFrame.MVVM.ViewModel viewModel) {
         base.InitializeViewModel(viewModel);
     }
 }

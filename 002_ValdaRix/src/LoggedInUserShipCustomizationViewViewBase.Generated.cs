@@ -1,4 +1,4 @@
-using UFrame.MVVM;
+using uFrame.MVVM;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,5 +1,5 @@
 using UnityEngine.Assertions;
-using UFrame.MVVM;
+using uFrame.MVVM;
 
 /// <summary>
 /// Amount-limited Shield power-up controller; subclasses only supply InitializeShield.

@@ -1,4 +1,4 @@
-using UFrame.MVVM;
+using uFrame.MVVM;
 
 
 

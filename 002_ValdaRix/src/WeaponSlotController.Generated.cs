@@ -1,5 +1,5 @@
 using UnityEngine.Assertions;
-using UFrame.MVVM;
+using uFrame.MVVM;
 
 // Base class for WeaponSlotController
 // Do not make tweaks to this file, it is automatically regenerated

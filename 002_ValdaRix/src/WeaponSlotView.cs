@@ -1,4 +1,4 @@
-using UFrame.MVVM;
+using uFrame.MVVM;
 using UnityEngine;
 
 // Custom C# code should go inside this file: this file is not automatically re-generated

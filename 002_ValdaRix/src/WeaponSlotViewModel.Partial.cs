@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using UFrame.Extensions;
-using UFrame.MVVM;
-using UFrame.MVVM.Commands;
-using UFrame.MVVM.Serialization;
+using uFrame.Extensions;
+using uFrame.MVVM;
+using uFrame.MVVM.Commands;
+using uFrame.MVVM.Serialization;
 using UnityEngine;
 using System.Linq;
 

@@ -1,5 +1,5 @@
 using System;
-using UFrame.MVVM;
+using uFrame.MVVM;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -40,7 +40,7 @@ public abstract class WeaponSlotViewBase : ViewBase {
     public override ViewModel CreateModel() {
         return RequestViewModel(GameManager.Container.Resolve<WeaponSlotController>(null, false));
     }
-    protected override void InitializeViewModel(UFrame.MVVM.ViewModel viewModel) {
+    protected override void InitializeViewModel(uFrame.MVVM.ViewModel viewModel) {
         var concreteViewModel = (WeaponSlotViewModel) viewModel;
 
         // The weapon is taken from the assigned view's model; a missing view or a model of another

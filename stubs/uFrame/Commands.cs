@@ -4,7 +4,7 @@ using System.Linq;
 using System.Collections.Generic;
 using UniRx;
 
-namespace UFrame.MVVM
+namespace uFrame.MVVM
 {
     public interface ICommand : System.IObservable<Unit>
     {

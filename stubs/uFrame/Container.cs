@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
-namespace UFrame.MVVM
+namespace uFrame.MVVM
 {
     public interface IGameContainer
     {

@@ -1,5 +1,5 @@
 // Stands in for uFrame 1.x Controller: makes its view models, initializes them and runs commands.
-namespace UFrame.MVVM
+namespace uFrame.MVVM
 {
     public abstract class Controller
     {

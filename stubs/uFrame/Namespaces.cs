@@ -13,7 +13,7 @@ namespace Invert.MVP { internal static class UFramePlaceholder { } }
 namespace Invert.MVVM { internal static class UFramePlaceholder { } }
 namespace Invert.uFrame { internal static class UFramePlaceholder { } }
 namespace Invert.uFrame.MVVM { internal static class UFramePlaceholder { } }
-namespace UFrame.Extensions { internal static class UFramePlaceholder { } }
-namespace UFrame.MVVM.Commands { internal static class UFramePlaceholder { } }
-namespace UFrame.MVVM.Serialization { internal static class UFramePlaceholder { } }
+namespace uFrame.Extensions { internal static class UFramePlaceholder { } }
+namespace uFrame.MVVM.Commands { internal static class UFramePlaceholder { } }
+namespace uFrame.MVVM.Serialization { internal static class UFramePlaceholder { } }
 namespace uFrame.Kernel { internal static class UFramePlaceholder { } }

@@ -11,7 +11,7 @@ namespace System.Collections.ObjectModel
     public delegate void NotifyCollectionChangedEventHandler(NotifyCollectionChangedEventArgs args);
 }
 
-namespace UFrame.MVVM
+namespace uFrame.MVVM
 {
     /// <summary>A view-model member whose changes can be followed without knowing its type.</summary>
     public interface IObservableProperty

@@ -3,7 +3,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-namespace UFrame.MVVM
+namespace uFrame.MVVM
 {
     /// <summary>One per scene: registers the scene's view models and controllers (Setup) and wires its flow (Initialize).</summary>
     public abstract class SceneManager : MonoBehaviour

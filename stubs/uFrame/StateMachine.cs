@@ -1,7 +1,7 @@
 // Stands in for uFrame 1.x's Invert.StateMachine: states, transitions and triggers fed by commands.
 using System;
 using System.Collections.Generic;
-using UFrame.MVVM;
+using uFrame.MVVM;
 using UniRx;
 
 namespace Invert.StateMachine

@@ -5,7 +5,7 @@ using System.Linq;
 using UniRx;
 using UnityEngine;
 
-namespace UFrame.MVVM
+namespace uFrame.MVVM
 {
     public abstract class ViewBase : MonoBehaviour, IBindable
     {

@@ -2,7 +2,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace UFrame.MVVM
+namespace uFrame.MVVM
 {
     /// <summary>Something that owns bindings and disposes them when it unbinds (views and view models).</summary>
     public interface IBindable
